@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class arrowAnimatorEvent : MonoBehaviour
+{
+    public void OnBroke()
+    {
+        gameObject.AddComponent<Rigidbody>();
+    }
+}

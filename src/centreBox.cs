@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class centreBox : boxClass
+{
+    public Transform stepPoint;
+
+    public override void init()
+    {
+        boxTag = boxTag.centre;
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class fallenDownBox : boxClass
+{
+    public int stepCounter;
+    public override void init()
+    {
+        boxTag = boxTag.fallenDown;
+        MeshTransform = gameObject.GetComponentInChildren<MeshRenderer>().gameObject.transform;
+    }
+
+    public override void DeepCopy<T>(T boxChildClass)
+    {
+        var output = boxChildClass as fallenDownBox;
+        MeshTransform = output.MeshTransform;
+    }
+
+    public void action()
+    {
+        SingletonMonoBehavior<audioEffectScript>.instance.groundCollase();
+        if (stepCounter == 1)
+        {
+            var v = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
+            SingletonMonoBehavior<gameView>.instance.spawnFallenDownParticle(new mapV3Pos(v.Roll,v.Index,(int)transform.localPosition.y));
+            MeshTransform.GetComponent<Animator>().speed = 1;
+        }
+        else if (stepCounter == 2)
+        {
+           
+            var v = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
+            var fallDownMapV3Pos = new mapV3Pos(v.Roll, v.Index, (int)transform.localPosition.y);
+            SingletonMonoBehavior<gameView>.instance.spawnFallenDownParticle(fallDownMapV3Pos );
+            MeshTransform.GetComponent<Animator>().SetTrigger("down");
+
+            //player
+            if (SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(SingletonMonoBehavior<gameModel>.instance.playerCurPos) == fallDownMapV3Pos)
+            {
+                SingletonMonoBehavior<gameModel>.instance.player.transform.parent = SingletonMonoBehavior<mapdata>.instance.usingBoard.transform;
+                SingletonMonoBehavior<gameController>.instance.setPlayerDie(dieReason.fall);
+            }
+            else
+            {
+                for (int i = 0; i < SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData.Count; i++)
+                {
+                    var item = SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[i];
+                    var objTransform = SingletonMonoBehavior<gameModel>.instance.npcObjectsData[i];
+                    objTransform.parent =null;
+                    if (SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(item) == fallDownMapV3Pos)
+                    {
+                        SingletonMonoBehavior<gameController>.instance.setNpcDie(dieReason.fall, i);
+                    }
+
+                }
+            }
+        }
+
+
+    }
+}
