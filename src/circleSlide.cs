@@ -139,7 +139,7 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
 
         if (SingletonMonoBehavior<gameModel>.instance.gameStatus == gameModel.GameStatus.playerMoving ||
             SingletonMonoBehavior<gameModel>.instance.gameStatus == gameModel.GameStatus.Gameover ||
-            SingletonMonoBehavior<gameModel>.instance.gameResult != gameModel.GameResultStatus.notWin)
+            SingletonMonoBehavior<gameModel>.instance.gameResult != gameModel.GameResult.gameing)
         {
             return;
         }

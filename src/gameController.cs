@@ -714,6 +714,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             Vector3 endLerp = (Vector3)gameModel.instance.playerLastPosition;//角色懸空一個方塊
             endLerp.y--;
             dropDownRightChessLerp.startLerp(startLerp, endLerp, developerSetting.instance.playerMovementSetting.chessDropDownCurve , developerSetting.instance.playerMovementSetting.chessDropDownTime , null,resetStatusToNormal);
+            registerUpdateDg(dropDownRightChessLerpUpdate);
             audioEffectScript.instance.chessDown_middle();
         }
         else
@@ -731,7 +732,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
                     float foodBoxHeight = dropDownBoxPos.Height;
                     Transform dropDownBoxTrans = gameModel.instance.findBoxTransform(dropDownBoxPos);
                     //判斷是地坦還是中央擋層
-                    if (!dropDownBoxTrans && boxHitCollider.gameObject.transform.parent.gameObject.GetComponent<gearUpAnimationEvent>())
+                    if (!dropDownBoxTrans && boxHitCollider.gameObject.transform.parent.gameObject.GetComponent<gearUpAnimtorScript>())
                     {
                         dropDownBoxPos = new mapV3Pos(dropDownBoxPos.Roll, dropDownBoxPos.Index, dropDownBoxPos.Height + 1);
                         dropDownBoxTrans = gameModel.instance.findBoxTransform(dropDownBoxPos);
@@ -781,6 +782,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             gameModel.instance.player.GetComponentInChildren<playerAnimatorScript>().setfallDownHigh();
         }
         dropDownChessLerp.startLerp(startLerp, endLerp, developerSetting.instance.playerMovementSetting.chessReturnCurve, developerSetting.instance.playerMovementSetting.chessReturnTime , null, resetStatusToNormal);
+        registerUpdateDg(dropDownChessLerpUpdate);
         audioEffectScript.instance.charFallDown();
     }
 
@@ -790,6 +792,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
         newVar = new Vector3(newVar.x, gameView.instance.playerOrlV3PosY, newVar.z);
         dropDownChessLerp.endVar = newVar;
         gameModel.instance.player.transform.position = dropDownChessLerp.update();
+        if (!dropDownChessLerp.isLerping) UnregisterUpdateDg(dropDownChessLerpUpdate);
     }
 
     public void dropDownRightChessLerpUpdate()
@@ -798,6 +801,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
         newEndVar.y--;
         dropDownRightChessLerp.endVar = newEndVar;
         gameModel.instance.player.transform.position = dropDownRightChessLerp.update();
+        if (!dropDownRightChessLerp.isLerping) UnregisterUpdateDg(dropDownRightChessLerpUpdate);
     }
 
     public void ONPlayerClick(mapV3Pos mapV3Pos)

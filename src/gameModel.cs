@@ -119,7 +119,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         playerRound,
         playerMoving,
         playerCanelMove,
-        Gameover
+        Gameover,
+        story
     }
     public enum playerSelectStatusEnum
     {

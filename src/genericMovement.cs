@@ -7,7 +7,7 @@ public partial class genericMovement : MonoBehaviour
     playerMovementSetting playerMovementSetting { get {return SingletonMonoBehavior<developerSetting>.instance.playerMovementSetting; } }
     public GameObject moveObject;
     public virtual float moveSpeed { get { return revisePassTime(); } }
-    public mapV3Pos curMapV3Pos;
+    public virtual mapV3Pos curMapV3Pos { get; set; }
     public bool CDLock;
 
     public bool autoMoveLock = true;

@@ -7,7 +7,7 @@ public class minecartMovement : genericMovement
 
     keyAnimatorEvent crushKey;
 
-    public mapV3Pos curMapV3Pos
+    public override mapV3Pos curMapV3Pos
     {
         get { return SingletonMonoBehavior<gameModel>.instance.minercartPointSeekerData[index]; }
         set { SingletonMonoBehavior<gameModel>.instance.minercartPointSeekerData[index] = value; }

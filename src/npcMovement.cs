@@ -8,7 +8,7 @@ public class npcMovement : genericMovement
 
     private bool inAttack = false;
 
-    public mapV3Pos curMapV3Pos
+    public override mapV3Pos curMapV3Pos
     {
         get { return SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[index]; }
         set { SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[index] = value; }

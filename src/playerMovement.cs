@@ -17,7 +17,7 @@ public class playerMovement : genericMovement {
 		}
 	}
 	
-	public mapV3Pos curMapV3Pos {
+	public override mapV3Pos curMapV3Pos {
 		get {
 			return SingletonMonoBehavior<gameModel>.instance.playerCurPos;
 		}

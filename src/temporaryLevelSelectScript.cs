@@ -196,67 +196,9 @@ public class temporaryLevelSelectScript : SingletonMonoBehavior<temporaryLevelSe
         Vector2 pivotDerivedOffset = new Vector2(to.rect.width * to.pivot.x + to.rect.xMin, to.rect.height * to.pivot.y + to.rect.yMin);
         return to.anchoredPosition + localPoint - pivotDerivedOffset;
     }//這個函式由某物件起始位置轉換到合法區域上的座標位置。
-    bool playerTouchDown
-    {
-        get
-        {
-            
-            switch (developerSetting.instance.experimentFeaturesSetting.driverSetting)
-            {
-                case experimentFeaturesSetting.driverSettingEnum.auto:
-                    break;
-                case experimentFeaturesSetting.driverSettingEnum.pcInputOnly:
-                    return Input.GetMouseButtonDown(0);
-                case experimentFeaturesSetting.driverSettingEnum.androidInputOnly:
-                    if (Input.touches.Length <= 0) return false;
-                    return Input.touches[0].phase == TouchPhase.Began;
-                default:
-                    break;
-            }
-            if (Input.touches.Length <= 0) return false;
-            return Input.touches[0].phase == TouchPhase.Began;
-        }
-    }
-    bool playerTouchUp
-    {
-        get
-        {
-            switch (developerSetting.instance.experimentFeaturesSetting.driverSetting)
-            {
-                case experimentFeaturesSetting.driverSettingEnum.auto:
-                    break;
-                case experimentFeaturesSetting.driverSettingEnum.pcInputOnly:
-                    return Input.GetMouseButtonUp(0);
-                case experimentFeaturesSetting.driverSettingEnum.androidInputOnly:
-                    if (Input.touches.Length <= 0) return false;
-                    return Input.touches[0].phase == TouchPhase.Ended;
-                default:
-                    break;
-            }
-            if (Input.touches.Length <= 0) return false;
-            return Input.touches[0].phase == TouchPhase.Ended;
-        }
-    }
-    public Vector2 PlayerClickPosition
-    {
-        get
-        {
-            switch (developerSetting.instance.experimentFeaturesSetting.driverSetting)
-            {
-                case experimentFeaturesSetting.driverSettingEnum.auto:
-                    break;
-                case experimentFeaturesSetting.driverSettingEnum.pcInputOnly:
-                    return Input.mousePosition;
-                case experimentFeaturesSetting.driverSettingEnum.androidInputOnly:
-                    if (Input.touches.Length <= 0) return Input.mousePosition;
-                    return Input.touches[0].position;
-                default:
-                    break;
-            }
-            if (Input.touches.Length <= 0) return Input.mousePosition;
-            return Input.touches[0].position;
-        }
-    }
+    bool playerTouchDown => mousePosData.playerTouchDown;
+    bool playerTouchUp => mousePosData.playerTouchUp;
+    public Vector2 PlayerClickPosition => mousePosData.PlayerClickPosition;
 
     public void mouseSlide()
     {
