@@ -1,0 +1,952 @@
+// Stand-in for the Unity engine: the object registry, player loop, coroutines, Instantiate, scenes and assets,
+// plus the host-only API (UnityEngine.Engine) that steps frames and sets up scenes, assets and input.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        // ---------------- host API ----------------
+
+        // Scene names in build order: LoadScene(int) maps an index to a name through this list.
+        public static readonly List<string> SceneNames = new List<string>();
+        // Exceptions thrown by game code called from the engine (logged and swallowed, as Unity does).
+        public static readonly List<Exception> Exceptions = new List<Exception>();
+        // URLs passed to Application.OpenURL, and whether Application.Quit was called.
+        public static readonly List<string> OpenedUrls = new List<string>();
+        public static bool QuitRequested { get; internal set; }
+
+        public static string PersistentDataPath
+        {
+            get { return persistentDataPath ?? DefaultDataPath(); }
+            set { persistentDataPath = value; }
+        }
+
+        public static void RegisterScene(string name, Action build) { sceneBuilders[name] = build; }
+
+        // Loads a scene at once (SceneManager.LoadScene waits for the next Step).
+        public static void LoadScene(string name)
+        {
+            if (!sceneBuilders.ContainsKey(name)) { SceneError(name); return; }
+            DoLoadScene(name);
+        }
+
+        public static void RegisterResource(string path, Object asset)
+        {
+            path = NormalizePath(path);
+            GameObject g = asset as GameObject ?? (asset as Component)?.m_GameObject;
+            if (g != null) MarkAsset(g);
+            resources.RemoveAll(r => string.Equals(r.Key, path, StringComparison.OrdinalIgnoreCase));
+            resources.Add(new KeyValuePair<string, Object>(path, asset));
+        }
+
+        // Every GameObject made inside build is a prefab asset: outside the world, never awoken or updated.
+        public static GameObject CreatePrefab(Func<GameObject> build)
+        {
+            creatingAssets++;
+            try { return build(); }
+            finally { creatingAssets--; }
+        }
+
+        public static void SetMouse(Vector2 position, bool leftButton) { Input.nextMouse = position; Input.nextButtons[0] = leftButton; }
+        public static void SetMouseButton(int button, bool held) { Input.nextButtons[button] = held; }
+        public static void PressKey(KeyCode key)
+        {
+            Input.nextKeys.Add(key);
+            char c = Input.CharOf(key);
+            if (c != '\0') Input.nextString.Append(c);
+        }
+        public static void PressKey(char c)
+        {
+            KeyCode k = Input.KeyOf(c);
+            if (k != KeyCode.None) Input.nextKeys.Add(k);
+            Input.nextString.Append(c);
+        }
+        public static void SetTouches(params Touch[] touches) { Input.nextTouches = touches ?? new Touch[0]; }
+
+        // Runs one frame of deltaSeconds (unscaled).
+        public static void Step(float deltaSeconds)
+        {
+            inStep = true;
+            try
+            {
+                phase = Phase.Load;
+                Time.frameCount++;
+                Time.unscaledDeltaTime = deltaSeconds;
+                Time.deltaTime = deltaSeconds * Time.timeScale;
+                Time.unscaledTimeD += deltaSeconds;
+                Time.timeD += Time.deltaTime;
+                ProcessSceneLoads();
+                Input.BeginFrame();
+                FlushAwake();
+
+                phase = Phase.Update;
+                foreach (MonoBehaviour mb in Behaviours())
+                {
+                    if (!mb.started && mb.awoken && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy)
+                    {
+                        mb.started = true;
+                        object r = Call(mb, "Start");
+                        if (r is IEnumerator e) StartCoroutine(mb, e);
+                    }
+                }
+                foreach (MonoBehaviour mb in Behaviours())
+                {
+                    if (mb.started && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy) Call(mb, "Update");
+                }
+                phase = Phase.Coroutines;
+                RunCoroutines(false);
+                RunClipEvents();
+                phase = Phase.LateUpdate;
+                foreach (MonoBehaviour mb in Behaviours())
+                {
+                    if (mb.started && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy) Call(mb, "LateUpdate");
+                }
+                phase = Phase.EndOfFrame;
+                RunCoroutines(true);
+                ProcessDestroyQueue();
+                Input.EndFrame();
+                coroutines.RemoveAll(c => c.done);
+                Compact();
+            }
+            finally
+            {
+                inStep = false;
+                phase = Phase.None;
+            }
+        }
+
+        // Drops every object, registration and piece of state the stand-in keeps.
+        public static void Reset()
+        {
+            foreach (GameObject g in live)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
+            live.Clear();
+            coroutines.Clear();
+            destroyQueue.Clear();
+            pendingAwake.Clear();
+            clipQueue.Clear();
+            deferDepth = 0;
+            creatingAssets = 0;
+            resources.Clear();
+            sceneBuilders.Clear();
+            SceneNames.Clear();
+            pendingScene = null;
+            asyncOps.Clear();
+            activeScene = new Scene("", -1);
+            Exceptions.Clear();
+            OpenedUrls.Clear();
+            QuitRequested = false;
+            persistentDataPath = null;
+            Time.Reset();
+            Input.Reset();
+            Random.InitState(0);
+            Application.backgroundLoadingPriority = ThreadPriority.Normal;
+            Facebook.Unity.FB.isInitialized = false;
+        }
+
+        // ---------------- internals ----------------
+
+        enum Phase { None, Load, Update, Coroutines, LateUpdate, EndOfFrame }
+
+        static readonly List<GameObject> live = new List<GameObject>();
+        static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<ClipCall> clipQueue = new List<ClipCall>();
+        static readonly List<KeyValuePair<string, Object>> resources = new List<KeyValuePair<string, Object>>();
+        static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
+        static readonly List<AsyncOperation> asyncOps = new List<AsyncOperation>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+        static string pendingScene;
+        static string persistentDataPath;
+        internal static Scene activeScene = new Scene("", -1);
+        static int deferDepth;
+        static int creatingAssets;
+        static bool inStep;
+        static Phase phase;
+
+        sealed class ClipCall
+        {
+            public Animator animator;
+            public double time;
+            public string method;
+            public object arg;
+        }
+
+        static string DefaultDataPath()
+        {
+            string p = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin-data");
+            System.IO.Directory.CreateDirectory(p);
+            return p;
+        }
+
+        internal static void Register(GameObject g)
+        {
+            if (creatingAssets > 0) g.isAsset = true;
+            live.Add(g);
+        }
+
+        internal static IEnumerable<GameObject> LiveObjects()
+        {
+            foreach (GameObject g in live.ToArray())
+            {
+                if (!g.destroyed && !g.isAsset) yield return g;
+            }
+        }
+
+        internal static IEnumerable<Object> FindLiveObjects(Type type)
+        {
+            foreach (GameObject g in LiveObjects())
+            {
+                if (!g.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(g)) yield return g;
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.m_Enabled)) yield return c;
+                }
+            }
+        }
+
+        static List<MonoBehaviour> Behaviours()
+        {
+            var list = new List<MonoBehaviour>();
+            foreach (GameObject g in live)
+            {
+                if (g.destroyed || g.isAsset) continue;
+                foreach (Component c in g.components)
+                {
+                    if (c is MonoBehaviour mb && !c.destroyed) list.Add(mb);
+                }
+            }
+            return list;
+        }
+
+        static bool Alive(Component c) { return !Object.IsNull(c); }
+
+        static void Compact() { live.RemoveAll(g => g.destroyed); }
+
+        internal static void MarkAsset(GameObject g)
+        {
+            foreach (GameObject n in Subtree(g)) n.isAsset = true;
+        }
+
+        internal static List<GameObject> Subtree(GameObject g)
+        {
+            var list = new List<GameObject>();
+            void Walk(Transform t)
+            {
+                list.Add(t.m_GameObject);
+                foreach (Transform c in t.children) Walk(c);
+            }
+            Walk(g.m_Transform);
+            return list;
+        }
+
+        internal static List<GameObject> ActiveSubtree(GameObject g)
+        {
+            return Subtree(g).FindAll(n => n.activeInHierarchy);
+        }
+
+        internal static void ApplyActivation(GameObject g, List<GameObject> before)
+        {
+            var was = new HashSet<GameObject>(before);
+            foreach (GameObject n in Subtree(g))
+            {
+                bool now = n.activeInHierarchy;
+                if (was.Contains(n) && !now)
+                {
+                    foreach (Component c in n.components.ToArray())
+                    {
+                        if (!(c is MonoBehaviour mb) || c.destroyed) continue;
+                        StopCoroutines(mb, co => true);
+                        if (mb.onEnableCalled)
+                        {
+                            mb.onEnableCalled = false;
+                            Call(mb, "OnDisable");
+                        }
+                    }
+                }
+                else if (!was.Contains(n) && now)
+                {
+                    foreach (Component c in n.components.ToArray())
+                    {
+                        if (c is MonoBehaviour mb && !c.destroyed) WakeOrDefer(mb);
+                    }
+                }
+            }
+        }
+
+        static void WakeOrDefer(MonoBehaviour mb)
+        {
+            if (deferDepth > 0) pendingAwake.Add(mb);
+            else Wake(mb);
+        }
+
+        static void Wake(MonoBehaviour mb)
+        {
+            if (!Alive(mb) || !mb.m_GameObject.activeInHierarchy) return;
+            if (!mb.awoken)
+            {
+                mb.awoken = true;
+                Call(mb, "Awake");
+            }
+            if (mb.m_Enabled && !mb.onEnableCalled && Alive(mb) && mb.m_GameObject.activeInHierarchy)
+            {
+                mb.onEnableCalled = true;
+                Call(mb, "OnEnable");
+            }
+        }
+
+        static void FlushAwake()
+        {
+            if (deferDepth > 0) return;
+            while (pendingAwake.Count > 0)
+            {
+                MonoBehaviour[] list = pendingAwake.ToArray();
+                pendingAwake.Clear();
+                foreach (MonoBehaviour mb in list) Wake(mb);
+            }
+        }
+
+        internal static void EnabledChanged(MonoBehaviour mb)
+        {
+            if (!mb.awoken || !Alive(mb) || !mb.m_GameObject.activeInHierarchy) return;
+            if (mb.m_Enabled && !mb.onEnableCalled)
+            {
+                mb.onEnableCalled = true;
+                Call(mb, "OnEnable");
+            }
+            else if (!mb.m_Enabled && mb.onEnableCalled)
+            {
+                mb.onEnableCalled = false;
+                Call(mb, "OnDisable");
+            }
+        }
+
+        internal static Component AddComponent(GameObject g, Type type, bool wake)
+        {
+            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                Debug.LogError("AddComponent: '" + type + "' is not a component type.");
+                return null;
+            }
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type == typeof(RectTransform) && !(g.m_Transform is RectTransform)) return ToRectTransform(g);
+                return type.IsInstanceOfType(g.m_Transform) ? g.m_Transform : null;
+            }
+            Component c = Create(type);
+            c.m_GameObject = g;
+            Serialization.ApplyDefaults(c, 0);
+            g.components.Add(c);
+            if (wake && c is MonoBehaviour mb) WakeOrDefer(mb);
+            return c;
+        }
+
+        static Component Create(Type type)
+        {
+            try { return (Component)Activator.CreateInstance(type, true); }
+            catch (TargetInvocationException e) { throw e.InnerException ?? e; }
+        }
+
+        static RectTransform ToRectTransform(GameObject g)
+        {
+            Transform old = g.m_Transform;
+            var rt = new RectTransform();
+            rt.m_GameObject = g;
+            rt.m_LocalPosition = old.m_LocalPosition;
+            rt.m_LocalRotation = old.m_LocalRotation;
+            rt.m_LocalScale = old.m_LocalScale;
+            rt.m_Parent = old.m_Parent;
+            if (old.m_Parent != null) old.m_Parent.children[old.m_Parent.children.IndexOf(old)] = rt;
+            foreach (Transform c in old.children)
+            {
+                c.m_Parent = rt;
+                rt.children.Add(c);
+            }
+            old.children.Clear();
+            old.destroyed = true;
+            g.components[0] = rt;
+            g.m_Transform = rt;
+            return rt;
+        }
+
+        internal static void CollectInChildren(GameObject g, Type type, bool includeInactive, bool firstOnly, List<Component> result)
+        {
+            if (!includeInactive && !g.ActiveChain()) return;
+            foreach (Component c in g.components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    result.Add(c);
+                    if (firstOnly) return;
+                }
+            }
+            foreach (Transform t in g.m_Transform.children.ToArray())
+            {
+                CollectInChildren(t.m_GameObject, type, includeInactive, firstOnly, result);
+                if (firstOnly && result.Count > 0) return;
+            }
+        }
+
+        // ---- messages ----
+
+        // The first method of that name declared while walking up from the runtime type (argCount -1: one
+        // parameter preferred, else none).
+        internal static MethodInfo FindMethod(Type type, string name, int argCount)
+        {
+            var key = (type, name, argCount);
+            if (methodCache.TryGetValue(key, out MethodInfo cached)) return cached;
+            MethodInfo found = null;
+            for (Type t = type; t != null && found == null; t = t.BaseType)
+            {
+                MethodInfo none = null, one = null;
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    int n = m.GetParameters().Length;
+                    if (n == 0 && none == null) none = m;
+                    if (n == 1 && one == null) one = m;
+                }
+                found = argCount == 0 ? none : argCount == 1 ? one : one ?? none;
+            }
+            methodCache[key] = found;
+            return found;
+        }
+
+        internal static object Call(MonoBehaviour mb, string name)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), name, 0);
+            return m == null ? null : Invoke(m, mb, null);
+        }
+
+        static object Invoke(MethodInfo m, object target, object[] args)
+        {
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
+            catch (ArgumentException e) { LogException(e); }
+            return null;
+        }
+
+        internal static void LogException(Exception e)
+        {
+            Exceptions.Add(e);
+            Console.WriteLine(e.ToString());
+        }
+
+        internal static void SendMessage(GameObject g, string methodName, object value, bool hasValue)
+        {
+            if (Object.IsNull(g)) return;
+            int receivers = 0;
+            foreach (Component c in g.components.ToArray())
+            {
+                if (!(c is MonoBehaviour mb) || c.destroyed) continue;
+                MethodInfo m = FindMethod(mb.GetType(), methodName, -1);
+                if (m == null) continue;
+                receivers++;
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = null;
+                if (ps.Length == 1)
+                {
+                    object v = value;
+                    Type pt = ps[0].ParameterType;
+                    if (v != null && !pt.IsInstanceOfType(v) && v is IConvertible)
+                    {
+                        try { v = Convert.ChangeType(v, pt); } catch (Exception) { }
+                    }
+                    if (v == null && pt.IsValueType) v = Activator.CreateInstance(pt);
+                    args = new[] { v };
+                }
+                Invoke(m, mb, args);
+            }
+            if (receivers == 0) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        // ---- coroutines ----
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null) { Debug.LogError("Coroutine continue failure: the routine is null."); return null; }
+            if (!Alive(owner) || !owner.m_GameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine { owner = owner, root = routine };
+            co.stack.Push(routine);
+            coroutines.Add(co);
+            Run(co);
+            return co;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        {
+            foreach (Coroutine c in coroutines)
+            {
+                if (c.owner == (object)owner && !c.done && match(c)) c.done = true;
+            }
+        }
+
+        static void Run(Coroutine co)
+        {
+            while (!co.done)
+            {
+                if (co.stack.Count == 0) { co.done = true; return; }
+                IEnumerator top = co.stack.Peek();
+                bool moved;
+                try { moved = top.MoveNext(); }
+                catch (Exception e) { LogException(e); co.done = true; return; }
+                if (co.done) return;
+                if (!moved) { co.stack.Pop(); continue; }
+                object y = top.Current;
+                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
+                co.waitFrame = Time.frameCount + 1;
+                co.waitTime = double.NegativeInfinity;
+                co.endOfFrame = false;
+                co.waitFor = null;
+                co.waitOp = null;
+                if (y is WaitForSeconds w) co.waitTime = Time.timeD + w.seconds;
+                else if (y is WaitForEndOfFrame)
+                {
+                    co.endOfFrame = true;
+                    co.waitFrame = inStep && phase < Phase.EndOfFrame ? Time.frameCount : Time.frameCount + 1;
+                }
+                else if (y is Coroutine other) co.waitFor = other;
+                else if (y is AsyncOperation op) co.waitOp = op;
+                return;
+            }
+        }
+
+        static void RunCoroutines(bool endOfFrame)
+        {
+            int n = coroutines.Count;
+            for (int i = 0; i < n; i++)
+            {
+                Coroutine co = coroutines[i];
+                if (co.done) continue;
+                if (!Alive(co.owner) || !co.owner.m_GameObject.activeInHierarchy) { co.done = true; continue; }
+                bool ready;
+                if (endOfFrame) ready = co.endOfFrame && Time.frameCount >= co.waitFrame;
+                else if (co.endOfFrame) ready = false;
+                else if (co.waitFor != null) ready = co.waitFor.done;
+                else if (co.waitOp != null) ready = co.waitOp.isDone;
+                else ready = Time.frameCount >= co.waitFrame && Time.timeD + 1e-6 >= co.waitTime;
+                if (ready) Run(co);
+            }
+        }
+
+        // ---- animator clip events ----
+
+        internal static void QueueClipEvent(Animator animator, float delay, string method, object arg)
+        {
+            clipQueue.Add(new ClipCall { animator = animator, time = Time.timeD + delay, method = method, arg = arg });
+        }
+
+        static void RunClipEvents()
+        {
+            for (int guard = 0; guard < 100; guard++)
+            {
+                ClipCall due = clipQueue.Find(c => Time.timeD + 1e-6 >= c.time);
+                if (due == null) return;
+                clipQueue.Remove(due);
+                if (!Object.IsNull(due.animator)) SendMessage(due.animator.m_GameObject, due.method, due.arg, due.arg != null);
+            }
+        }
+
+        // ---- destroy ----
+
+        internal static void QueueDestroy(Object obj, float delay)
+        {
+            if ((obj as GameObject ?? (obj as Component)?.m_GameObject)?.isAsset == true)
+            {
+                Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+                return;
+            }
+            destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + delay));
+        }
+
+        static void ProcessDestroyQueue()
+        {
+            for (int guard = 0; guard < 1000; guard++)
+            {
+                int i = destroyQueue.FindIndex(e => Time.timeD + 1e-6 >= e.Value);
+                if (i < 0) return;
+                Object o = destroyQueue[i].Key;
+                destroyQueue.RemoveAt(i);
+                DestroyNow(o);
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (Object.IsNull(obj)) return;
+            if (obj is GameObject g)
+            {
+                List<GameObject> nodes = Subtree(g);
+                foreach (GameObject n in nodes)
+                {
+                    foreach (Component c in n.components.ToArray())
+                    {
+                        if (c is MonoBehaviour mb && mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
+                    }
+                }
+                foreach (GameObject n in nodes)
+                {
+                    foreach (Component c in n.components.ToArray())
+                    {
+                        if (c is MonoBehaviour mb && mb.awoken && !c.destroyed) Call(mb, "OnDestroy");
+                    }
+                }
+                g.m_Transform.m_Parent?.children.Remove(g.m_Transform);
+                g.m_Transform.m_Parent = null;
+                foreach (GameObject n in nodes)
+                {
+                    n.destroyed = true;
+                    foreach (Component c in n.components)
+                    {
+                        c.destroyed = true;
+                        if (c is MonoBehaviour mb) StopCoroutines(mb, co => true);
+                    }
+                }
+            }
+            else if (obj is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            }
+            else if (obj is Component comp)
+            {
+                if (comp is MonoBehaviour mb)
+                {
+                    if (mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
+                    if (mb.awoken) Call(mb, "OnDestroy");
+                    StopCoroutines(mb, co => true);
+                }
+                comp.destroyed = true;
+                comp.m_GameObject?.components.Remove(comp);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
+        }
+
+        internal static void KeepOnLoad(Object target)
+        {
+            GameObject g = target as GameObject ?? (target as Component)?.m_GameObject;
+            if (g == null) return;
+            g.m_Transform.root.m_GameObject.keepOnLoad = true;
+        }
+
+        // ---- Instantiate ----
+
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        {
+            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
+            if (src == null)
+            {
+                Object copy = original.ShallowCopy();
+                copy.name = original.name + "(Clone)";
+                if (copy is Material mat) mat.CopyFrom((Material)original);
+                return copy;
+            }
+            deferDepth++;
+            GameObject root;
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            var pairs = new List<KeyValuePair<Component, Component>>();
+            try
+            {
+                root = CloneNode(src, null, map, pairs);
+                root.name = src.name + "(Clone)";
+                foreach (var p in pairs)
+                {
+                    Serialization.ApplyDefaults(p.Value, 0);
+                    Serialization.CopyFields(p.Key, p.Value, map);
+                }
+                if (position.HasValue)
+                {
+                    if (parent != null) root.m_Transform.SetParent(parent, false);
+                    root.m_Transform.position = position.Value;
+                    root.m_Transform.rotation = rotation ?? Quaternion.identity;
+                }
+                else if (parent != null)
+                {
+                    root.m_Transform.SetParent(parent, worldPositionStays);
+                }
+                foreach (var p in pairs)
+                {
+                    if (p.Value is MonoBehaviour mb) pendingAwake.Add(mb);
+                }
+            }
+            finally
+            {
+                deferDepth--;
+            }
+            FlushAwake();
+            return original is GameObject ? root : (Object)map[original];
+        }
+
+        static GameObject CloneNode(GameObject src, GameObject parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            var g = new GameObject(src.name, src.m_Transform is RectTransform ? new[] { typeof(RectTransform) } : null);
+            g.tag = src.tag;
+            g.layer = src.layer;
+            g.m_Active = src.m_Active;
+            Transform st = src.m_Transform, t = g.m_Transform;
+            t.m_LocalPosition = st.m_LocalPosition;
+            t.m_LocalRotation = st.m_LocalRotation;
+            t.m_LocalScale = st.m_LocalScale;
+            map[src] = g;
+            map[st] = t;
+            pairs.Add(new KeyValuePair<Component, Component>(st, t));
+            if (parent != null)
+            {
+                t.m_Parent = parent.m_Transform;
+                parent.m_Transform.children.Add(t);
+            }
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                Component n = Create(c.GetType());
+                n.m_GameObject = g;
+                if (c is Behaviour b) ((Behaviour)n).m_Enabled = b.m_Enabled;
+                g.components.Add(n);
+                map[c] = n;
+                pairs.Add(new KeyValuePair<Component, Component>(c, n));
+            }
+            foreach (Transform child in st.children) CloneNode(child.m_GameObject, g, map, pairs);
+            return g;
+        }
+
+        // ---- scenes ----
+
+        static void SceneError(string name)
+        {
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+        }
+
+        internal static string SceneNameOf(int index)
+        {
+            if (index >= 0 && index < SceneNames.Count) return SceneNames[index];
+            Debug.LogError("Scene with build index " + index + " couldn't be loaded: it is not in the build settings.");
+            return null;
+        }
+
+        internal static void RequestLoad(string name)
+        {
+            if (name == null) return;
+            if (!sceneBuilders.ContainsKey(name)) { SceneError(name); return; }
+            pendingScene = name;
+        }
+
+        internal static AsyncOperation RequestLoadAsync(string name)
+        {
+            if (name == null) return null;
+            if (!sceneBuilders.ContainsKey(name)) { SceneError(name); return null; }
+            var op = new AsyncOperation { sceneName = name };
+            asyncOps.Add(op);
+            return op;
+        }
+
+        static void ProcessSceneLoads()
+        {
+            if (pendingScene != null)
+            {
+                string n = pendingScene;
+                pendingScene = null;
+                DoLoadScene(n);
+            }
+            foreach (AsyncOperation op in asyncOps.ToArray())
+            {
+                if (op.progress >= 0.9f && op.allowSceneActivation)
+                {
+                    asyncOps.Remove(op);
+                    DoLoadScene(op.sceneName);
+                    op.progress = 1f;
+                    op.isDone = true;
+                }
+                else if (op.progress < 0.9f)
+                {
+                    op.progress = Math.Min(0.9f, op.progress + 0.45f);
+                }
+            }
+        }
+
+        static void DoLoadScene(string name)
+        {
+            foreach (GameObject g in LiveObjects())
+            {
+                if (g.m_Transform.m_Parent == null && !g.keepOnLoad) DestroyNow(g);
+            }
+            Compact();
+            activeScene = new Scene(name, SceneNames.IndexOf(name));
+            deferDepth++;
+            try { sceneBuilders[name](); }
+            catch (Exception e) { LogException(e); }
+            finally { deferDepth--; }
+            FlushAwake();
+        }
+
+        // ---- resources ----
+
+        static string NormalizePath(string path)
+        {
+            return (path ?? "").Replace('\\', '/').Trim('/');
+        }
+
+        internal static Object LoadResource(string path, Type type)
+        {
+            path = NormalizePath(path);
+            foreach (var r in resources)
+            {
+                if (string.Equals(r.Key, path, StringComparison.OrdinalIgnoreCase))
+                {
+                    Object o = AsType(r.Value, type);
+                    if (o != null) return o;
+                }
+            }
+            return null;
+        }
+
+        internal static List<Object> LoadAllResources(string folder, Type type)
+        {
+            folder = NormalizePath(folder);
+            var list = new List<Object>();
+            foreach (var r in resources)
+            {
+                int slash = r.Key.LastIndexOf('/');
+                string dir = slash < 0 ? "" : r.Key.Substring(0, slash);
+                if (!string.Equals(dir, folder, StringComparison.OrdinalIgnoreCase)) continue;
+                Object o = AsType(r.Value, type);
+                if (o != null) list.Add(o);
+            }
+            return list;
+        }
+
+        static Object AsType(Object asset, Type type)
+        {
+            if (type == null || type.IsInstanceOfType(asset)) return asset;
+            if (asset is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
+            return null;
+        }
+    }
+
+#pragma warning disable SYSLIB0050 // the Serializable and NotSerialized flags are read, as Unity's serializer does
+    // Serialization defaults and Instantiate's field copy.
+    static class Serialization
+    {
+        static readonly HashSet<Type> engineBases = new HashSet<Type>
+        {
+            typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(GameObject),
+        };
+
+        const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static IEnumerable<FieldInfo> AllFields(Type type, bool stopAtEngine)
+        {
+            for (Type t = type; t != null && t != typeof(object) && !(stopAtEngine && engineBases.Contains(t)); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Fields)) yield return f;
+            }
+        }
+
+        internal static bool IsSerializableClass(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition
+                && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly;
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0
+                && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+        }
+
+        // Serialized fields of string, List<>, array or [Serializable] class type start non-null, recursively.
+        internal static void ApplyDefaults(object o, int depth)
+        {
+            if (depth > 7) return;
+            foreach (FieldInfo f in AllFields(o.GetType(), true))
+            {
+                if (!IsSerialized(f)) continue;
+                object v = f.GetValue(o);
+                Type t = f.FieldType;
+                if (v != null)
+                {
+                    if (IsSerializableClass(v.GetType())) ApplyDefaults(v, depth + 1);
+                    continue;
+                }
+                if (t == typeof(string)) v = "";
+                else if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                else if (IsSerializableClass(t))
+                {
+                    v = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                        ? Activator.CreateInstance(t, true)
+                        : RuntimeHelpers.GetUninitializedObject(t);
+                    ApplyDefaults(v, depth + 1);
+                }
+                if (v != null) f.SetValue(o, v);
+            }
+        }
+
+        // Copies every instance field (delegates excepted) with references into the copied hierarchy remapped.
+        internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in AllFields(src.GetType(), true))
+            {
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                f.SetValue(dst, Remap(f.GetValue(src), map));
+            }
+        }
+
+        static object Remap(object v, Dictionary<object, object> map)
+        {
+            if (v == null) return null;
+            if (v is Object o) return map.TryGetValue(o, out object mo) ? mo : o;
+            Type t = v.GetType();
+            if (t.IsValueType || v is string || v is Delegate || v is Type) return v;
+            if (map.TryGetValue(v, out object done)) return done;
+            if (v is Array a)
+            {
+                if (a.Rank != 1) return a.Clone();
+                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                map[v] = na;
+                for (int i = 0; i < a.Length; i++) na.SetValue(Remap(a.GetValue(i), map), i);
+                return na;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t);
+                map[v] = nl;
+                foreach (object item in (IList)v) nl.Add(Remap(item, map));
+                return nl;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                var nd = (IDictionary)Activator.CreateInstance(t);
+                map[v] = nd;
+                foreach (DictionaryEntry e in (IDictionary)v) nd[Remap(e.Key, map)] = Remap(e.Value, map);
+                return nd;
+            }
+            if (IsSerializableClass(t))
+            {
+                object n = RuntimeHelpers.GetUninitializedObject(t);
+                map[v] = n;
+                foreach (FieldInfo f in AllFields(t, false)) f.SetValue(n, Remap(f.GetValue(v), map));
+                return n;
+            }
+            return v;
+        }
+    }
+}

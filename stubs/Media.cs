@@ -1,0 +1,106 @@
+// Stand-in for the Unity engine: sound (AudioSource, AudioClip) and rendering data (Renderer, MeshRenderer,
+// MeshFilter, Mesh, Material, Shader). Nothing is played or drawn; the values are kept.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object { }
+
+    // isPlaying is true from Play until Stop or Pause (clips have no running time here).
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    // Colors are kept by property name; color is "_Color".
+    public class Material : Object
+    {
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal Renderer owner;
+
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { CopyFrom(source); name = source.name; }
+
+        public Shader shader { get; set; }
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public void SetColor(string name, Color value) { colors[name] = value; }
+        public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : default(Color); }
+
+        internal void CopyFrom(Material source)
+        {
+            shader = source.shader;
+            colors = new Dictionary<string, Color>(source.colors);
+            owner = null;
+        }
+    }
+
+    // material gives the renderer its own copy of the shared material the first time it is read.
+    public class Renderer : Component
+    {
+        Material m_Material;
+
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
+        public Material material
+        {
+            get
+            {
+                if (m_Material != null && m_Material.owner != this)
+                {
+                    m_Material = new Material(m_Material) { name = m_Material.name + " (Instance)" };
+                    m_Material.owner = this;
+                }
+                return m_Material;
+            }
+            set { m_Material = value; }
+        }
+        public Material[] materials
+        {
+            get { return m_Material != null ? new[] { material } : new Material[0]; }
+            set { m_Material = value != null && value.Length > 0 ? value[0] : null; }
+        }
+    }
+
+    public sealed class MeshRenderer : Renderer { }
+
+    public sealed class Mesh : Object
+    {
+        internal MeshFilter owner;
+        public Bounds bounds { get; set; }
+    }
+
+    // mesh gives the filter its own copy of the shared mesh the first time it is read.
+    public sealed class MeshFilter : Component
+    {
+        Mesh m_Mesh;
+
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
+        public Mesh mesh
+        {
+            get
+            {
+                if (m_Mesh != null && m_Mesh.owner != this)
+                {
+                    m_Mesh = new Mesh { name = m_Mesh.name + " Instance", bounds = m_Mesh.bounds, owner = this };
+                }
+                return m_Mesh;
+            }
+            set { m_Mesh = value; }
+        }
+    }
+}
