@@ -713,7 +713,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             Vector3 startLerp = gameModel.instance.player.transform.position;
             Vector3 endLerp = (Vector3)gameModel.instance.playerLastPosition;//角色懸空一個方塊
             endLerp.y--;
-            dropDownRightChessLerp.startLerp(startLerp, endLerp, developerSetting.instance.playerMovementSetting.chessDropDownCurve , developerSetting.instance.playerMovementSetting.chessDropDownTime , null,resetStatusToNormal);
+            dropDownRightChessLerp.startLerp(startLerp, endLerp, developerSetting.instance.playerMovementSetting.chessDropDownCurve , developerSetting.instance.playerMovementSetting.chessDropDownTime , null,ONPlayerChessLanded);
             registerUpdateDg(dropDownRightChessLerpUpdate);
             audioEffectScript.instance.chessDown_middle();
         }
@@ -761,6 +761,15 @@ public class gameController : SingletonMonoBehavior<gameController> {
             }
             startResetPlayerModelToOrlPosBox();
         }
+    }
+
+    /// <summary>
+    /// 角色落在放下的格子上: the piece stands on that cell and its move runs
+    /// </summary>
+    public void ONPlayerChessLanded()
+    {
+        ONCharacterChangePos();
+        ONPlayerDecideToMove();
     }
 
     public void startResetPlayerModelToOrlPosBox()
