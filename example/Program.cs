@@ -27,9 +27,10 @@ public static class Program
     }
 
     /// <summary>A new world: assets, levels and scenes registered, Start_animation loaded and its first frame run.</summary>
-    public static void Boot(string levelFolder)
+    public static void Boot(string levelFolder, string dataPath = null)
     {
         Engine.Reset();
+        if (dataPath != null) Engine.PersistentDataPath = dataPath;
         Assets.Register();
         Levels.Register(levelFolder);
         Scenes.Register();

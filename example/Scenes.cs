@@ -125,7 +125,8 @@ public static class Scenes
         walker.lerpTime = 1;
         Assets.FillReferences(select);
         select.inGameButtonOn.AddComponent<Button>();
-        int levels = Resources.LoadAll<GameObject>("Prefabs/levels/").Length;
+        GameObject[] levelPrefabs = Resources.LoadAll<GameObject>("Prefabs/levels/");
+        int levels = levelPrefabs.Length;
         select.levelButtonForCharactorMovement = new GameObject[levels + 1];
         for (int i = 0; i <= levels; i++)
         {
@@ -133,7 +134,8 @@ public static class Scenes
             ((RectTransform)button.transform).anchoredPosition = new Vector2(300 * i, 0);
             select.levelButtonForCharactorMovement[i] = button;
             achievementStarStar stars = new achievementStarStar { starListPerLevel = new List<Animator>() };
-            for (int s = 0; s < 3; s++) stars.starListPerLevel.Add(Assets.Node("star " + s, button.transform).AddComponent<Animator>());
+            int count = i < levels ? levelPrefabs[i].GetComponent<mapEditorData>().levelAchievementInit.achievements.Count : 0;
+            for (int s = 0; s < count; s++) stars.starListPerLevel.Add(Assets.Node("star " + s, button.transform).AddComponent<Animator>());
             select.achievementStarStar.Add(stars);
         }
         select.lockleft = new Vector2(0, 0);

@@ -1,0 +1,40 @@
+// Joins the tests to the game as the example program does: a new world from its builders, its levels and its
+// commands, with the save in a fresh folder.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Harness
+{
+    /// <summary>Starts the example program's world at Start_animation with an empty save.</summary>
+    public static void Boot()
+    {
+        // saveLoadManager keeps the save's path from its first use, so one folder serves the whole run.
+        string data = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
+        Directory.CreateDirectory(data);
+        File.Delete(Path.Combine(data, "playerData.txt"));
+        Program.Boot(Levels.Folder, data);
+    }
+
+    /// <summary>Runs commands, one a line, as the example program does; returns the last state line.</summary>
+    public static string Run(string commands)
+    {
+        string state = null;
+        foreach (string line in commands.Split('\n'))
+            if (line.Trim().Length > 0) state = Program.Run(line);
+        return state;
+    }
+
+    /// <summary>From the start screen through the loading screen and level select into level n, until the player's round.</summary>
+    public static void EnterLevel(int level)
+    {
+        Boot();
+        Run("wait 0.5\nclick StartScript.ToMenu\nwait 3");
+        playerSetting.instance.playerSaveGameData.maxLevel = level;
+        Run("click temporaryLevelSelectScript.temporaryLevel " + level + "\nwait 1.5\nclick temporaryLevelSelectScript.pressCharactorToLevel");
+        for (int i = 0; i < 600 && !(gameModel.instance && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound); i++) Program.Wait(Program.FrameTime);
+        Assert.Equal(gameModel.GameStatus.playerRound, gameModel.instance.gameStatus);
+    }
+}
