@@ -23,7 +23,11 @@ public static class Levels
     public static void Register(string folder)
     {
         foreach (string file in Directory.GetFiles(folder, "*.txt").OrderBy(f => f, StringComparer.Ordinal))
-            Engine.RegisterResource("Prefabs/levels/" + Path.GetFileNameWithoutExtension(file), Build(File.ReadAllLines(file)));
+        {
+            GameObject level = Build(File.ReadAllLines(file));
+            level.name = Path.GetFileNameWithoutExtension(file);
+            Engine.RegisterResource("Prefabs/levels/" + level.name, level);
+        }
     }
 
     /// <summary>Runs genTheMap in an editor set-up of its own, then applies the file's other lines to the new map.</summary>

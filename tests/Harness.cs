@@ -27,10 +27,17 @@ public static class Harness
         return state;
     }
 
-    /// <summary>From the start screen through the loading screen and level select into level n, until the player's round.</summary>
-    public static void EnterLevel(int level)
+    /// <summary>The level's index in mapDataBase: the example's level files in name order.</summary>
+    public static int LevelIndex(string name)
+    {
+        return System.Array.IndexOf(System.Array.ConvertAll(Resources.LoadAll<GameObject>("Prefabs/levels/"), l => l.name), name);
+    }
+
+    /// <summary>From the start screen through the loading screen and level select into the named level, until the player's round.</summary>
+    public static void EnterLevel(string name)
     {
         Boot();
+        int level = LevelIndex(name);
         Run("wait 0.5\nclick StartScript.ToMenu\nwait 3");
         playerSetting.instance.playerSaveGameData.maxLevel = level;
         Run("click temporaryLevelSelectScript.temporaryLevel " + level + "\nwait 1.5\nclick temporaryLevelSelectScript.pressCharactorToLevel");
