@@ -900,12 +900,14 @@ namespace UnityEngine
             }
         }
 
-        // Copies every instance field (delegates excepted) with references into the copied hierarchy remapped.
+        // Copies an engine component's state, and a script's serialized fields as the engine does, with references
+        // into the copied hierarchy remapped; a script's other fields keep the values it was constructed with.
         internal static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
+            bool script = src.GetType().Assembly != typeof(Component).Assembly;
             foreach (FieldInfo f in AllFields(src.GetType(), true))
             {
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                if ((script && !IsSerialized(f)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                 f.SetValue(dst, Remap(f.GetValue(src), map));
             }
         }
