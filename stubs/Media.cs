@@ -6,9 +6,11 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object { }
 
-    // isPlaying is true from Play until Stop or Pause (clips have no running time here).
+    // isPlaying is true from Play until Stop or Pause (clips have no running time here). Host only: lastOneShot is the
+    // last clip given to PlayOneShot.
     public sealed class AudioSource : Behaviour
     {
+        public AudioClip lastOneShot { get; private set; }
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool mute { get; set; }
@@ -18,8 +20,8 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
     }
 
     public sealed class Shader : Object

@@ -8,9 +8,12 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour { }
 
+    // alpha is kept within [0, 1].
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
+        float m_Alpha = 1f;
+
+        public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
     }
