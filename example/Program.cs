@@ -65,6 +65,10 @@ public static class Program
                 Engine.SetMouse(CellOnScreen(Int(1), Int(2), Int(3)), w[0] != "release");
                 Wait(FrameTime);
                 break;
+            case "pointer":
+                Engine.SetMouse(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), w[3] != "up");
+                Wait(FrameTime);
+                break;
             case "turn":
                 Turn(Int(1), float.Parse(w[2], CultureInfo.InvariantCulture));
                 break;
@@ -107,7 +111,8 @@ public static class Program
         Wait(FrameTime);
     }
 
-    /// <summary>A button press: calls the public method of the live component, as a button's OnClick does.</summary>
+    /// <summary>A button press: calls the public method of the live component, as a button's OnClick does; an argument
+    /// of a type the command cannot give (such as PointerEventData) is passed as null.</summary>
     public static void Click(string target, string[] args)
     {
         string typeName = target.Substring(0, target.LastIndexOf('.'));
@@ -115,7 +120,8 @@ public static class Program
         Type type = typeof(gameController).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
         UnityEngine.Object component = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + typeName);
         MethodInfo method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
-        object[] values = method.GetParameters().Select((p, i) => Assets.Parse(args[i], p.ParameterType)).ToArray();
+        object Value(ParameterInfo p, int i) { object v = Assets.Parse(args[i], p.ParameterType); return p.ParameterType.IsInstanceOfType(v) ? v : null; }
+        object[] values = method.GetParameters().Select(Value).ToArray();
         method.Invoke(component, values);
     }
 
