@@ -56,6 +56,7 @@ public static class Scenes
             tipsTextController tips = Assets.Add<tipsTextController>(Assets.Node("tips", controller.details.transform, null, typeof(RectTransform)));
             Assets.FillReferences(tips);
             Assets.Set(tips, "firstTips", "Turn a ring to open a way.");
+            Assets.Set(tips, "tipsArray", new[] { new tipsText { tips = "Keys open the centre." }, new tipsText { tips = "Enemies on your height chase you.", levelShowUp = 1 } });
         }
     }
 
@@ -125,6 +126,7 @@ public static class Scenes
         walker.lerpTime = 1;
         Assets.FillReferences(select);
         select.inGameButtonOn.AddComponent<Button>();
+        select.soundOff.SetActive(false);
         GameObject[] levelPrefabs = Resources.LoadAll<GameObject>("Prefabs/levels/");
         int levels = levelPrefabs.Length;
         select.levelButtonForCharactorMovement = new GameObject[levels + 1];
@@ -132,6 +134,7 @@ public static class Scenes
         {
             GameObject button = Assets.Node("level " + i, select.mapGroup.transform, null, typeof(RectTransform), typeof(Button));
             ((RectTransform)button.transform).anchoredPosition = new Vector2(300 * i, 0);
+            button.GetComponent<Button>().interactable = false;
             select.levelButtonForCharactorMovement[i] = button;
             achievementStarStar stars = new achievementStarStar { starListPerLevel = new List<Animator>() };
             int count = i < levels ? levelPrefabs[i].GetComponent<mapEditorData>().levelAchievementInit.achievements.Count : 0;
@@ -192,10 +195,17 @@ public static class Scenes
         GameObject ui = Assets.Node("UI", canvas.transform, null, typeof(RectTransform));
         uiView uiView = Assets.Add<uiView>(ui);
         Assets.FillReferences(uiView);
+        uiView.SoundOff.SetActive(false);
         Assets.Add<uiModel>(ui);
         Assets.Add<uiSettingScript>(ui);
         Assets.Add<buttonAnimationScript>(ui);
-        Assets.FillReferences(Assets.Add<uiAchievementScript>(ui));
+        uiAchievementScript achievements = Assets.Add<uiAchievementScript>(ui);
+        Assets.FillReferences(achievements);
+        foreach (GameObject panel in new[] { achievements.lv1to2Achievenemt, achievements.lv3to9Achievement, achievements.starDestinationClearLv1,
+            achievements.starDestinationClearLv3, achievements.starInRoundClear })
+            panel.SetActive(false);
+        foreach (GameObject star in new[] { achievements.starDestinationClearLv1, achievements.starDestinationClearLv3, achievements.starInRoundClear })
+            star.AddComponent<Animator>();
         Assets.Add<animationEvent>(uiView.achievementButton.gameObject);
         for (int i = 0; i < 4; i++)
         {
