@@ -1511,7 +1511,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
                     }
                     break;
                 case AchievementName.roundNumber:
-                    if (rounds < rounds)
+                    if (levelAchievementInit.roundNumber < rounds)
                     {
                         item.isDone = false;
                     }
