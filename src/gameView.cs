@@ -684,12 +684,15 @@ public class gameView : SingletonMonoBehavior<gameView> {
         SingletonMonoBehavior<gameController>.instance.registerUpdateDg(circleRewind);
     }
     public void endRewindCirecle() {
-        // Snapping to _before sets the exact final pose; 370 is the same pose as 10. The
+        // Snapping to _before sets the exact final pose; 370 is the same pose as 10. The ring's
+        // angle data is refreshed from that pose (circleRewind refreshes it from the frame before,
+        // which a cancel in the first drag frame leaves at the pointer's angle). The
         // height-change boxes for selectedLoop - 1 are then refreshed, step markers are rebuilt
         // around the player, and alreadyCanelMove is cleared.
         SingletonMonoBehavior<gameModel>.instance.gameStatus = gameModel.GameStatus.playerRound;
         SingletonMonoBehavior<gameController>.instance.UnregisterUpdateDg(circleRewind);
         SingletonMonoBehavior<mapdata>.instance.allBlockList[_curSelected].roll.localRotation = Quaternion.Euler(0, _before, 0);
+        SingletonMonoBehavior<circleSlide>.instance.updateRollRotateAnglesData(_curSelected);
         SingletonMonoBehavior<gameController>.instance.singleRollHeightBoxEndViewChange(SingletonMonoBehavior<circleSlide>.instance.selectedLoop - 1);
         removePathShowPacticle();
         SingletonMonoBehavior<gameModel>.instance.pathShowUpParticleList = new List<GameObject>();
