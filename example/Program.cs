@@ -65,6 +65,10 @@ public static class Program
                 Engine.SetMouse(CellOnScreen(Int(1), Int(2), Int(3)), w[0] != "release");
                 Wait(FrameTime);
                 break;
+            case "point":
+                Engine.SetMouse(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), true);
+                Wait(FrameTime);
+                break;
             case "turn":
                 Turn(Int(1), float.Parse(w[2], CultureInfo.InvariantCulture));
                 break;
@@ -117,6 +121,10 @@ public static class Program
         MethodInfo method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
         object[] values = method.GetParameters().Select((p, i) => Assets.Parse(args[i], p.ParameterType)).ToArray();
         method.Invoke(component, values);
+        // A UI button named after this call is the one pressed: its Animation transition sets "Pressed" on its Animator.
+        string call = string.Join(" ", new[] { target }.Concat(args));
+        foreach (GameObject button in GameObject.FindGameObjectsWithTag("uiButton"))
+            if (button.name == call && button.GetComponent<UnityEngine.UI.Button>()) button.GetComponent<Animator>().SetTrigger("Pressed");
     }
 
     public static string State()

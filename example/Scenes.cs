@@ -199,7 +199,8 @@ public static class Scenes
         Assets.Add<animationEvent>(uiView.achievementButton.gameObject);
         for (int i = 0; i < 4; i++)
         {
-            GameObject button = Assets.Node("finishButton " + i, canvas.transform, "uiButton", typeof(RectTransform), typeof(Button));
+            // Named after its onClick call, which the example's click command matches.
+            GameObject button = Assets.Node("uiView.gameEndAnimatorTrigger " + i, canvas.transform, "uiButton", typeof(RectTransform), typeof(Button));
             button.AddComponent<Animator>().AddClipEvent("Pressed", "finishedButtonAni", 0.3f, i);
             Assets.Add<gameFinishAnimationEvent>(button);
         }
