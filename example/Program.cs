@@ -123,6 +123,10 @@ public static class Program
         object Value(ParameterInfo p, int i) { object v = Assets.Parse(args[i], p.ParameterType); return p.ParameterType.IsInstanceOfType(v) ? v : null; }
         object[] values = method.GetParameters().Select(Value).ToArray();
         method.Invoke(component, values);
+        // A UI button named after this call is the one pressed: its Animation transition sets "Pressed" on its Animator.
+        string call = string.Join(" ", new[] { target }.Concat(args));
+        foreach (GameObject button in GameObject.FindGameObjectsWithTag("uiButton"))
+            if (button.name == call && button.GetComponent<UnityEngine.UI.Button>()) button.GetComponent<Animator>().SetTrigger("Pressed");
     }
 
     public static string State()

@@ -149,6 +149,7 @@ public class MenuTests
     public void LevelMapIsDraggedFlickedAndPagedWithinItsEnds()
     {
         ToLevelSelect();
+        Select.lockright = new Vector2(-600, Select.lockright.y); // within one drag, however many levels there are
         Harness.Run("wait 1\npointer 800 500 down\nwait 0.6\npointer 1000 500 held");
         Assert.Equal(0f, MapX); // dragged right past lockleft
         Harness.Run("wait 0.5");
@@ -291,7 +292,6 @@ public class MenuTests
         try
         {
             Harness.Run("click uiView.gameEndAnimatorTrigger 3");
-            Array.Find(GameObject.FindGameObjectsWithTag("uiButton"), b => b.name == "finishButton 3").GetComponent<Animator>().SetTrigger("Pressed");
             Harness.Run("wait 0.5\nclick facebookButtonEvent.share\nclick facebookScript.Share2");
         }
         finally
