@@ -320,7 +320,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
         }
     }
     public void initMinecart() {
-        foreach (mapV3Pos mapV3Pos in SingletonMonoBehavior<gameModel>.instance.minercartPointSeekerData) {
+        // Walks a copy, because minecartFactory.spawn writes each cart's position back into the list.
+        foreach (mapV3Pos mapV3Pos in SingletonMonoBehavior<gameModel>.instance.minercartPointSeekerData.ToArray()) {
             spawnMinecart(mapV3Pos);
         }
     }
