@@ -764,10 +764,11 @@ public class gameController : SingletonMonoBehavior<gameController> {
     }
 
     /// <summary>
-    /// 角色落在放下的格子上: the piece stands on that cell and its move runs
+    /// 角色落在放下的格子上: the piece stands on that cell (a step of its own, not a portal's) and its move runs
     /// </summary>
     public void ONPlayerChessLanded()
     {
+        gameModel.instance.thisMoveInPortal = false;
         ONCharacterChangePos();
         ONPlayerDecideToMove();
     }
