@@ -341,6 +341,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void removeNpc(int index)
     {
+        gameView.instance.removeNpc(index);
         gameModel.instance.UnregisterNpc(index);
         gameModel.instance.EliminateNumber++;
     }

@@ -45,8 +45,10 @@ public class BoardTests
         developerSetting.instance.npcSetting.surroundKill = true;
         int walled = Model.npcPointSeekerData.IndexOf(Cell(2, 12, 1));
         int raised = Model.npcPointSeekerData.IndexOf(Cell(3, 15, 2));
+        Transform enemy = Model.npcObjectsData[walled];
         Move(3, 0, 2, 0);
         Assert.False(Model.npcObjectsData[walled]);
+        Assert.False(enemy); // its model is taken off the board too
         Assert.True(Model.npcObjectsData[raised]);
         Assert.Equal(1, Model.EliminateNumber);
         Assert.Equal(gameModel.GameResult.gameing, Model.gameResult);
