@@ -188,6 +188,8 @@ public static class Scenes
         minecartFactory carts = Assets.Add<minecartFactory>(factories);
         carts.minecartSpawnObjectArray = new GameObject[] { Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart };
 
+        Assets.Add<stageStuffManager>(Assets.Node("stageStuff")).stageStuffArray = new[] { Assets.stageStuff };
+
         GameObject pointer = Assets.Node("pointer", null, "pointObject");
         Assets.Node("pointerModel", pointer.transform).AddComponent<Animator>();
 
