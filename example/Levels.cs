@@ -60,6 +60,8 @@ public static class Levels
                 AddCell(data, int.Parse(words[1]), int.Parse(words[2]), int.Parse(words[3]));
             else if (markerComponents.ContainsKey(words[0]))
                 AddMarker(data, words);
+            else if (words[0] == "rockdown")
+                AddRock(data, int.Parse(words[1]), int.Parse(words[2]));
             else if (words[0] == "achievements")
                 data.levelAchievementInit.achievements.AddRange(words.Skip(1).Select(a => (AchievementName)Enum.Parse(typeof(AchievementName), a)));
             else if (typeof(MapGenScript).GetField(words[0]) == null)
@@ -90,6 +92,18 @@ public static class Levels
         foreach (Transform child in block)
             if (child.GetComponent<boxClass>()) top = Math.Max(top, Mathf.RoundToInt(child.localPosition.y));
         return top;
+    }
+
+    /// <summary>
+    /// Fallen rocks above a column: "rockdown roll index" adds a group whose rock model holds the object tagged rockdown
+    /// three levels down (tutorial 2 hides and shows the group through that tag).
+    /// </summary>
+    static void AddRock(mapEditorData data, int roll, int index)
+    {
+        Transform block = Block(data, roll, index);
+        GameObject group = Assets.Node("rocks", block);
+        group.transform.localPosition = new Vector3(0, Top(block) + 1, 0);
+        Assets.Node("rockdown", Assets.Node("model", Assets.Node("rock", group.transform).transform).transform, "rockdown");
     }
 
     /// <summary>A marker above the top cell of its column: "TAG roll index [field=value ...]".</summary>

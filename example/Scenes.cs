@@ -192,6 +192,7 @@ public static class Scenes
         GameObject ui = Assets.Node("UI", canvas.transform, null, typeof(RectTransform));
         uiView uiView = Assets.Add<uiView>(ui);
         Assets.FillReferences(uiView);
+        foreach (GameObject hint in new[] { uiView.teachTouch, uiView.teachRotate, uiView.teachPull }) hint.SetActive(false);
         Assets.Add<uiModel>(ui);
         Assets.Add<uiSettingScript>(ui);
         Assets.Add<buttonAnimationScript>(ui);
