@@ -96,6 +96,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
         updateDg += gameView.instance.gameViewUpdate;
         updateDg += keyboardTestFunction;
         updateDg += updateTestOnlyFunction;
+        updateDg += pathMouseHitBoxFunction;
         updateDg += meshEditor;
         if (bottomAniController.instance)
         {
@@ -845,10 +846,10 @@ public class gameController : SingletonMonoBehavior<gameController> {
     /// </summary>
     public void ONPlayerClickPlayerModel()
     {
+        gameModel.instance.playerSelectStatus = gameModel.playerSelectStatusEnum.inPathSelect;
         //根據當前設置顯示不同走路方式
         if (developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.pickUpChess)
         {
-            gameModel.instance.playerSelectStatus = gameModel.playerSelectStatusEnum.inPathSelect;
             registerUpdateDg(gameView.instance.updatePlayerModelToMouse2DPos);
             gameModel.instance.player.GetComponentInChildren<playerAnimatorScript>().setTake();
             gameView.instance.playerOrlV3PosY = gameModel.instance.findMapV3PosToWorldPos(
@@ -866,7 +867,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
     public void OnMouseChangedHitBox(mapV3Pos now, mapV3Pos old) {
         gameModel.instance.hitboxMapV3Pos = now;
         if (developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.followMouse
-            && playerPathAddThisMapv3Pos(now))
+            && playerPathAddThisMapv3Pos(new mapV3Pos(now.Roll, now.Index, now.Height + 1)))
         {
             playerMovement.instance.startFaceAt(gameModel.instance.playerPath[1]);
         }
