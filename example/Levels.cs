@@ -67,6 +67,7 @@ public static class Levels
             else if (typeof(MapGenScript).GetField(words[0]) == null)
                 Assets.Set(data, words[0], words[1]);
         }
+        AddBottomGear(map);
         Destroy(editor);
         return map;
     }
@@ -92,6 +93,24 @@ public static class Levels
         foreach (Transform child in block)
             if (child.GetComponent<boxClass>()) top = Math.Max(top, Mathf.RoundToInt(child.localPosition.y));
         return top;
+    }
+
+    /// <summary>
+    /// The gears under the board: a bottomAniController with one animated gear a ring (rolls 2..5), kept in a group of its
+    /// own under the map (the fall-up restart carries that group over to the rebuilt level).
+    /// </summary>
+    static void AddBottomGear(GameObject map)
+    {
+        Transform gears = Assets.Node("bottomGear", Assets.Node("bottom", map.transform).transform).transform;
+        bottomAniController controller = Assets.Add<bottomAniController>(Assets.Node("bottomAni", gears));
+        controller.circleAnimatorList = new List<Animator>();
+        controller.bottomTransformList = new List<Transform>();
+        for (int roll = 2; roll <= 5; roll++)
+        {
+            GameObject gear = Assets.Node("gear ring " + roll, gears);
+            controller.circleAnimatorList.Add(gear.AddComponent<Animator>());
+            controller.bottomTransformList.Add(gear.transform);
+        }
     }
 
     /// <summary>
