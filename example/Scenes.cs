@@ -165,6 +165,11 @@ public static class Scenes
         meshes.cameraPrefabList.AddRange(Assets.cameraRig);
         meshes.gear_MeshList.AddRange(Assets.gear);
         meshes.fallenDown_MeshList.AddRange(Assets.fallenDown);
+        for (int roll = 2; roll <= 5; roll++)
+        {
+            Assets.Set(meshes, "roll_" + roll + "_MeshlList", new List<GameObject>(Assets.wallMeshes));
+            Assets.Set(meshes, "rollFloor_" + roll + "_MeshlList", new List<GameObject>(Assets.floorMeshes));
+        }
         raycastHeight heights = Assets.Add<raycastHeight>(managers);
         Assets.Set(heights, "maxHeight", 10);
         Assets.Set(heights, "HowHighEachLayer", 1);
