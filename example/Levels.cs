@@ -60,11 +60,14 @@ public static class Levels
                 AddCell(data, int.Parse(words[1]), int.Parse(words[2]), int.Parse(words[3]));
             else if (markerComponents.ContainsKey(words[0]))
                 AddMarker(data, words);
+            else if (words[0] == "rockdown")
+                AddRock(data, int.Parse(words[1]), int.Parse(words[2]));
             else if (words[0] == "achievements")
                 data.levelAchievementInit.achievements.AddRange(words.Skip(1).Select(a => (AchievementName)Enum.Parse(typeof(AchievementName), a)));
             else if (typeof(MapGenScript).GetField(words[0]) == null)
                 Assets.Set(data, words[0], words[1]);
         }
+        AddBottomGear(map);
         Destroy(editor);
         return map;
     }
@@ -90,6 +93,36 @@ public static class Levels
         foreach (Transform child in block)
             if (child.GetComponent<boxClass>()) top = Math.Max(top, Mathf.RoundToInt(child.localPosition.y));
         return top;
+    }
+
+    /// <summary>
+    /// The gears under the board: a bottomAniController with one animated gear a ring (rolls 2..5), kept in a group of its
+    /// own under the map (the fall-up restart carries that group over to the rebuilt level).
+    /// </summary>
+    static void AddBottomGear(GameObject map)
+    {
+        Transform gears = Assets.Node("bottomGear", Assets.Node("bottom", map.transform).transform).transform;
+        bottomAniController controller = Assets.Add<bottomAniController>(Assets.Node("bottomAni", gears));
+        controller.circleAnimatorList = new List<Animator>();
+        controller.bottomTransformList = new List<Transform>();
+        for (int roll = 2; roll <= 5; roll++)
+        {
+            GameObject gear = Assets.Node("gear ring " + roll, gears);
+            controller.circleAnimatorList.Add(gear.AddComponent<Animator>());
+            controller.bottomTransformList.Add(gear.transform);
+        }
+    }
+
+    /// <summary>
+    /// Fallen rocks above a column: "rockdown roll index" adds a group whose rock model holds the object tagged rockdown
+    /// three levels down (tutorial 2 hides and shows the group through that tag).
+    /// </summary>
+    static void AddRock(mapEditorData data, int roll, int index)
+    {
+        Transform block = Block(data, roll, index);
+        GameObject group = Assets.Node("rocks", block);
+        group.transform.localPosition = new Vector3(0, Top(block) + 1, 0);
+        Assets.Node("rockdown", Assets.Node("model", Assets.Node("rock", group.transform).transform).transform, "rockdown");
     }
 
     /// <summary>A marker above the top cell of its column: "TAG roll index [field=value ...]".</summary>
