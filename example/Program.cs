@@ -97,18 +97,15 @@ public static class Program
         int index = Enumerable.Range(0, count).Where(i => roll != player.Roll || i != player.Index)
             .OrderBy(i => CellOnScreen(roll, i, 0).y).First();
         Vector2 start = CellOnScreen(roll, index, 0) - centre;
+        Vector2 At(float a) => centre + new Vector2(start.x * Mathf.Cos(a) - start.y * Mathf.Sin(a), start.x * Mathf.Sin(a) + start.y * Mathf.Cos(a));
         Engine.SetMouse(centre + start, true);
         Wait(FrameTime);
         const int steps = 12;
-        for (int s = 1; s <= steps; s++)
+        for (int s = 1; s <= steps + 1; s++)
         {
-            float a = -degrees * s / steps * Mathf.Deg2Rad;
-            Engine.SetMouse(centre + new Vector2(start.x * Mathf.Cos(a) - start.y * Mathf.Sin(a), start.x * Mathf.Sin(a) + start.y * Mathf.Cos(a)), true);
+            Engine.SetMouse(At(-degrees * Mathf.Min(s, steps) / steps * Mathf.Deg2Rad), s <= steps);
             Wait(FrameTime);
         }
-        Engine.SetMouse(centre + new Vector2(start.x * Mathf.Cos(-degrees * Mathf.Deg2Rad) - start.y * Mathf.Sin(-degrees * Mathf.Deg2Rad),
-            start.x * Mathf.Sin(-degrees * Mathf.Deg2Rad) + start.y * Mathf.Cos(-degrees * Mathf.Deg2Rad)), false);
-        Wait(FrameTime);
     }
 
     /// <summary>A button press: calls the public method of the live component, as a button's OnClick does; an argument
