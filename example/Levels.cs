@@ -19,14 +19,26 @@ public static class Levels
 
     public static string Folder => Path.Combine(AppContext.BaseDirectory, "levels");
 
-    /// <summary>Builds and registers every level file of the folder, in name order.</summary>
+    /// <summary>
+    /// Builds and registers every level file of the folder, in name order. The map editor's own prints stay out of the
+    /// output, as they would when its prefabs were made in the editor.
+    /// </summary>
     public static void Register(string folder)
     {
-        foreach (string file in Directory.GetFiles(folder, "*.txt").OrderBy(f => f, StringComparer.Ordinal))
+        TextWriter output = Console.Out;
+        Console.SetOut(TextWriter.Null);
+        try
         {
-            GameObject level = Build(File.ReadAllLines(file));
-            level.name = Path.GetFileNameWithoutExtension(file);
-            Engine.RegisterResource("Prefabs/levels/" + level.name, level);
+            foreach (string file in Directory.GetFiles(folder, "*.txt").OrderBy(f => f, StringComparer.Ordinal))
+            {
+                GameObject level = Build(File.ReadAllLines(file));
+                level.name = Path.GetFileNameWithoutExtension(file);
+                Engine.RegisterResource("Prefabs/levels/" + level.name, level);
+            }
+        }
+        finally
+        {
+            Console.SetOut(output);
         }
     }
 
