@@ -54,7 +54,6 @@ namespace UnityEngine
         }
 
         public static void SetMouse(Vector2 position, bool leftButton) { Input.nextMouse = position; Input.nextButtons[0] = leftButton; }
-        public static void SetMouseButton(int button, bool held) { Input.nextButtons[button] = held; }
         public static void PressKey(KeyCode key)
         {
             Input.nextKeys.Add(key);

@@ -91,7 +91,6 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
 
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
         public Mesh mesh
         {
             get

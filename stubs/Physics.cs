@@ -83,7 +83,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         internal virtual Vector3 BoxCenter { get { return Vector3.zero; } }
         internal virtual Vector3 BoxSize { get { return Vector3.one; } }
 
@@ -156,16 +155,11 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int IgnoreRaycastLayer = 4;
-        public const int AllLayers = -1;
 
         public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }

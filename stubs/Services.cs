@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static double unscaledTimeD;
 
         public static float time { get { return (float)timeD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledTimeD; } }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
@@ -33,9 +32,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -77,7 +74,6 @@ namespace UnityEngine
         public static string inputString { get { return typed; } }
         public static int touchCount { get { return currentTouches.Length; } }
         public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
-        public static Touch GetTouch(int index) { return currentTouches[index]; }
 
         internal static void BeginFrame()
         {
