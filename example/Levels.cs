@@ -42,7 +42,10 @@ public static class Levels
         }
     }
 
-    /// <summary>Runs genTheMap in an editor set-up of its own, then applies the file's other lines to the new map.</summary>
+    /// <summary>
+    /// Runs genTheMap in an editor set-up of its own, then applies the file's other lines to the new map; null when
+    /// genTheMap refuses the settings.
+    /// </summary>
     public static GameObject Build(string[] lines)
     {
         List<string[]> settings = lines.Select(l => l.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).Where(w => w.Length > 0).ToList();
@@ -65,6 +68,11 @@ public static class Levels
         gen.genTheMap();
 
         GameObject map = mapdata.instance.usingMap;
+        if (!map)
+        {
+            Destroy(editor);
+            return null;
+        }
         mapEditorData data = map.GetComponent<mapEditorData>();
         foreach (string[] words in settings)
         {

@@ -1,6 +1,7 @@
 // Tutorial levels, the level reset, the designer tools, the developer keys and the other movement modes,
 // played through the example program.
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -152,6 +153,36 @@ public class TutorialTests
     }
 
     [Fact]
+    public void MapGeneratorRulesGiveTheirRingSizesAndWrongInputIsRefused()
+    {
+        Harness.Boot();
+        int[] Sizes(string rule, string start = "2", string blocks = "4", string roll = "6")
+        {
+            GameObject map = Levels.Build(new[] { "roll " + roll, "whichRollStartHaveBlock " + start, "howManyBlockHaveInRollWhoStartHaveBlock " + blocks, "spawnBlockRule " + rule });
+            return map ? map.GetComponent<mapEditorData>().blockList.ConvertAll(r => r.blockList.Count).ToArray() : null;
+        }
+        Assert.Equal(new[] { 1, 4, 8, 8, 16, 16 }, Sizes("1"));
+        Assert.Equal(new[] { 1, 4, 4, 4, 4, 4 }, Sizes("3"));
+        Assert.Equal(new[] { 1, 16, 4, 4, 4, 4 }, Sizes("4", start: "1"));
+        TextWriter console = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            Assert.Null(Sizes("0", roll: "1"));
+            Assert.Null(Sizes("0", roll: "7"));
+            Assert.Null(Sizes("0", blocks: "1"));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Equal(new[] { "roll less more 2", "rollMeshList is Too small, must be more than 7", "howManyBlockHaveInSecondRoll less more 2" },
+            System.Array.FindAll(log.ToString().Split('\n'), l => l.Contains("less") || l.Contains("Too small")));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void MeshEditorKeysReplaceTheMeshes()
     {
         Harness.EnterLevel("level37");
@@ -203,6 +234,26 @@ public class TutorialTests
         Harness.Run("release 2 0 0\nwait 2");
         Assert.Equal(new mapV3Pos(2, 0, 1), gameModel.instance.playerCurPos);
         Assert.Equal(5, gameModel.instance.curStepCount);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void EachSlideModeTakesItsOwnPathOnATurn()
+    {
+        string around = string.Join(" ", Enumerable.Range(2, 15).Select(i => (string)new mapV3Pos(2, i % 16, 1)));
+        var expected = new System.Collections.Generic.Dictionary<playerMovementSetting.movementMethodEnum, string>
+        {
+            { playerMovementSetting.movementMethodEnum.sameCircleThenInside, around + " " + Cells(3, 15) },
+            { playerMovementSetting.movementMethodEnum.sameInsideThenCircle, Cells(2, 2, 3, 1) },
+            { playerMovementSetting.movementMethodEnum.simpleMoveOnceDir, around },
+        };
+        foreach (var mode in expected)
+        {
+            Harness.EnterLevel("level37");
+            SetMode(mode.Key);
+            Harness.Run("turn 3 22.5");
+            Assert.Equal(mode.Value, PlayerPath);
+        }
         Assert.Empty(Engine.Exceptions);
     }
 
