@@ -80,6 +80,9 @@ public static class Program
                 Click(w[1], w.Skip(2).ToArray());
                 Wait(FrameTime);
                 break;
+            case "set":
+                Assets.Set(Live(w[1]), w[2], w[3]);
+                break;
             case "show":
                 break;
             default:
@@ -114,9 +117,8 @@ public static class Program
     {
         string typeName = target.Substring(0, target.LastIndexOf('.'));
         string methodName = target.Substring(typeName.Length + 1);
-        Type type = typeof(gameController).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
-        UnityEngine.Object component = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + typeName);
-        MethodInfo method = type.GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+        UnityEngine.Object component = Live(typeName);
+        MethodInfo method = component.GetType().GetMethods().First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
         object Value(ParameterInfo p, int i) { object v = Assets.Parse(args[i], p.ParameterType); return p.ParameterType.IsInstanceOfType(v) ? v : null; }
         object[] values = method.GetParameters().Select(Value).ToArray();
         method.Invoke(component, values);
@@ -124,6 +126,13 @@ public static class Program
         string call = string.Join(" ", new[] { target }.Concat(args));
         foreach (GameObject button in GameObject.FindGameObjectsWithTag("uiButton"))
             if (button.name == call && button.GetComponent<UnityEngine.UI.Button>()) button.GetComponent<Animator>().SetTrigger("Pressed");
+    }
+
+    /// <summary>The live component of the game's type of that name.</summary>
+    static UnityEngine.Object Live(string typeName)
+    {
+        Type type = typeof(gameController).Assembly.GetType(typeName) ?? throw new ArgumentException("no component " + typeName);
+        return UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + typeName);
     }
 
     public static string State()

@@ -42,7 +42,7 @@ public class BoardTests
     public void WithSurroundKillTheWalledInEnemyIsRemovedOnTheNextMove()
     {
         Harness.EnterLevel("level10");
-        developerSetting.instance.npcSetting.surroundKill = true;
+        Harness.Run("set developerSetting npcSetting.surroundKill true");
         int walled = Model.npcPointSeekerData.IndexOf(Cell(2, 12, 1));
         int raised = Model.npcPointSeekerData.IndexOf(Cell(3, 15, 2));
         Transform enemy = Model.npcObjectsData[walled];

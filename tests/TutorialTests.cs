@@ -20,7 +20,7 @@ public class TutorialTests
 
     static void SetMode(playerMovementSetting.movementMethodEnum mode)
     {
-        developerSetting.instance.playerMovementSetting.movementMethod = mode;
+        Harness.Run("set developerSetting playerMovementSetting.movementMethod " + mode);
     }
 
     static string PlayerPath => string.Join(" ", gameModel.instance.playerPath.ConvertAll(p => (string)p));
@@ -186,8 +186,7 @@ public class TutorialTests
     public void MeshEditorKeysReplaceTheMeshes()
     {
         Harness.EnterLevel("level37");
-        developerSetting.instance.meshEditorSetting.inEditorMode = true;
-        Harness.Run("key N\nrelease 2 5 0\nkey 2\nkey B");
+        Harness.Run("set developerSetting meshEditorSetting.inEditorMode true\nkey N\nrelease 2 5 0\nkey 2\nkey B");
         Assert.True(developerSetting.instance.meshEditorSetting.editing);
         Assert.Equal("floor 2(Clone)", mapdata.instance.allBlockList[2].blockList[5].childBlock[0].name);
         Assert.StartsWith("wall ", mapdata.instance.allBlockList[2].blockList[1].childBlock[1].name);
