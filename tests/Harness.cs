@@ -38,9 +38,7 @@ public static class Harness
     {
         Boot();
         int level = LevelIndex(name);
-        Run("wait 0.5\nclick StartScript.ToMenu\nwait 3");
-        playerSetting.instance.playerSaveGameData.maxLevel = level;
-        Run("click temporaryLevelSelectScript.temporaryLevel " + level + "\nwait 1.5\nclick temporaryLevelSelectScript.pressCharactorToLevel");
+        Run("wait 0.5\nclick StartScript.ToMenu\nwait 3\nset playerSetting playerSaveGameData.maxLevel " + level + "\nclick temporaryLevelSelectScript.temporaryLevel " + level + "\nwait 1.5\nclick temporaryLevelSelectScript.pressCharactorToLevel");
         for (int i = 0; i < 600 && !(gameModel.instance && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound); i++) Program.Wait(Program.FrameTime);
         Assert.Equal(gameModel.GameStatus.playerRound, gameModel.instance.gameStatus);
     }
