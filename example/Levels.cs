@@ -50,18 +50,18 @@ public static class Levels
     {
         List<string[]> settings = lines.Select(l => l.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).Where(w => w.Length > 0).ToList();
         GameObject editor = Assets.Node("map editor");
-        Assets.Add<gameController>(editor);
-        Assets.Add<gameModel>(editor);
-        Assets.Add<mapdata>(editor);
-        Assets.Add<circleSlide>(editor);
-        Assets.Add<blockFactory>(editor);
-        raycastHeight heights = Assets.Add<raycastHeight>(editor);
+        editor.AddComponent<gameController>();
+        editor.AddComponent<gameModel>();
+        editor.AddComponent<mapdata>();
+        editor.AddComponent<circleSlide>();
+        editor.AddComponent<blockFactory>();
+        raycastHeight heights = editor.AddComponent<raycastHeight>();
         Assets.Set(heights, "maxHeight", 10);
         Assets.Set(heights, "HowHighEachLayer", 1);
-        boxMeshBase meshes = Assets.Add<boxMeshBase>(editor);
+        boxMeshBase meshes = editor.AddComponent<boxMeshBase>();
         meshes.rollFloorMeshlList.AddRange(Assets.rollFloor);
         meshes.cameraPrefabList.AddRange(Assets.cameraRig);
-        MapGenScript gen = Assets.Add<MapGenScript>(editor);
+        MapGenScript gen = editor.AddComponent<MapGenScript>();
         gen.shadow = Assets.shadow;
         foreach (string[] words in settings.Where(w => w.Length == 2 && typeof(MapGenScript).GetField(w[0]) != null))
             Assets.Set(gen, words[0], words[1]);
@@ -122,7 +122,7 @@ public static class Levels
     static void AddBottomGear(GameObject map)
     {
         Transform gears = Assets.Node("bottomGear", Assets.Node("bottom", map.transform).transform).transform;
-        bottomAniController controller = Assets.Add<bottomAniController>(Assets.Node("bottomAni", gears));
+        bottomAniController controller = Assets.Node("bottomAni", gears).AddComponent<bottomAniController>();
         controller.circleAnimatorList = new List<Animator>();
         controller.bottomTransformList = new List<Transform>();
         for (int roll = 2; roll <= 5; roll++)

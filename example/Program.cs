@@ -15,7 +15,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        Boot(Levels.Folder);
+        Boot();
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         for (string line; (line = input.ReadLine()) != null;)
         {
@@ -27,14 +27,14 @@ public static class Program
     }
 
     /// <summary>A new world: assets, levels and scenes registered, Start_animation loaded and its first frame run.</summary>
-    public static void Boot(string levelFolder, string dataPath = null)
+    public static void Boot(string dataPath = null)
     {
         Engine.Reset();
         if (dataPath != null) Engine.PersistentDataPath = dataPath;
         Assets.Register();
-        Levels.Register(levelFolder);
+        Levels.Register(Levels.Folder);
         Scenes.Register();
-        Engine.LoadScene("Start_animation");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Start_animation");
         Wait(FrameTime);
     }
 

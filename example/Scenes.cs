@@ -13,7 +13,7 @@ public static class Scenes
     {
         Engine.SceneNames.AddRange(Names);
         Engine.RegisterScene("Start_animation", StartAnimation);
-        Engine.RegisterScene("loadingScene", () => Assets.Add<loadingController>(Assets.Node("loadingController")));
+        Engine.RegisterScene("loadingScene", () => Assets.Node("loadingController").AddComponent<loadingController>());
         Engine.RegisterScene("temporaryLevelSelect", LevelSelect);
         Engine.RegisterScene("gameScene", GameScene);
     }
@@ -24,17 +24,17 @@ public static class Scenes
         if (!playerSetting.instance)
         {
             GameObject god = Assets.Node("God");
-            Assets.Add<godKiller>(god);
-            Assets.Add<playerSetting>(god);
-            Settings(Assets.Add<developerSetting>(god));
-            Assets.Set(Assets.Add<mapDataBase>(god), "fileName", "levels");
-            Assets.Add<toNextLevelScript>(god).lastTimeLevelIndex = -1;
-            Assets.Add<facebookScript>(god);
+            god.AddComponent<godKiller>();
+            god.AddComponent<playerSetting>();
+            Settings(god.AddComponent<developerSetting>());
+            Assets.Set(god.AddComponent<mapDataBase>(), "fileName", "levels");
+            god.AddComponent<toNextLevelScript>().lastTimeLevelIndex = -1;
+            god.AddComponent<facebookScript>();
         }
         if (!audioEffectScript.instance)
         {
             GameObject sound = Assets.Node("Audio", null, null, typeof(AudioSource));
-            audioEffectScript audio = Assets.Add<audioEffectScript>(sound);
+            audioEffectScript audio = sound.AddComponent<audioEffectScript>();
             Assets.Node("BGM", sound.transform, "Background Music", typeof(AudioSource));
             audio.inGameAudio = new AudioClip[30];
             for (int i = 0; i < audio.inGameAudio.Length; i++) audio.inGameAudio[i] = new AudioClip { name = "clip " + i };
@@ -46,14 +46,14 @@ public static class Scenes
             Animator fade = canvas.AddComponent<Animator>();
             fade.AddClipEvent("Fade", "detailsIn", 0.5f);
             fade.AddClipEvent("Fade", "enterLoadingScene", 0.6f);
-            Assets.Add<loadingFadeEvent>(canvas);
-            GlobalCanvasController controller = Assets.Add<GlobalCanvasController>(canvas);
+            canvas.AddComponent<loadingFadeEvent>();
+            GlobalCanvasController controller = canvas.AddComponent<GlobalCanvasController>();
             controller.loadingFadeAnimator = fade;
             controller.details = Assets.Node("details", canvas.transform, null, typeof(RectTransform), typeof(CanvasGroup));
             controller.detailsCanvasGroup = controller.details.GetComponent<CanvasGroup>();
             controller.progressSlider = Assets.Node("progress", controller.details.transform, null, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>();
             Assets.Set(controller, "detailsFadeOutCurve", Assets.Linear());
-            tipsTextController tips = Assets.Add<tipsTextController>(Assets.Node("tips", controller.details.transform, null, typeof(RectTransform)));
+            tipsTextController tips = Assets.Node("tips", controller.details.transform, null, typeof(RectTransform)).AddComponent<tipsTextController>();
             Assets.FillReferences(tips);
             Assets.Set(tips, "firstTips", "Turn a ring to open a way.");
             Assets.Set(tips, "tipsArray", new[] { new tipsText { tips = "Keys open the centre." }, new tipsText { tips = "Enemies on your height chase you.", levelShowUp = 1 } });
@@ -109,7 +109,7 @@ public static class Scenes
     static void StartAnimation()
     {
         Persistent();
-        Assets.Add<StartScript>(Assets.Node("StartScript"));
+        Assets.Node("StartScript").AddComponent<StartScript>();
     }
 
     static void LevelSelect()
@@ -118,17 +118,16 @@ public static class Scenes
         GameObject canvas = Assets.Node("Canvas", null, null, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler));
         canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
         GameObject map = Assets.Node("levelSelect", canvas.transform, null, typeof(RectTransform));
-        temporaryLevelSelectScript select = Assets.Add<temporaryLevelSelectScript>(map);
+        temporaryLevelSelectScript select = map.AddComponent<temporaryLevelSelectScript>();
         select.testPeople = Assets.Node("testPeople", map.transform, null, typeof(RectTransform));
-        charactorMoveScript walker = Assets.Add<charactorMoveScript>(select.testPeople);
+        charactorMoveScript walker = select.testPeople.AddComponent<charactorMoveScript>();
         walker.takeCharactor = select.testPeople.AddComponent<Animator>();
         walker.curve = Assets.Linear();
         walker.lerpTime = 1;
         Assets.FillReferences(select);
         select.inGameButtonOn.AddComponent<Button>();
         select.soundOff.SetActive(false);
-        GameObject[] levelPrefabs = Resources.LoadAll<GameObject>("Prefabs/levels/");
-        int levels = levelPrefabs.Length;
+        int levels = mapDataBase.instance.getMapCount();
         select.levelButtonForCharactorMovement = new GameObject[levels + 1];
         for (int i = 0; i <= levels; i++)
         {
@@ -137,32 +136,32 @@ public static class Scenes
             button.GetComponent<Button>().interactable = false;
             select.levelButtonForCharactorMovement[i] = button;
             achievementStarStar stars = new achievementStarStar { starListPerLevel = new List<Animator>() };
-            int count = i < levels ? levelPrefabs[i].GetComponent<mapEditorData>().levelAchievementInit.achievements.Count : 0;
+            int count = i < levels ? mapDataBase.instance.getLevelAchievementsCount(i) : 0;
             for (int s = 0; s < count; s++) stars.starListPerLevel.Add(Assets.Node("star " + s, button.transform).AddComponent<Animator>());
             select.achievementStarStar.Add(stars);
         }
         select.lockleft = new Vector2(0, 0);
         select.lockright = new Vector2(-300 * levels, 0);
         select.orlFriction = 3000;
-        Assets.Add<leftButton>(Assets.Node("leftButton", canvas.transform, null, typeof(RectTransform)));
-        Assets.Add<rightButton>(Assets.Node("rightButton", canvas.transform, null, typeof(RectTransform)));
+        Assets.Node("leftButton", canvas.transform, null, typeof(RectTransform)).AddComponent<leftButton>();
+        Assets.Node("rightButton", canvas.transform, null, typeof(RectTransform)).AddComponent<rightButton>();
     }
 
     static void GameScene()
     {
         Persistent();
         GameObject managers = Assets.Node("GameManagers");
-        Assets.Add<startLoadingManager>(managers).loadSceneGap = 0.05f;
-        Assets.Add<gameController>(managers);
-        Assets.Add<gameModel>(managers);
-        gameView view = Assets.Add<gameView>(managers);
+        managers.AddComponent<startLoadingManager>().loadSceneGap = 0.05f;
+        managers.AddComponent<gameController>();
+        managers.AddComponent<gameModel>();
+        gameView view = managers.AddComponent<gameView>();
         foreach (string field in new[] { "point_in", "point_out", "track_in", "track_ing", "fallenDownEffectPacticle", "gearEffectPacticle",
             "minecartMoveEffect", "playerWalkPacticle", "enemyWalkPacticle", "arrowBulletBurst", "alertCube", "AlertCantwalk" })
             Assets.Set(view, field, Assets.particle);
-        Assets.Add<circleSlide>(managers);
-        Assets.Add<specialLevelDirector>(managers);
-        Assets.Add<shrinkManager>(managers);
-        boxMeshBase meshes = Assets.Add<boxMeshBase>(managers);
+        managers.AddComponent<circleSlide>();
+        managers.AddComponent<specialLevelDirector>();
+        managers.AddComponent<shrinkManager>();
+        boxMeshBase meshes = managers.AddComponent<boxMeshBase>();
         meshes.rollFloorMeshlList.AddRange(Assets.rollFloor);
         meshes.centre_MeshList.AddRange(Assets.centre);
         meshes.cameraPrefabList.AddRange(Assets.cameraRig);
@@ -173,14 +172,14 @@ public static class Scenes
             Assets.Set(meshes, "roll_" + roll + "_MeshlList", new List<GameObject>(Assets.wallMeshes));
             Assets.Set(meshes, "rollFloor_" + roll + "_MeshlList", new List<GameObject>(Assets.floorMeshes));
         }
-        raycastHeight heights = Assets.Add<raycastHeight>(managers);
+        raycastHeight heights = managers.AddComponent<raycastHeight>();
         Assets.Set(heights, "maxHeight", 10);
         Assets.Set(heights, "HowHighEachLayer", 1);
-        Assets.Add<playerMovement>(Assets.Node("PlayerMover"));
+        Assets.Node("PlayerMover").AddComponent<playerMovement>();
 
         GameObject mapObject = Assets.Node("mapdata");
-        Assets.Add<mapdata>(mapObject);
-        MapGenScript gen = Assets.Add<MapGenScript>(mapObject);
+        mapObject.AddComponent<mapdata>();
+        MapGenScript gen = mapObject.AddComponent<MapGenScript>();
         gen.shadow = Assets.shadow;
         gen.whichRollStartHaveBlock = 2;
 
@@ -189,39 +188,39 @@ public static class Scenes
             typeof(arrowShooterFactory), typeof(FillFactory), typeof(dynamicFillFactory), typeof(dynamicOnceFillFactory), typeof(turnDirFactory),
             typeof(portalFactory), typeof(pathParticleFactory), typeof(pathShowUpParticleFactory), typeof(blockFactory) })
             factories.AddComponent(factory);
-        Assets.Add<teachArrawFactory>(factories).spawnObject = Assets.teachArrow;
-        minecartFactory carts = Assets.Add<minecartFactory>(factories);
+        factories.AddComponent<teachArrawFactory>().spawnObject = Assets.teachArrow;
+        minecartFactory carts = factories.AddComponent<minecartFactory>();
         carts.minecartSpawnObjectArray = new GameObject[] { Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart, Assets.minecart };
 
-        Assets.Add<stageStuffManager>(Assets.Node("stageStuff")).stageStuffArray = new[] { Assets.stageStuff };
+        Assets.Node("stageStuff").AddComponent<stageStuffManager>().stageStuffArray = new[] { Assets.stageStuff };
 
         GameObject pointer = Assets.Node("pointer", null, "pointObject");
         Assets.Node("pointerModel", pointer.transform).AddComponent<Animator>();
 
         GameObject canvas = Assets.Node("Canvas", null, null, typeof(RectTransform), typeof(Canvas));
         GameObject ui = Assets.Node("UI", canvas.transform, null, typeof(RectTransform));
-        uiView uiView = Assets.Add<uiView>(ui);
+        uiView uiView = ui.AddComponent<uiView>();
         Assets.FillReferences(uiView);
         uiView.SoundOff.SetActive(false);
         foreach (GameObject hint in new[] { uiView.teachTouch, uiView.teachRotate, uiView.teachPull }) hint.SetActive(false);
-        Assets.Add<uiModel>(ui);
-        Assets.Add<uiSettingScript>(ui);
-        Assets.Add<buttonAnimationScript>(ui);
-        uiAchievementScript achievements = Assets.Add<uiAchievementScript>(ui);
+        ui.AddComponent<uiModel>();
+        ui.AddComponent<uiSettingScript>();
+        ui.AddComponent<buttonAnimationScript>();
+        uiAchievementScript achievements = ui.AddComponent<uiAchievementScript>();
         Assets.FillReferences(achievements);
         foreach (GameObject panel in new[] { achievements.lv1to2Achievenemt, achievements.lv3to9Achievement, achievements.starDestinationClearLv1,
             achievements.starDestinationClearLv3, achievements.starInRoundClear })
             panel.SetActive(false);
         foreach (GameObject star in new[] { achievements.starDestinationClearLv1, achievements.starDestinationClearLv3, achievements.starInRoundClear })
             star.AddComponent<Animator>();
-        Assets.Add<animationEvent>(uiView.achievementButton.gameObject);
+        uiView.achievementButton.gameObject.AddComponent<animationEvent>();
         for (int i = 0; i < 4; i++)
         {
             // Named after its onClick call, which the example's click command matches.
             GameObject button = Assets.Node("uiView.gameEndAnimatorTrigger " + i, canvas.transform, "uiButton", typeof(RectTransform), typeof(Button));
             button.AddComponent<Animator>().AddClipEvent("Pressed", "finishedButtonAni", 0.3f, i);
-            Assets.Add<gameFinishAnimationEvent>(button);
+            button.AddComponent<gameFinishAnimationEvent>();
         }
-        Assets.Add<facebookButtonEvent>(Assets.Node("share", canvas.transform, null, typeof(RectTransform)));
+        Assets.Node("share", canvas.transform, null, typeof(RectTransform)).AddComponent<facebookButtonEvent>();
     }
 }

@@ -13,12 +13,7 @@ public class BoardTests
     /// <summary>Picks the piece up on (roll, from) and drops it on the neighbouring cell (toRoll, to), then lets the round run.</summary>
     static void Move(int roll, int from, int toRoll, int to)
     {
-        Harness.Run($"press {roll} {from} 1\ndrag {roll} {from} 1\ndrag {toRoll} {to} 1\nwait 0.1\nrelease {toRoll} {to} 1\nwait 2.5");
-    }
-
-    static bool HasBox(mapV3Pos box)
-    {
-        return mapdata.instance.allBlockList[box.Roll].blockList[box.Index].heightData[box.Height];
+        Harness.Run(Harness.MoveCommands(roll, from, 1, toRoll, to, 1, 2.5f));
     }
 
     [Fact]
@@ -141,8 +136,8 @@ public class BoardTests
         Assert.Equal(Cell(3, 4, 0), Model.elevatorPointSeekerData[0]);
         Move(2, 1, 2, 2);
         Assert.Equal(Cell(3, 4, 1), Model.elevatorPointSeekerData[0]);
-        Assert.True(HasBox(Cell(3, 4, 1)));
-        Assert.False(HasBox(Cell(3, 4, 0)));
+        Assert.True(Model.InquireThisBlockIsExist(Cell(3, 4, 1)));
+        Assert.False(Model.InquireThisBlockIsExist(Cell(3, 4, 0)));
         Assert.Equal(1f, Model.seekerFindedElevatorBoxsData[0].transform.localPosition.y);
         Assert.Empty(Engine.Exceptions);
     }
@@ -158,7 +153,7 @@ public class BoardTests
         Harness.Run("turn 3 22.5\nwait 1");
         Assert.Equal(1f, gear.curLocalViewHeight);
         Assert.Equal(Cell(2, 4, 1), Model.heightChangeMarkPointSeekerData[0]);
-        Assert.True(HasBox(Cell(2, 4, 1)));
+        Assert.True(Model.InquireThisBlockIsExist(Cell(2, 4, 1)));
         Harness.Run("turn 3 -22.5\nwait 1");
         Assert.Equal(Cell(2, 4, 0), Model.heightChangeMarkPointSeekerData[0]);
         Assert.Empty(Engine.Exceptions);

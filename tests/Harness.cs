@@ -15,7 +15,7 @@ public static class Harness
         string data = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
         Directory.CreateDirectory(data);
         File.Delete(Path.Combine(data, "playerData.txt"));
-        Program.Boot(Levels.Folder, data);
+        Program.Boot(data);
     }
 
     /// <summary>Runs commands, one a line, as the example program does; returns the last state line.</summary>
@@ -39,7 +39,37 @@ public static class Harness
         Boot();
         int level = LevelIndex(name);
         Run("wait 0.5\nclick StartScript.ToMenu\nwait 3\nset playerSetting playerSaveGameData.maxLevel " + level + "\nclick temporaryLevelSelectScript.temporaryLevel " + level + "\nwait 1.5\nclick temporaryLevelSelectScript.pressCharactorToLevel");
-        for (int i = 0; i < 600 && !(gameModel.instance && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound); i++) Program.Wait(Program.FrameTime);
-        Assert.Equal(gameModel.GameStatus.playerRound, gameModel.instance.gameStatus);
+        WaitFor(() => gameModel.instance && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound);
+    }
+
+    public static void WaitFor(System.Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++) Program.Wait(Program.FrameTime);
+        Assert.True(done());
+    }
+
+    public static string SavePath => Path.Combine(Application.persistentDataPath, "playerData.txt");
+
+    /// <summary>What the game prints while run runs.</summary>
+    public static string Output(System.Action run)
+    {
+        TextWriter console = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>A pick-up move from (roll, index, height) to (toRoll, toIndex, toHeight), then a wait.</summary>
+    public static string MoveCommands(int roll, int index, int height, int toRoll, int toIndex, int toHeight, float wait = 2)
+    {
+        return $"press {roll} {index} {height}\ndrag {roll} {index} {height}\ndrag {toRoll} {toIndex} {toHeight}\nwait 0.1\nrelease {toRoll} {toIndex} {toHeight}\nwait {wait}";
     }
 }

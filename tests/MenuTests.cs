@@ -41,34 +41,28 @@ public class MenuTests
         ChangeScene("click StartScript.ToMenu", "temporaryLevelSelect");
     }
 
-    static void WaitFor(Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++) Program.Wait(Program.FrameTime);
-        Assert.True(done());
-    }
-
     [Fact]
     public void LoadingScreenShowsATipAndTheProgressBetweenScenes()
     {
         Harness.Boot();
         Harness.Run("wait 0.5\nclick StartScript.ToMenu");
         Assert.Equal("temporaryLevelSelect", Save.needPassSceneIndex);
-        WaitFor(() => Scene == "loadingScene");
+        Harness.WaitFor(() => Scene == "loadingScene");
         Text tip = Fade.details.GetComponentInChildren<Text>();
         Assert.Equal("Keys open the centre.", tip.text);
         Assert.True(Fade.detailsCanvasGroup.alpha > 0);
-        WaitFor(() => Scene == "temporaryLevelSelect" && Fade.detailsCanvasGroup.alpha == 0);
+        Harness.WaitFor(() => Scene == "temporaryLevelSelect" && Fade.detailsCanvasGroup.alpha == 0);
         Assert.False(FadeIn);
         Assert.Equal(1f, Fade.progressSlider.value);
 
         // Into the game the fade waits a while on the loading screen, the slider follows the progress, then goes out.
         Harness.Run("click temporaryLevelSelectScript.toGameScene");
-        WaitFor(() => Scene == "gameScene");
+        Harness.WaitFor(() => Scene == "gameScene");
         Assert.Equal("Turn a ring to open a way.", tip.text);
         Harness.Run("wait 1");
         Assert.True(FadeIn);
         Assert.InRange(Fade.progressSlider.value, 0.3f, 0.9f);
-        WaitFor(() => gameModel.instance.gameStatus == gameModel.GameStatus.playerRound);
+        Harness.WaitFor(() => gameModel.instance.gameStatus == gameModel.GameStatus.playerRound);
         Assert.False(FadeIn);
         Assert.Equal(1f, Fade.progressSlider.value);
         Assert.Empty(Engine.Exceptions);
@@ -94,7 +88,7 @@ public class MenuTests
         Save.maxLevel = 1;
         Save.levelSaveArray[0].achievementCompletedstatement[0] = true;
         playerSetting.instance.savePlayerData();
-        Program.Boot(Levels.Folder, Application.persistentDataPath);
+        Program.Boot(Application.persistentDataPath);
         Harness.Run("wait 0.5");
         ChangeScene("click StartScript.ToMenu", "temporaryLevelSelect");
 
@@ -130,7 +124,7 @@ public class MenuTests
         Assert.Equal(target, ((RectTransform)Select.testPeople.transform).anchoredPosition);
 
         Harness.Run("click temporaryLevelSelectScript.pressCharactorToLevel");
-        WaitFor(() => Scene == "gameScene" && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound);
+        Harness.WaitFor(() => Scene == "gameScene" && gameModel.instance.gameStatus == gameModel.GameStatus.playerRound);
         Assert.StartsWith("level20", mapdata.instance.usingMap.name);
         Assert.Empty(Engine.Exceptions);
     }
@@ -219,7 +213,7 @@ public class MenuTests
 
         // Back on the level select the stars of the level just won are played again after a delay.
         Harness.Run("click uiModel.temporaryScene");
-        WaitFor(() => Scene == "temporaryLevelSelect");
+        Harness.WaitFor(() => Scene == "temporaryLevelSelect");
         List<Animator> stars = Select.achievementStarStar[level].starListPerLevel;
         Assert.Equal(0f, stars[0].speed);
         Harness.Run("wait 2.1");
@@ -286,19 +280,7 @@ public class MenuTests
         Harness.EnterLevel("level00");
         Assert.True(Facebook.Unity.FB.IsInitialized);
         Harness.Run(ToKeyThenCentre);
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Harness.Run("click uiView.gameEndAnimatorTrigger 3");
-            Harness.Run("wait 0.5\nclick facebookButtonEvent.share\nclick facebookScript.Share2");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        string[] lines = log.ToString().Split('\n', StringSplitOptions.TrimEntries);
+        string[] lines = Harness.Output(() => Harness.Run("click uiView.gameEndAnimatorTrigger 3\nwait 0.5\nclick facebookButtonEvent.share\nclick facebookScript.Share2")).Split('\n', StringSplitOptions.TrimEntries);
         Assert.Equal(2, Array.FindAll(lines, l => l == "FB.ShareLink: https://www.facebook.com/ExampleGamePage/").Length);
         Assert.Contains("FB.ShareLink: https://play.google.com/store/apps/details?id=com.example.game", lines);
         Assert.Equal(3, Array.FindAll(lines, l => l == "ShareLink Error:").Length);

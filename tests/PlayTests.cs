@@ -8,14 +8,13 @@ public class PlayTests
     static gameModel M => gameModel.instance;
     static uiView Ui => uiView.instance;
     static allblockListClass Ring(int roll) => mapdata.instance.allBlockList[roll];
-    static string SavePath => Path.Combine(Application.persistentDataPath, "playerData.txt");
+    static string SavePath => Harness.SavePath;
 
     /// <summary>Picks the piece up from its cell, drags it over the target cell and drops it there.</summary>
     static string Move(int roll, int index, int height, float wait = 2)
     {
         mapV3Pos p = M.playerCurPos;
-        return Harness.Run($"press {p.Roll} {p.Index} {p.Height}\ndrag {p.Roll} {p.Index} {p.Height}\ndrag {roll} {index} {height}\n" +
-            $"wait 0.1\nrelease {roll} {index} {height}\nwait {wait}");
+        return Harness.Run(Harness.MoveCommands(p.Roll, p.Index, p.Height, roll, index, height, wait));
     }
 
     static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 0.01f;
@@ -36,7 +35,7 @@ public class PlayTests
     public void SamplePlaysFromTheStartScreenToTheWin()
     {
         Harness.Boot();
-        Harness.Run(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "levels", "..", "play.txt")));
+        Harness.Run(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "play.txt")));
         Assert.Equal(gameModel.GameResult.gameWin, M.gameResult);
         Assert.True(File.Exists(SavePath));
         Assert.Empty(Engine.Exceptions);
@@ -197,7 +196,7 @@ public class PlayTests
         int level = Harness.LevelIndex("level00");
         saveGameData file = JsonMapper.ToObject<saveGameData>(File.ReadAllText(SavePath));
         Assert.Equal((level + 1, 1), (file.maxLevel, file.levelSaveArray[level].bestLeastRound));
-        Program.Boot(Levels.Folder, Application.persistentDataPath);
+        Program.Boot(Application.persistentDataPath);
         saveGameData read = playerSetting.instance.playerSaveGameData;
         Assert.Equal((level + 1, 1, true), (read.maxLevel, read.levelSaveArray[level].bestLeastRound, read.levelSaveArray[level].achievementCompletedstatement[0]));
     }
@@ -213,7 +212,7 @@ public class PlayTests
         Harness.EnterLevel("level02");
         Harness.Run("key x\nwait 5");
         Assert.Equal("", File.ReadAllText(SavePath));
-        Program.Boot(Levels.Folder, Application.persistentDataPath);
+        Program.Boot(Application.persistentDataPath);
         Assert.Equal(0, playerSetting.instance.playerSaveGameData.maxLevel);
         Assert.Empty(Engine.Exceptions);
     }

@@ -10,7 +10,7 @@ public class TutorialTests
     /// <summary>A pick-up move of the piece from cell (r, i, 1) to (r2, i2, 1).</summary>
     static string Move(int r, int i, int r2, int i2)
     {
-        return $"press {r} {i} 1\ndrag {r} {i} 1\ndrag {r2} {i2} 1\nwait 0.1\nrelease {r2} {i2} 1\nwait 2";
+        return Harness.MoveCommands(r, i, 1, r2, i2, 1);
     }
 
     /// <summary>A press on the talk box.</summary>
@@ -164,21 +164,14 @@ public class TutorialTests
         Assert.Equal(new[] { 1, 4, 8, 8, 16, 16 }, Sizes("1"));
         Assert.Equal(new[] { 1, 4, 4, 4, 4, 4 }, Sizes("3"));
         Assert.Equal(new[] { 1, 16, 4, 4, 4, 4 }, Sizes("4", start: "1"));
-        TextWriter console = System.Console.Out;
-        var log = new StringWriter();
-        System.Console.SetOut(log);
-        try
+        string log = Harness.Output(() =>
         {
             Assert.Null(Sizes("0", roll: "1"));
             Assert.Null(Sizes("0", roll: "7"));
             Assert.Null(Sizes("0", blocks: "1"));
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
+        });
         Assert.Equal(new[] { "roll less more 2", "rollMeshList is Too small, must be more than 7", "howManyBlockHaveInSecondRoll less more 2" },
-            System.Array.FindAll(log.ToString().Split('\n'), l => l.Contains("less") || l.Contains("Too small")));
+            System.Array.FindAll(log.Split('\n'), l => l.Contains("less") || l.Contains("Too small")));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -217,7 +210,7 @@ public class TutorialTests
         Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 1/1 marked 2 steps 1", Program.State());
         Harness.Run("key z\nwait 5");
         Assert.Equal("scene Start_animation", Program.State());
-        Assert.Contains("cheatSave", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerData.txt")));
+        Assert.Contains("cheatSave", File.ReadAllText(Harness.SavePath));
         Assert.Empty(Engine.Exceptions);
     }
 
