@@ -29,12 +29,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) { sceneBuilders[name] = build; }
 
-        // Loads a scene at once (SceneManager.LoadScene waits for the next Step).
-        public static void LoadScene(string name)
-        {
-            if (!sceneBuilders.ContainsKey(name)) { SceneError(name); return; }
-            DoLoadScene(name);
-        }
 
         public static void RegisterResource(string path, Object asset)
         {
@@ -54,19 +48,12 @@ namespace UnityEngine
         }
 
         public static void SetMouse(Vector2 position, bool leftButton) { Input.nextMouse = position; Input.nextButtons[0] = leftButton; }
-        public static void PressKey(KeyCode key)
-        {
-            Input.nextKeys.Add(key);
-            char c = Input.CharOf(key);
-            if (c != '\0') Input.nextString.Append(c);
-        }
         public static void PressKey(char c)
         {
             KeyCode k = Input.KeyOf(c);
             if (k != KeyCode.None) Input.nextKeys.Add(k);
             Input.nextString.Append(c);
         }
-        public static void SetTouches(params Touch[] touches) { Input.nextTouches = touches ?? new Touch[0]; }
 
         // Runs one frame of deltaSeconds (unscaled).
         public static void Step(float deltaSeconds)
@@ -266,7 +253,7 @@ namespace UnityEngine
                     foreach (Component c in n.components.ToArray())
                     {
                         if (!(c is MonoBehaviour mb) || c.destroyed) continue;
-                        StopCoroutines(mb, co => true);
+                        StopCoroutines(mb);
                         if (mb.onEnableCalled)
                         {
                             mb.onEnableCalled = false;
@@ -338,11 +325,6 @@ namespace UnityEngine
                 Debug.LogError("AddComponent: '" + type + "' is not a component type.");
                 return null;
             }
-            if (typeof(Transform).IsAssignableFrom(type))
-            {
-                if (type == typeof(RectTransform) && !(g.m_Transform is RectTransform)) return ToRectTransform(g);
-                return type.IsInstanceOfType(g.m_Transform) ? g.m_Transform : null;
-            }
             Component c = Create(type);
             c.m_GameObject = g;
             Serialization.ApplyDefaults(c, 0);
@@ -357,31 +339,9 @@ namespace UnityEngine
             catch (TargetInvocationException e) { throw e.InnerException ?? e; }
         }
 
-        static RectTransform ToRectTransform(GameObject g)
+        internal static void CollectInChildren(GameObject g, Type type, bool firstOnly, List<Component> result)
         {
-            Transform old = g.m_Transform;
-            var rt = new RectTransform();
-            rt.m_GameObject = g;
-            rt.m_LocalPosition = old.m_LocalPosition;
-            rt.m_LocalRotation = old.m_LocalRotation;
-            rt.m_LocalScale = old.m_LocalScale;
-            rt.m_Parent = old.m_Parent;
-            if (old.m_Parent != null) old.m_Parent.children[old.m_Parent.children.IndexOf(old)] = rt;
-            foreach (Transform c in old.children)
-            {
-                c.m_Parent = rt;
-                rt.children.Add(c);
-            }
-            old.children.Clear();
-            old.destroyed = true;
-            g.components[0] = rt;
-            g.m_Transform = rt;
-            return rt;
-        }
-
-        internal static void CollectInChildren(GameObject g, Type type, bool includeInactive, bool firstOnly, List<Component> result)
-        {
-            if (!includeInactive && !g.ActiveChain()) return;
+            if (!g.ActiveChain()) return;
             foreach (Component c in g.components)
             {
                 if (type.IsInstanceOfType(c) && !c.destroyed)
@@ -392,7 +352,7 @@ namespace UnityEngine
             }
             foreach (Transform t in g.m_Transform.children.ToArray())
             {
-                CollectInChildren(t.m_GameObject, type, includeInactive, firstOnly, result);
+                CollectInChildren(t.m_GameObject, type, firstOnly, result);
                 if (firstOnly && result.Count > 0) return;
             }
         }
@@ -416,7 +376,7 @@ namespace UnityEngine
                     if (n == 0 && none == null) none = m;
                     if (n == 1 && one == null) one = m;
                 }
-                found = argCount == 0 ? none : argCount == 1 ? one : one ?? none;
+                found = argCount == 0 ? none : one ?? none;
             }
             methodCache[key] = found;
             return found;
@@ -442,7 +402,7 @@ namespace UnityEngine
             Console.WriteLine(e.ToString());
         }
 
-        internal static void SendMessage(GameObject g, string methodName, object value, bool hasValue)
+        internal static void SendMessage(GameObject g, string methodName, object value)
         {
             if (Object.IsNull(g)) return;
             int receivers = 0;
@@ -452,20 +412,7 @@ namespace UnityEngine
                 MethodInfo m = FindMethod(mb.GetType(), methodName, -1);
                 if (m == null) continue;
                 receivers++;
-                ParameterInfo[] ps = m.GetParameters();
-                object[] args = null;
-                if (ps.Length == 1)
-                {
-                    object v = value;
-                    Type pt = ps[0].ParameterType;
-                    if (v != null && !pt.IsInstanceOfType(v) && v is IConvertible)
-                    {
-                        try { v = Convert.ChangeType(v, pt); } catch (Exception) { }
-                    }
-                    if (v == null && pt.IsValueType) v = Activator.CreateInstance(pt);
-                    args = new[] { v };
-                }
-                Invoke(m, mb, args);
+                Invoke(m, mb, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
             if (receivers == 0) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
@@ -480,18 +427,18 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Run(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
             {
-                if (c.owner == (object)owner && !c.done && match(c)) c.done = true;
+                if (c.owner == (object)owner) c.done = true;
             }
         }
 
@@ -557,7 +504,7 @@ namespace UnityEngine
                 ClipCall due = clipQueue.Find(c => Time.timeD + 1e-6 >= c.time);
                 if (due == null) return;
                 clipQueue.Remove(due);
-                if (!Object.IsNull(due.animator)) SendMessage(due.animator.m_GameObject, due.method, due.arg, due.arg != null);
+                if (!Object.IsNull(due.animator)) SendMessage(due.animator.m_GameObject, due.method, due.arg);
             }
         }
 
@@ -613,7 +560,7 @@ namespace UnityEngine
                     foreach (Component c in n.components)
                     {
                         c.destroyed = true;
-                        if (c is MonoBehaviour mb) StopCoroutines(mb, co => true);
+                        if (c is MonoBehaviour mb) StopCoroutines(mb);
                     }
                 }
             }
@@ -627,7 +574,7 @@ namespace UnityEngine
                 {
                     if (mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
                     if (mb.awoken) Call(mb, "OnDestroy");
-                    StopCoroutines(mb, co => true);
+                    StopCoroutines(mb);
                 }
                 comp.destroyed = true;
                 comp.m_GameObject?.components.Remove(comp);
@@ -647,17 +594,10 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
-            if (src == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                if (copy is Material mat) mat.CopyFrom((Material)original);
-                return copy;
-            }
             deferDepth++;
             GameObject root;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -668,18 +608,16 @@ namespace UnityEngine
                 root.name = src.name + "(Clone)";
                 foreach (var p in pairs)
                 {
-                    Serialization.ApplyDefaults(p.Value, 0);
                     Serialization.CopyFields(p.Key, p.Value, map);
                 }
                 if (position.HasValue)
                 {
-                    if (parent != null) root.m_Transform.SetParent(parent, false);
                     root.m_Transform.position = position.Value;
                     root.m_Transform.rotation = rotation ?? Quaternion.identity;
                 }
                 else if (parent != null)
                 {
-                    root.m_Transform.SetParent(parent, worldPositionStays);
+                    root.m_Transform.SetParent(parent, false);
                 }
                 foreach (var p in pairs)
                 {

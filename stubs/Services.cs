@@ -193,7 +193,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal System.Collections.IEnumerator root;
         internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
         internal bool done;
         internal int waitFrame;
