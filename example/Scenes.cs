@@ -7,11 +7,8 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static readonly string[] Names = { "Start_animation", "loadingScene", "temporaryLevelSelect", "gameScene" };
-
     public static void Register()
     {
-        Engine.SceneNames.AddRange(Names);
         Engine.RegisterScene("Start_animation", StartAnimation);
         Engine.RegisterScene("loadingScene", () => Assets.Node("loadingController").AddComponent<loadingController>());
         Engine.RegisterScene("temporaryLevelSelect", LevelSelect);

@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         // ---------------- host API ----------------
 
-        // Scene names in build order: LoadScene(int) maps an index to a name through this list.
-        public static readonly List<string> SceneNames = new List<string>();
         // Exceptions thrown by game code called from the engine (logged and swallowed, as Unity does).
         public static readonly List<Exception> Exceptions = new List<Exception>();
         // URLs passed to Application.OpenURL, and whether Application.Quit was called.
@@ -63,9 +61,7 @@ namespace UnityEngine
             {
                 phase = Phase.Load;
                 Time.frameCount++;
-                Time.unscaledDeltaTime = deltaSeconds;
                 Time.deltaTime = deltaSeconds * Time.timeScale;
-                Time.unscaledTimeD += deltaSeconds;
                 Time.timeD += Time.deltaTime;
                 ProcessSceneLoads();
                 Input.BeginFrame();
@@ -124,10 +120,9 @@ namespace UnityEngine
             creatingAssets = 0;
             resources.Clear();
             sceneBuilders.Clear();
-            SceneNames.Clear();
             pendingScene = null;
             asyncOps.Clear();
-            activeScene = new Scene("", -1);
+            activeScene = new Scene("");
             Exceptions.Clear();
             OpenedUrls.Clear();
             QuitRequested = false;
@@ -136,7 +131,7 @@ namespace UnityEngine
             Input.Reset();
             Random.InitState(0);
             Application.backgroundLoadingPriority = ThreadPriority.Normal;
-            Facebook.Unity.FB.isInitialized = false;
+            Facebook.Unity.FB.IsInitialized = false;
         }
 
         // ---------------- internals ----------------
@@ -154,7 +149,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static string pendingScene;
         static string persistentDataPath;
-        internal static Scene activeScene = new Scene("", -1);
+        internal static Scene activeScene = new Scene("");
         static int deferDepth;
         static int creatingAssets;
         static bool inStep;
@@ -671,13 +666,6 @@ namespace UnityEngine
             Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
         }
 
-        internal static string SceneNameOf(int index)
-        {
-            if (index >= 0 && index < SceneNames.Count) return SceneNames[index];
-            Debug.LogError("Scene with build index " + index + " couldn't be loaded: it is not in the build settings.");
-            return null;
-        }
-
         internal static void RequestLoad(string name)
         {
             if (name == null) return;
@@ -725,7 +713,7 @@ namespace UnityEngine
                 if (g.m_Transform.m_Parent == null && !g.keepOnLoad) DestroyNow(g);
             }
             Compact();
-            activeScene = new Scene(name, SceneNames.IndexOf(name));
+            activeScene = new Scene(name);
             deferDepth++;
             try { sceneBuilders[name](); }
             catch (Exception e) { LogException(e); }

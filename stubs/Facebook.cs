@@ -13,7 +13,6 @@ namespace Facebook.Unity
     {
         string Error { get; }
         bool Cancelled { get; }
-        string RawResult { get; }
     }
 
     public interface IShareResult : IResult
@@ -25,19 +24,16 @@ namespace Facebook.Unity
     {
         public string Error { get { return null; } }
         public bool Cancelled { get { return true; } }
-        public string RawResult { get { return "{\"cancelled\":true}"; } }
         public string PostId { get { return null; } }
     }
 
     public static class FB
     {
-        internal static bool isInitialized;
-
-        public static bool IsInitialized { get { return isInitialized; } }
+        public static bool IsInitialized { get; internal set; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
-            isInitialized = true;
+            IsInitialized = true;
             onInitComplete?.Invoke();
         }
 

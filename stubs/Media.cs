@@ -14,13 +14,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool mute { get; set; }
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
         public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
     }
 
@@ -36,19 +33,12 @@ namespace UnityEngine
         internal Renderer owner;
 
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { CopyFrom(source); name = source.name; }
+        public Material(Material source) { shader = source.shader; colors = new Dictionary<string, Color>(source.colors); name = source.name; }
 
         public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : default(Color); }
-
-        internal void CopyFrom(Material source)
-        {
-            shader = source.shader;
-            colors = new Dictionary<string, Color>(source.colors);
-            owner = null;
-        }
     }
 
     // material gives the renderer its own copy of the shared material the first time it is read.
@@ -56,7 +46,6 @@ namespace UnityEngine
     {
         Material m_Material;
 
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
         public Material material
         {
@@ -71,37 +60,18 @@ namespace UnityEngine
             }
             set { m_Material = value; }
         }
-        public Material[] materials
-        {
-            get { return m_Material != null ? new[] { material } : new Material[0]; }
-            set { m_Material = value != null && value.Length > 0 ? value[0] : null; }
-        }
     }
 
     public sealed class MeshRenderer : Renderer { }
 
     public sealed class Mesh : Object
     {
-        internal MeshFilter owner;
         public Bounds bounds { get; set; }
     }
 
     // mesh gives the filter its own copy of the shared mesh the first time it is read.
     public sealed class MeshFilter : Component
     {
-        Mesh m_Mesh;
-
-        public Mesh mesh
-        {
-            get
-            {
-                if (m_Mesh != null && m_Mesh.owner != this)
-                {
-                    m_Mesh = new Mesh { name = m_Mesh.name + " Instance", bounds = m_Mesh.bounds, owner = this };
-                }
-                return m_Mesh;
-            }
-            set { m_Mesh = value; }
-        }
+        public Mesh mesh { get; set; }
     }
 }

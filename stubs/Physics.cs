@@ -64,7 +64,6 @@ namespace UnityEngine
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
         public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
-        public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
     }
 
     public struct RaycastHit
@@ -72,37 +71,15 @@ namespace UnityEngine
         internal Collider m_Collider;
 
         public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.GetComponent<Rigidbody>() : null; } }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
     }
 
     // A collider is a box in its transform's space (rotation and scale included).
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
         internal virtual Vector3 BoxCenter { get { return Vector3.zero; } }
         internal virtual Vector3 BoxSize { get { return Vector3.one; } }
-
-        // World-space axis-aligned box around the collider's box.
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 c = BoxCenter, h = BoxSize * 0.5f;
-                Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = -lo;
-                for (int i = 0; i < 8; i++)
-                {
-                    var corner = new Vector3(c.x + ((i & 1) == 0 ? -h.x : h.x), c.y + ((i & 2) == 0 ? -h.y : h.y), c.z + ((i & 4) == 0 ? -h.z : h.z));
-                    Vector3 w = transform.TransformPoint(corner);
-                    lo = new Vector3(Math.Min(lo.x, w.x), Math.Min(lo.y, w.y), Math.Min(lo.z, w.z));
-                    hi = new Vector3(Math.Max(hi.x, w.x), Math.Max(hi.y, w.y), Math.Max(hi.z, w.z));
-                }
-                return new Bounds((lo + hi) * 0.5f, hi - lo);
-            }
-        }
 
         // Distance along the ray to where it enters the box; the ray must start outside the box.
         internal bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
@@ -113,8 +90,6 @@ namespace UnityEngine
             Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 c = BoxCenter, size = BoxSize;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            int axis = -1;
-            float sign = 0f;
             for (int i = 0; i < 3; i++)
             {
                 float h = Math.Abs(size[i]) * 0.5f, lo = c[i] - h, hi = c[i] + h;
@@ -124,18 +99,14 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (lo - o[i]) / d[i], t2 = (hi - o[i]) / d[i];
-                float s = -1f;
-                if (t1 > t2) { float x = t1; t1 = t2; t2 = x; s = 1f; }
-                if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+                if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
             }
-            if (axis < 0 || tmin > tmax || tmin < 0f || tmin > maxDistance) return false;
-            Vector3 n = Vector3.zero;
-            n[axis] = sign / (t.lossyScale[axis] == 0f ? 1f : t.lossyScale[axis]);
+            if (float.IsNegativeInfinity(tmin) || tmin > tmax || tmin < 0f || tmin > maxDistance) return false;
             hit.m_Collider = this;
             hit.distance = tmin;
             hit.point = ray.GetPoint(tmin);
-            hit.normal = t.TransformDirection(n).normalized;
             return true;
         }
     }
@@ -159,31 +130,23 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) { return RaycastAll(new Ray(origin, direction)); }
+        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity); }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
-            return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
-        }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+            return RaycastAll(new Ray(origin, direction), maxDistance);
         }
 
-        // Every enabled collider on an active object in the layer mask that the ray enters, nearest first.
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        // Every collider on an active object that the ray enters, nearest first.
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
         {
             var hits = new List<RaycastHit>();
             if (ray.direction.sqrMagnitude < 1e-12f) return hits.ToArray();
             foreach (GameObject g in Engine.LiveObjects())
             {
-                if (!g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0) continue;
+                if (!g.activeInHierarchy) continue;
                 foreach (Component c in g.components)
                 {
-                    if (c is Collider col && !c.destroyed && col.enabled && col.Intersect(ray, maxDistance, out RaycastHit hit)) hits.Add(hit);
+                    if (c is Collider col && !c.destroyed && col.Intersect(ray, maxDistance, out RaycastHit hit)) hits.Add(hit);
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -193,11 +156,5 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
     }
 }

@@ -9,20 +9,15 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeD;
-        internal static double unscaledTimeD;
 
-        public static float time { get { return (float)timeD; } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
             timeD = 0;
-            unscaledTimeD = 0;
             deltaTime = 0;
-            unscaledDeltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -53,14 +48,12 @@ namespace UnityEngine
         internal static bool[] nextButtons = new bool[3];
         internal static HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
         internal static StringBuilder nextString = new StringBuilder();
-        internal static Touch[] nextTouches = new Touch[0];
 
         static Vector3 mouse;
         static bool[] buttons = new bool[3];
         static bool[] previous = new bool[3];
         static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static string typed = "";
-        static Touch[] currentTouches = new Touch[0];
 
         public static Vector3 mousePosition { get { return mouse; } }
         public static bool GetMouseButton(int button) { return buttons[button]; }
@@ -72,8 +65,8 @@ namespace UnityEngine
             get { return keys.Count > 0 || GetMouseButtonDown(0) || GetMouseButtonDown(1) || GetMouseButtonDown(2); }
         }
         public static string inputString { get { return typed; } }
-        public static int touchCount { get { return currentTouches.Length; } }
-        public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
+        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get { return new Touch[0]; } }
 
         internal static void BeginFrame()
         {
@@ -84,8 +77,6 @@ namespace UnityEngine
             nextKeys = new HashSet<KeyCode>();
             typed = nextString.ToString();
             nextString.Clear();
-            currentTouches = nextTouches;
-            nextTouches = new Touch[0];
         }
 
         // Presses and touches last one frame; held buttons stay held (without a new Down).
@@ -94,7 +85,6 @@ namespace UnityEngine
             previous = (bool[])buttons.Clone();
             keys = new HashSet<KeyCode>();
             typed = "";
-            currentTouches = new Touch[0];
         }
 
         internal static void Reset()
@@ -103,21 +93,11 @@ namespace UnityEngine
             nextButtons = new bool[3];
             nextKeys = new HashSet<KeyCode>();
             nextString.Clear();
-            nextTouches = new Touch[0];
             mouse = Vector3.zero;
             buttons = new bool[3];
             previous = new bool[3];
             keys = new HashSet<KeyCode>();
             typed = "";
-            currentTouches = new Touch[0];
-        }
-
-        internal static char CharOf(KeyCode k)
-        {
-            if (k >= KeyCode.A && k <= KeyCode.Z) return (char)k;
-            if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return (char)k;
-            if (k == KeyCode.Space) return ' ';
-            return '\0';
         }
 
         internal static KeyCode KeyOf(char c)
@@ -137,11 +117,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message?.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Log(message); }
-        public static void LogWarning(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void LogError(object message, Object context) { Log(message); }
     }
 
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
@@ -168,9 +145,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) { return Engine.LoadResource(path, null); }
-        public static Object Load(string path, Type type) { return Engine.LoadResource(path, type); }
-        public static T Load<T>(string path) where T : Object { return (T)Engine.LoadResource(path, typeof(T)); }
-        public static Object[] LoadAll(string path) { return Engine.LoadAllResources(path, null).ToArray(); }
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<Object> all = Engine.LoadAllResources(path, typeof(T));
@@ -224,23 +198,19 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 }
 
@@ -249,12 +219,10 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         readonly string m_Name;
-        readonly int m_BuildIndex;
 
-        internal Scene(string name, int buildIndex) { m_Name = name; m_BuildIndex = buildIndex; }
+        internal Scene(string name) { m_Name = name; }
 
         public string name { get { return m_Name ?? ""; } }
-        public int buildIndex { get { return m_BuildIndex; } }
     }
 
     // A load happens at the start of the next Engine.Step: every object not kept with DontDestroyOnLoad is
@@ -263,8 +231,6 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() { return Engine.activeScene; }
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(Engine.SceneNameOf(sceneBuildIndex)); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoadAsync(sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Engine.RequestLoadAsync(Engine.SceneNameOf(sceneBuildIndex)); }
     }
 }
