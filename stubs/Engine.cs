@@ -31,7 +31,7 @@ namespace UnityEngine
         public static void RegisterResource(string path, Object asset)
         {
             path = NormalizePath(path);
-            GameObject g = asset as GameObject ?? (asset as Component)?.m_GameObject;
+            GameObject g = GameObjectOf(asset);
             if (g != null) MarkAsset(g);
             resources.RemoveAll(r => string.Equals(r.Key, path, StringComparison.OrdinalIgnoreCase));
             resources.Add(new KeyValuePair<string, Object>(path, asset));
@@ -56,10 +56,9 @@ namespace UnityEngine
         // Runs one frame of deltaSeconds (unscaled).
         public static void Step(float deltaSeconds)
         {
-            inStep = true;
+            beforeEndOfFrame = true;
             try
             {
-                phase = Phase.Load;
                 Time.frameCount++;
                 Time.deltaTime = deltaSeconds * Time.timeScale;
                 Time.timeD += Time.deltaTime;
@@ -67,29 +66,25 @@ namespace UnityEngine
                 Input.BeginFrame();
                 FlushAwake();
 
-                phase = Phase.Update;
                 foreach (MonoBehaviour mb in Behaviours())
                 {
                     if (!mb.started && mb.awoken && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy)
                     {
                         mb.started = true;
-                        object r = Call(mb, "Start");
-                        if (r is IEnumerator e) StartCoroutine(mb, e);
+                        Call(mb, "Start");
                     }
                 }
                 foreach (MonoBehaviour mb in Behaviours())
                 {
                     if (mb.started && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy) Call(mb, "Update");
                 }
-                phase = Phase.Coroutines;
                 RunCoroutines(false);
                 RunClipEvents();
-                phase = Phase.LateUpdate;
                 foreach (MonoBehaviour mb in Behaviours())
                 {
                     if (mb.started && mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy) Call(mb, "LateUpdate");
                 }
-                phase = Phase.EndOfFrame;
+                beforeEndOfFrame = false;
                 RunCoroutines(true);
                 ProcessDestroyQueue();
                 Input.EndFrame();
@@ -98,8 +93,7 @@ namespace UnityEngine
             }
             finally
             {
-                inStep = false;
-                phase = Phase.None;
+                beforeEndOfFrame = false;
             }
         }
 
@@ -136,8 +130,6 @@ namespace UnityEngine
 
         // ---------------- internals ----------------
 
-        enum Phase { None, Load, Update, Coroutines, LateUpdate, EndOfFrame }
-
         static readonly List<GameObject> live = new List<GameObject>();
         static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -152,8 +144,8 @@ namespace UnityEngine
         internal static Scene activeScene = new Scene("");
         static int deferDepth;
         static int creatingAssets;
-        static bool inStep;
-        static Phase phase;
+        // Inside a Step, before its end-of-frame point: a WaitForEndOfFrame yielded now resumes in this frame.
+        static bool beforeEndOfFrame;
 
         sealed class ClipCall
         {
@@ -189,7 +181,6 @@ namespace UnityEngine
             foreach (GameObject g in LiveObjects())
             {
                 if (!g.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(g)) yield return g;
                 foreach (Component c in g.components.ToArray())
                 {
                     if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.m_Enabled)) yield return c;
@@ -200,9 +191,8 @@ namespace UnityEngine
         static List<MonoBehaviour> Behaviours()
         {
             var list = new List<MonoBehaviour>();
-            foreach (GameObject g in live)
+            foreach (GameObject g in LiveObjects())
             {
-                if (g.destroyed || g.isAsset) continue;
                 foreach (Component c in g.components)
                 {
                     if (c is MonoBehaviour mb && !c.destroyed) list.Add(mb);
@@ -212,6 +202,9 @@ namespace UnityEngine
         }
 
         static bool Alive(Component c) { return !Object.IsNull(c); }
+
+        // The GameObject itself, or the one a component sits on.
+        static GameObject GameObjectOf(Object o) { return o as GameObject ?? (o as Component)?.m_GameObject; }
 
         static void Compact() { live.RemoveAll(g => g.destroyed); }
 
@@ -249,11 +242,7 @@ namespace UnityEngine
                     {
                         if (!(c is MonoBehaviour mb) || c.destroyed) continue;
                         StopCoroutines(mb);
-                        if (mb.onEnableCalled)
-                        {
-                            mb.onEnableCalled = false;
-                            Call(mb, "OnDisable");
-                        }
+                        Disable(mb);
                     }
                 }
                 else if (!was.Contains(n) && now)
@@ -280,11 +269,21 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
             }
-            if (mb.m_Enabled && !mb.onEnableCalled && Alive(mb) && mb.m_GameObject.activeInHierarchy)
-            {
-                mb.onEnableCalled = true;
-                Call(mb, "OnEnable");
-            }
+            if (mb.m_Enabled && Alive(mb) && mb.m_GameObject.activeInHierarchy) Enable(mb);
+        }
+
+        static void Enable(MonoBehaviour mb)
+        {
+            if (mb.onEnableCalled) return;
+            mb.onEnableCalled = true;
+            Call(mb, "OnEnable");
+        }
+
+        static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.onEnableCalled) return;
+            mb.onEnableCalled = false;
+            Call(mb, "OnDisable");
         }
 
         static void FlushAwake()
@@ -301,16 +300,8 @@ namespace UnityEngine
         internal static void EnabledChanged(MonoBehaviour mb)
         {
             if (!mb.awoken || !Alive(mb) || !mb.m_GameObject.activeInHierarchy) return;
-            if (mb.m_Enabled && !mb.onEnableCalled)
-            {
-                mb.onEnableCalled = true;
-                Call(mb, "OnEnable");
-            }
-            else if (!mb.m_Enabled && mb.onEnableCalled)
-            {
-                mb.onEnableCalled = false;
-                Call(mb, "OnDisable");
-            }
+            if (mb.m_Enabled) Enable(mb);
+            else Disable(mb);
         }
 
         internal static Component AddComponent(GameObject g, Type type, bool wake)
@@ -422,8 +413,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Run(co);
             return co;
@@ -439,31 +429,20 @@ namespace UnityEngine
 
         static void Run(Coroutine co)
         {
-            while (!co.done)
+            bool moved;
+            try { moved = co.routine.MoveNext(); }
+            catch (Exception e) { LogException(e); co.done = true; return; }
+            if (co.done) return;
+            if (!moved) { co.done = true; return; }
+            object y = co.routine.Current;
+            co.waitFrame = Time.frameCount + 1;
+            co.waitTime = double.NegativeInfinity;
+            co.endOfFrame = false;
+            if (y is WaitForSeconds w) co.waitTime = Time.timeD + w.seconds;
+            else if (y is WaitForEndOfFrame)
             {
-                if (co.stack.Count == 0) { co.done = true; return; }
-                IEnumerator top = co.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { LogException(e); co.done = true; return; }
-                if (co.done) return;
-                if (!moved) { co.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.waitFrame = Time.frameCount + 1;
-                co.waitTime = double.NegativeInfinity;
-                co.endOfFrame = false;
-                co.waitFor = null;
-                co.waitOp = null;
-                if (y is WaitForSeconds w) co.waitTime = Time.timeD + w.seconds;
-                else if (y is WaitForEndOfFrame)
-                {
-                    co.endOfFrame = true;
-                    co.waitFrame = inStep && phase < Phase.EndOfFrame ? Time.frameCount : Time.frameCount + 1;
-                }
-                else if (y is Coroutine other) co.waitFor = other;
-                else if (y is AsyncOperation op) co.waitOp = op;
-                return;
+                co.endOfFrame = true;
+                co.waitFrame = beforeEndOfFrame ? Time.frameCount : Time.frameCount + 1;
             }
         }
 
@@ -478,8 +457,6 @@ namespace UnityEngine
                 bool ready;
                 if (endOfFrame) ready = co.endOfFrame && Time.frameCount >= co.waitFrame;
                 else if (co.endOfFrame) ready = false;
-                else if (co.waitFor != null) ready = co.waitFor.done;
-                else if (co.waitOp != null) ready = co.waitOp.isDone;
                 else ready = Time.frameCount >= co.waitFrame && Time.timeD + 1e-6 >= co.waitTime;
                 if (ready) Run(co);
             }
@@ -507,7 +484,7 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object obj, float delay)
         {
-            if ((obj as GameObject ?? (obj as Component)?.m_GameObject)?.isAsset == true)
+            if (GameObjectOf(obj)?.isAsset == true)
             {
                 Debug.LogError("Destroying assets is not permitted to avoid data loss.");
                 return;
@@ -537,7 +514,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in n.components.ToArray())
                     {
-                        if (c is MonoBehaviour mb && mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
+                        if (c is MonoBehaviour mb) Disable(mb);
                     }
                 }
                 foreach (GameObject n in nodes)
@@ -567,7 +544,7 @@ namespace UnityEngine
             {
                 if (comp is MonoBehaviour mb)
                 {
-                    if (mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
+                    Disable(mb);
                     if (mb.awoken) Call(mb, "OnDestroy");
                     StopCoroutines(mb);
                 }
@@ -582,7 +559,7 @@ namespace UnityEngine
 
         internal static void KeepOnLoad(Object target)
         {
-            GameObject g = target as GameObject ?? (target as Component)?.m_GameObject;
+            GameObject g = GameObjectOf(target);
             if (g == null) return;
             g.m_Transform.root.m_GameObject.keepOnLoad = true;
         }
@@ -592,7 +569,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.m_GameObject;
+            GameObject src = GameObjectOf(original);
             deferDepth++;
             GameObject root;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);

@@ -167,13 +167,11 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
+        internal System.Collections.IEnumerator routine;
         internal bool done;
         internal int waitFrame;
         internal double waitTime;
         internal bool endOfFrame;
-        internal Coroutine waitFor;
-        internal AsyncOperation waitOp;
 
         internal Coroutine() { }
     }
