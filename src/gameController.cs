@@ -12,6 +12,8 @@ public class gameController : SingletonMonoBehavior<gameController> {
     private mapV3Pos pathCalculatedMapV3Pos;
 
     private updateDelegate directorDelayer;
+    //set while this round's arrows fly: only the first arrow that finds them all ended ends the round
+    private bool arrowsInRound;
 
     private dropDownChessLerp dropDownChessLerp = new dropDownChessLerp();
     private dropDownRightChessLerp dropDownRightChessLerp = new dropDownRightChessLerp();
@@ -188,6 +190,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
                     break;
                 case "x":
                     saveLoadManager.clearSave();
+                    playerSetting.instance.init();
                     playerSetting.instance.playerSaveGameData.needPassSceneIndex = "Start_animation";
                     GlobalCanvasController.instance.doLoadingFadeIn();
                     break;
@@ -772,7 +775,10 @@ public class gameController : SingletonMonoBehavior<gameController> {
     {
         gameModel.instance.thisMoveInPortal = false;
         ONCharacterChangePos();
-        ONPlayerDecideToMove();
+        if (gameModel.instance.gameStatus != gameModel.GameStatus.Gameover)
+        {
+            ONPlayerDecideToMove();
+        }
     }
 
     public void startResetPlayerModelToOrlPosBox()
@@ -1272,11 +1278,11 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void ONSomeArrowFinishedRoundAction()
     {
-        if (!gameModel.instance.checkIsAllArrowNotMoving())
+        if (!gameModel.instance.checkIsAllArrowNotMoving() || !arrowsInRound)
         {
             return;
         }
-
+        arrowsInRound = false;
         ONALLArrowFinishedRoundAction();
     }
 
@@ -1338,6 +1344,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             if (arrowObj != null)
             {
                 gameModel.instance.updateAllArrowPath();
+                arrowsInRound = true;
                 allArrowAction();
                 return;
             }
@@ -1365,6 +1372,10 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void ONRoundEnd()
     {
+        if (gameModel.instance.gameResult == gameModel.GameResult.gameWin)
+        {
+            return;
+        }
         if (gameModel.instance.levelConditionInit.useRounds 
             && !gameModel.instance.checkIsRoundCanBeUsed())
         {
@@ -1513,6 +1524,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
         specialLevelDirector.instance.eventProgressIndex = 0;
         gameModel.instance.curStepCount = 0;
         gameModel.instance.rounds = 0;
+        gameModel.instance.markedPosList.Clear();
         Camera.main.gameObject.transform.parent = null;
         gameModel.instance.player = null;
         saveBuildCentre = mapdata.instance.usingBoard.GetComponentInChildren<centreBox>().gameObject;

@@ -25,6 +25,7 @@ public class gameFinishAnimationEvent : SingletonMonoBehavior<gameFinishAnimatio
                 SingletonMonoBehavior<uiModel>.instance.temporaryScene();
                 break;
             case 3:
+                SingletonMonoBehavior<uiView>.instance.finishAniEventDoOnce = false;
                 SingletonMonoBehavior<facebookScript>.instance.Share();
                 break;
         }

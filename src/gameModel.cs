@@ -814,7 +814,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         {
             bakePlayerPathFindingPath(hitboxMapV3Pos);
         }
-        else if (developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.followMouse)
+        else if (developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.followMouse
+            || developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.pickUpChess)
         {
         }
         else if (developerSetting.instance.playerMovementSetting.movementMethod == playerMovementSetting.movementMethodEnum.followMouseOnlyWalkOnce)
@@ -1410,6 +1411,11 @@ public class gameModel : SingletonMonoBehavior<gameModel>
                 return item.GetComponent<heightChangeMarkBox>().initHeight + item.GetComponent<heightChangeMarkBox>().curLocalViewHeight;
             }
         }
+        //the centre is placed at centreHeight - buildLocalHeight (initCentre)
+        if (findBox.GetComponent<centreBox>())
+        {
+            return findBox.localPosition.y + gameController.instance.buildLocalHeight;
+        }
         return findBox.localPosition.y;
     }
 
@@ -1543,7 +1549,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
                 case AchievementName.damagedShooter:
                     break;
                 case AchievementName.EliminateAll:
-                    if (npcObjectsData.Count == 0)
+                    if (npcObjectsData.TrueForAll(npc => !npc))
                     {
                         item.isDone = true;
                     }

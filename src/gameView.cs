@@ -106,6 +106,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
     public void init2() {
         initFill();
         initDynamicOnceFill();
+        initPortal();
     }
     //第三段，初始化模型
     public void init3() {

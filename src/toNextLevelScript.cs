@@ -18,7 +18,7 @@ public class toNextLevelScript : SingletonMonoBehavior<toNextLevelScript>
     public void goToTheNextLevel()
     {
         SingletonMonoBehavior<playerSetting>.instance.playerSaveGameData.currentLevel++;
-        SingletonMonoBehavior<playerSetting>.instance.playerSaveGameData.maxLevel++;
+        SingletonMonoBehavior<playerSetting>.instance.playerSaveGameData.maxLevel = Mathf.Max(SingletonMonoBehavior<playerSetting>.instance.playerSaveGameData.maxLevel, SingletonMonoBehavior<playerSetting>.instance.playerSaveGameData.currentLevel);
     }
 
 

@@ -69,6 +69,16 @@ public class BoardTests
     }
 
     [Fact]
+    public void ArrowsThatEndTogetherEndTheRoundOnce()
+    {
+        Harness.EnterLevel("level11");
+        Move(3, 0, 2, 0);
+        Move(2, 0, 2, 1);
+        Assert.Equal((2, gameModel.GameStatus.playerRound), (Model.rounds, Model.gameStatus));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void MinecartsRunAlongTheirTrackTurnAtAWallAndCrush()
     {
         Harness.EnterLevel("level12");
@@ -84,6 +94,8 @@ public class BoardTests
     public void PortalsOfOneSetMoveThePiece_AnotherSetDoesNot()
     {
         Harness.EnterLevel("level13");
+        foreach (mapV3Pos portal in Model.portalPointSeekerData) // each portal box carries its model
+            Assert.Contains(Model.findBlockTransform(new SingleBlockBaseData(portal.Roll, portal.Index)).gameObject.GetComponentsInChildren<Transform>(), t => t.name == "portal(Clone)");
         Move(3, 0, 2, 0);
         Assert.Equal(Cell(2, 0, 1), Model.playerCurPos);
         Move(2, 0, 2, 1);
@@ -171,7 +183,7 @@ public class BoardTests
         Assert.Equal(gameModel.GameResult.gameing, Model.gameResult);
         Move(3, 2, 3, 1);
         Assert.Equal(2, box.stepCounter);
-        Assert.Equal(gameModel.GameResult.gameLose, Model.gameResult);
+        Assert.Equal((gameModel.GameResult.gameLose, gameModel.GameStatus.Gameover), (Model.gameResult, Model.gameStatus));
         Assert.Empty(Engine.Exceptions);
     }
 }

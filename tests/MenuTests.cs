@@ -224,6 +224,16 @@ public class MenuTests
     }
 
     [Fact]
+    public void EliminateAllIsMetWhenNoEnemyIsLeftOnTheBoard()
+    {
+        Harness.EnterLevel("level20");
+        Harness.Run("set developerSetting npcSetting.surroundKill true\n" + ToKeyThenCentre);
+        Assert.Equal(gameModel.GameResult.gameWin, gameModel.instance.gameResult);
+        Assert.False(gameModel.instance.npcObjectsData[0]); // the one enemy was walled in and removed
+        Assert.True(gameModel.instance.ListAchievements.Find(a => a.achievementEnum == AchievementName.EliminateAll).isDone);
+    }
+
+    [Fact]
     public void SettingsMenuFadesSoundTogglesAndExitQuits()
     {
         ToLevelSelect();
@@ -287,6 +297,8 @@ public class MenuTests
 
         Harness.Run("click facebookScript.openPageLink");
         Assert.Equal(new[] { "https://www.facebook.com/ExampleGamePage/" }, Engine.OpenedUrls);
+        Harness.Run("click uiView.gameEndAnimatorTrigger 2\nwait 8"); // after a share the other buttons still work
+        Assert.Equal("temporaryLevelSelect", Scene);
         Assert.Empty(Engine.Exceptions);
     }
 }

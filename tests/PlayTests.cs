@@ -26,6 +26,11 @@ public class PlayTests
     static void WinLevel00()
     {
         Harness.EnterLevel("level00");
+        PlayLevel00();
+    }
+
+    static void PlayLevel00()
+    {
         Move(2, 0, 1);
         Move(0, 0, 1);
         Harness.Run("wait 1");
@@ -95,6 +100,8 @@ public class PlayTests
         Assert.Equal((15, 348.75f, 2), (Ring(2).rotatedAngles, Ring(2).roll.localEulerAngles.y, M.rounds));
         Harness.Run("turn 3 10\nwait 1"); // less than a step: it snaps back and no round runs
         Assert.Equal((1, 33.75f, 2), (Ring(3).rotatedAngles, Ring(3).roll.localEulerAngles.y, M.rounds));
+        Move(3, 15, 1); // a move after a turn computes no path while the piece is held
+        Assert.Equal(new mapV3Pos(3, 15, 1), M.playerCurPos);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -151,17 +158,18 @@ public class PlayTests
     }
 
     [Theory]
-    [InlineData("level03", 2, 1, 1)] // useRounds: the one round is used up
-    [InlineData("level04", 2, 1, 1)] // useStepCount: past the target step count
-    [InlineData("level05", 2, 1, 1)] // useMarkedCount: past the target marked count
-    [InlineData("level06", 0, 0, 1)] // useDeadlyEnd: the centre before the step target
-    public void LevelConditionsLoseTheGame(string level, int roll, int index, int height)
+    [InlineData("level03", 2, 1, 1, gameModel.GameResult.gameLose)] // useRounds: the one round is used up
+    [InlineData("level03", 0, 0, 1, gameModel.GameResult.gameWin)] // useRounds: the centre on the last round still wins
+    [InlineData("level04", 2, 1, 1, gameModel.GameResult.gameLose)] // useStepCount: past the target step count
+    [InlineData("level05", 2, 1, 1, gameModel.GameResult.gameLose)] // useMarkedCount: past the target marked count
+    [InlineData("level06", 0, 0, 1, gameModel.GameResult.gameLose)] // useDeadlyEnd: the centre before the step target
+    public void LevelConditionsEndTheGame(string level, int roll, int index, int height, gameModel.GameResult result)
     {
         Harness.EnterLevel(level);
         Move(roll, index, height);
         Harness.Run("wait 1");
-        Assert.Equal((gameModel.GameResult.gameLose, gameModel.GameStatus.Gameover), (M.gameResult, M.gameStatus));
-        Assert.True(Ui.loseMenu.alpha >= 1);
+        Assert.Equal((result, gameModel.GameStatus.Gameover), (M.gameResult, M.gameStatus));
+        Assert.Equal(result == gameModel.GameResult.gameLose, Ui.loseMenu.alpha >= 1);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -186,6 +194,11 @@ public class PlayTests
         }
         Assert.StartsWith(mapDataBase.instance.getMap(level + levelOffset).name, mapdata.instance.usingMap.name);
         Assert.Equal((level + levelOffset, gameModel.GameStatus.playerRound), (save.currentLevel, M.gameStatus));
+        if (levelOffset == 0)
+        {
+            PlayLevel00(); // won again: the level after it stays the one open
+            Assert.Equal((level + 1, gameModel.GameResult.gameWin), (save.maxLevel, M.gameResult));
+        }
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -212,6 +225,7 @@ public class PlayTests
         Harness.EnterLevel("level02");
         Harness.Run("key x\nwait 5");
         Assert.Equal("", File.ReadAllText(SavePath));
+        Assert.Equal(0, playerSetting.instance.playerSaveGameData.maxLevel);
         Program.Boot(Application.persistentDataPath);
         Assert.Equal(0, playerSetting.instance.playerSaveGameData.maxLevel);
         Assert.Empty(Engine.Exceptions);

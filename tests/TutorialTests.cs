@@ -128,9 +128,19 @@ public class TutorialTests
         Assert.Equal(50, gameController.instance.buildLocalHeight);
         Assert.Single(GameObject.FindGameObjectsWithTag("Map"));
         Assert.Equal(0, gameModel.instance.findBlockTransform(new SingleBlockBaseData(2, 0)).position.y, 3);
-        Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 0/1 marked 2 steps 1", Program.State());
+        Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 0/1 marked 1 steps 1", Program.State());
         Harness.Run(Move(2, 2, 2, 1));
         Assert.Equal(1, gameModel.instance.curGetKeys);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AfterAResetTheLevelIsWonAsFromAFreshStart()
+    {
+        Harness.EnterLevel("level02");
+        Harness.Run(Move(2, 0, 2, 1) + "\nkey f\nwait 4");
+        Harness.Run(Move(2, 0, 2, 1) + "\n" + Move(2, 1, 2, 2) + "\n" + Move(2, 2, 0, 0) + "\nwait 1");
+        Assert.Equal(gameModel.GameResult.gameWin, gameModel.instance.gameResult);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -207,7 +217,7 @@ public class TutorialTests
         Harness.Run("wait 4");
         Assert.Equal(50, gameController.instance.buildLocalHeight);
         Assert.True(gameView.instance.falldownOrFallUp);
-        Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 1/1 marked 2 steps 1", Program.State());
+        Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 1/1 marked 1 steps 1", Program.State());
         Harness.Run("key z\nwait 5");
         Assert.Equal("scene Start_animation", Program.State());
         Assert.Contains("cheatSave", File.ReadAllText(Harness.SavePath));
