@@ -21,17 +21,24 @@ public static class Levels
 
     /// <summary>
     /// Builds and registers every level file of the folder, in name order. The map editor's own prints stay out of the
-    /// output, as they would when its prefabs were made in the editor.
+    /// output, as they would when its prefabs were made in the editor; a file that genTheMap refuses is left out, and
+    /// its name and genTheMap's error are printed.
     /// </summary>
     public static void Register(string folder)
     {
         TextWriter output = Console.Out;
-        Console.SetOut(TextWriter.Null);
         try
         {
             foreach (string file in Directory.GetFiles(folder, "*.txt").OrderBy(f => f, StringComparer.Ordinal))
             {
+                var log = new StringWriter();
+                Console.SetOut(log);
                 GameObject level = Build(File.ReadAllLines(file));
+                if (!level)
+                {
+                    output.Write("level file " + Path.GetFileName(file) + " refused by genTheMap:\n" + log);
+                    continue;
+                }
                 level.name = Path.GetFileNameWithoutExtension(file);
                 Engine.RegisterResource("Prefabs/levels/" + level.name, level);
             }

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        // Host only: when the trigger or parameter parameterName is set (a bool: to true), methodName is sent to the
+        // Host only: when the trigger or parameter parameterName is set (a bool: from false to true), methodName is sent to the
         // components of this GameObject (SendMessage-like, with arg if given) after delay seconds of scaled time.
         public void AddClipEvent(string parameterName, string methodName, float delay, object arg = null)
         {
@@ -36,7 +36,7 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { bools[name] = true; Fire(name); }
-        public void SetBool(string name, bool value) { bools[name] = value; if (value) Fire(name); }
+        public void SetBool(string name, bool value) { bool was = GetBool(name); bools[name] = value; if (value && !was) Fire(name); }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool b) && b; }
         public void SetInteger(string name, int value) { Fire(name); }
         public void SetFloat(string name, float value) { Fire(name); }

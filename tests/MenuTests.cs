@@ -45,7 +45,7 @@ public class MenuTests
     public void LoadingScreenShowsATipAndTheProgressBetweenScenes()
     {
         Harness.Boot();
-        Harness.Run("wait 0.5\nclick StartScript.ToMenu");
+        Harness.Run("wait 0.5\nclick StartScript.ToMenu\nwait 0.3\nclick StartScript.ToMenu"); // a double press changes scene once
         Assert.Equal("temporaryLevelSelect", Save.needPassSceneIndex);
         Harness.WaitFor(() => Scene == "loadingScene");
         Text tip = Fade.details.GetComponentInChildren<Text>();

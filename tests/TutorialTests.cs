@@ -182,6 +182,16 @@ public class TutorialTests
         });
         Assert.Equal(new[] { "roll less more 2", "rollMeshList is Too small, must be more than 7", "howManyBlockHaveInSecondRoll less more 2" },
             System.Array.FindAll(log.Split('\n'), l => l.Contains("less") || l.Contains("Too small")));
+
+        // The example's level registration names a refused file with genTheMap's error and goes on with the others.
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(folder, "level98.txt"), "roll 1");
+        File.Copy(Path.Combine(Levels.Folder, "level00.txt"), Path.Combine(folder, "level99.txt"));
+        log = Harness.Output(() => Levels.Register(folder));
+        Assert.Contains("level98.txt", log);
+        Assert.Contains("roll less more 2", log);
+        Assert.Null(Resources.Load("Prefabs/levels/level98"));
+        Assert.NotNull(Resources.Load("Prefabs/levels/level99"));
         Assert.Empty(Engine.Exceptions);
     }
 
