@@ -163,7 +163,7 @@ public class audioEffectScript : SingletonMonoBehavior<audioEffectScript>
     }
     public void endEarthQuake()
     {
-       
+        if (!EarthquakeSoundGo) { return; }
         floatLerp.startLerp(1, 0, 3, null, destroyEarthQuake);
         SingletonMonoBehavior<gameController>.instance.registerUpdateDg(earthQuakeIng);
     }

@@ -281,6 +281,7 @@ public class MenuTests
         Assert.InRange(quake.volume, 0.45f, 0.55f);
         Harness.Run("wait 1.6");
         Assert.True(audio.EarthquakeSoundGo == null);
+        Harness.Run("click audioEffectScript.endEarthQuake\nwait 0.1"); // no quake sound left to fade
         Assert.Empty(Engine.Exceptions);
     }
 
