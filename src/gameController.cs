@@ -96,7 +96,10 @@ public class gameController : SingletonMonoBehavior<gameController> {
         updateDg += gameModel.instance.gameModelUpdate;
         updateDg += circleSlide.instance.circleUpdate;
         updateDg += gameView.instance.gameViewUpdate;
-        updateDg += keyboardTestFunction;
+        if (Debug.isDebugBuild)
+        {
+            updateDg += keyboardTestFunction;
+        }
         updateDg += updateTestOnlyFunction;
         updateDg += pathMouseHitBoxFunction;
         updateDg += meshEditor;

@@ -18,6 +18,8 @@ namespace UnityEngine
         // URLs passed to Application.OpenURL, and whether Application.Quit was called.
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested { get; internal set; }
+        // Debug.isDebugBuild: a development build (as in the editor) unless the host says it is a release build.
+        public static bool DebugBuild = true;
 
         public static string PersistentDataPath
         {

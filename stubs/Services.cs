@@ -119,6 +119,7 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message?.ToString()); }
         public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
+        public static bool isDebugBuild { get { return Engine.DebugBuild; } }
     }
 
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }

@@ -229,5 +229,16 @@ public class PlayTests
         Program.Boot(Application.persistentDataPath);
         Assert.Equal(0, playerSetting.instance.playerSaveGameData.maxLevel);
         Assert.Empty(Engine.Exceptions);
+        Engine.DebugBuild = false; // a release build has no developer keys
+        try
+        {
+            Harness.EnterLevel("level02");
+            Harness.Run("key x\nwait 5");
+            Assert.Equal(("gameScene", Harness.LevelIndex("level02")), (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, playerSetting.instance.playerSaveGameData.maxLevel));
+        }
+        finally
+        {
+            Engine.DebugBuild = true;
+        }
     }
 }
