@@ -1131,9 +1131,9 @@ public class gameView : SingletonMonoBehavior<gameView> {
     }
     private IEnumerator InitializefinishCountDown() {
 
-        // The wait covers the longest single lerp (Second + SecondRandomValue) plus
-        // playerChessFallDownsecondWait, without the per-roll start delays.
-        float waitSecond = initializeFallDownSettingInDeveloperSetting.playerChessFallDownsecondWait + initializeFallDownSettingInDeveloperSetting.Second + initializeFallDownSettingInDeveloperSetting.SecondRandomValue;
+        // The wait covers the last ring's start delay, the longest single lerp (Second +
+        // SecondRandomValue) and playerChessFallDownsecondWait.
+        float waitSecond = getRollSecond(SingletonMonoBehavior<circleSlide>.instance.maxRollNumber) + initializeFallDownSettingInDeveloperSetting.playerChessFallDownsecondWait + initializeFallDownSettingInDeveloperSetting.Second + initializeFallDownSettingInDeveloperSetting.SecondRandomValue;
         yield return new WaitForSeconds(waitSecond);
         // Only the rise variant reports its end here; drop-in reports through finishCountDown.
         if (!falldownOrFallUp) {

@@ -131,6 +131,9 @@ public class TutorialTests
         Assert.Equal("scene gameScene status playerRound result gameing player (Roll:2 Index:2 Height:1) rounds 0 keys 0/1 marked 1 steps 1", Program.State());
         Harness.Run(Move(2, 2, 2, 1));
         Assert.Equal(1, gameModel.instance.curGetKeys);
+        Harness.Run("set developerSetting InitializeFallDownSetting.fallDownHowManyEachRollNeedSecondWait 1\nkey f\nwait 9");
+        for (int index = 0; index < 16; index++) // the outer ring starts a second late and still lands
+            Assert.Equal(0, gameModel.instance.findBlockTransform(new SingleBlockBaseData(3, index)).position.y, 3);
         Assert.Empty(Engine.Exceptions);
     }
 
