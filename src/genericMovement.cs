@@ -214,7 +214,7 @@ public partial class genericMovement : MonoBehaviour
             }
             else
             {
-                spec = true;
+                spec = false;
             }
         }
 

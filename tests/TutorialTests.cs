@@ -273,6 +273,21 @@ public class TutorialTests
     }
 
     [Fact]
+    public void SlideModeWalksIntoTheCentreAStepAtATime()
+    {
+        Harness.EnterLevel("level04"); // useStepCount: the path takes the centre at the target step
+        SetMode(playerMovementSetting.movementMethodEnum.sameInsideThenCircle);
+        Harness.Run("turn 3 -22.5");
+        Harness.WaitFor(() => gameModel.instance.gameStatus == gameModel.GameStatus.Gameover);
+        Harness.Run("wait 0.1");
+        Assert.True(playerMovement.instance.CDLock); // one walk step runs at a time
+        Harness.Run("wait 1");
+        Assert.Equal(gameModel.GameResult.gameWin, gameModel.instance.gameResult);
+        Assert.True(Vector3.Distance(gameModel.instance.player.transform.position, gameModel.instance.getMapCenter().position) < 0.1f);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void SlideModeWalksWhereTheTurnLeadsAndFollowMouseTheCellsDraggedOver()
     {
         Harness.EnterLevel("level37");
