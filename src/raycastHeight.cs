@@ -90,9 +90,9 @@ public class raycastHeight : SingletonMonoBehavior<raycastHeight>
                 if (item.collider.tag == "box")
                 {
                     var p = SingletonMonoBehavior<gameModel>.instance.findBoxTransformSearchUp(item.collider.gameObject.transform);
-                    output.transformArray[i] = p;
-                    parentFixer(i, ref output, item.collider.gameObject.transform);
-                    output.boolArray[i] = true;
+                    output.transformArray[i / HowHighEachLayer] = p;
+                    parentFixer(i / HowHighEachLayer, ref output, item.collider.gameObject.transform);
+                    output.boolArray[i / HowHighEachLayer] = true;
                     break;
                 }
             }

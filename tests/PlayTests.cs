@@ -84,6 +84,8 @@ public class PlayTests
         Assert.True(Ui.inCirclePic.alpha >= 1);
         Assert.Equal((new mapV3Pos(3, 0, 1), 1, 0, gameModel.GameStatus.playerRound), (M.playerCurPos, M.curStepCount, M.rounds, M.gameStatus));
         Assert.True(PieceOnItsCell());
+        Harness.Run("set raycastHeight maxHeight 2\nset raycastHeight HowHighEachLayer 2\nclick raycastHeight.updateMapHeightData");
+        Assert.Equal(new[] { true, true }, Ring(3).blockList[1].heightData); // the raised cell in layers two units high: an entry a layer
         Assert.Empty(Engine.Exceptions);
     }
 
