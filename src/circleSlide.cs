@@ -298,7 +298,7 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
             //更新上一個影格的角度
             lastFrameOffsetMouseAngles = onClickAnglesData - c;
             //每次更新這次點擊位置與中心點形成角度與點擊圓時的差異值，反應到圓的角度
-            localRotation = SingletonMonoBehavior<developerSetting>.instance.circleSetting.dragCircleRotationPower * (c - onClickAnglesData + onClickRollAnglesData);
+            localRotation = SingletonMonoBehavior<developerSetting>.instance.circleSetting.dragCircleRotationPower * (c - onClickAnglesData) + onClickRollAnglesData;
 
             rotateCircleSoundCounter(localRotation);
             if (needFreeze == false || SingletonMonoBehavior<gameModel>.instance.gameStatus == gameModel.GameStatus.playerCanelMove)

@@ -104,6 +104,8 @@ public class PlayTests
         Assert.Equal((1, 33.75f, 2), (Ring(3).rotatedAngles, Ring(3).roll.localEulerAngles.y, M.rounds));
         Move(3, 15, 1); // a move after a turn computes no path while the piece is held
         Assert.Equal(new mapV3Pos(3, 15, 1), M.playerCurPos);
+        Harness.Run("set developerSetting circleSetting.dragCircleRotationPower 2\nturn 3 11.25\nwait 1"); // twice the drag, from where the ring stands
+        Assert.Equal((2, 56.25f), (Ring(3).rotatedAngles, Ring(3).roll.localEulerAngles.y));
         Assert.Empty(Engine.Exceptions);
     }
 
