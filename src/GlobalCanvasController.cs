@@ -104,6 +104,8 @@ public class GlobalCanvasController : SingletonMonoBehavior<GlobalCanvasControll
         }
         if (playerSetting.instance.playerSaveGameData.needPassSceneIndex == "gameScene")
             extraLoadingSeconds = UnityEngine.Random.Range(1.4f, 3f);
+        else
+            extraLoadingSeconds = 0;
         StartCoroutine(wait());
     }
 

@@ -281,7 +281,7 @@ public class MapGenScript : SingletonMonoBehavior<MapGenScript>
 
     void resetMapData()
     {
-        allBlockList.Clear();
+        allBlockList = new List<allblockListClass>();
     }
 
     public void delMesh(GameObject obj)

@@ -44,9 +44,9 @@ public class fallenDownBox : boxClass
                 {
                     var item = SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[i];
                     var objTransform = SingletonMonoBehavior<gameModel>.instance.npcObjectsData[i];
-                    objTransform.parent =null;
                     if (SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(item) == fallDownMapV3Pos)
                     {
+                        objTransform.parent =null;
                         SingletonMonoBehavior<gameController>.instance.setNpcDie(dieReason.fall, i);
                     }
 

@@ -534,6 +534,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
         gameModel.instance.curGetKeys++;
         Box.MeshTransform.gameObject.GetComponentInChildren<keyAnimatorEvent>().Box = Box;
         Box.MeshTransform.gameObject.GetComponentInChildren<keyAnimatorEvent>().getEffect.SetActive(true);
+        updateDg -= gameView.instance.centerLookAtPlayer;
         updateDg += gameView.instance.centerLookAtPlayer;
         Box.MeshTransform.gameObject.GetComponentInChildren<Animator>().SetTrigger("getKey");
         audioEffectScript.instance.bookGet();

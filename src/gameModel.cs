@@ -868,7 +868,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
                     {
                         path2.RemoveRange(i, path2.Count - i);
                         print(path2.Count);
-                        return;
+                        break;
                     }
                 }
             }

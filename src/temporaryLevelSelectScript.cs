@@ -321,11 +321,13 @@ public class temporaryLevelSelectScript : SingletonMonoBehavior<temporaryLevelSe
     public void leftButtonClick()
     {
         someClick = true;
+        countDownTime = 1;
     }
 
     public void rightButtonClick()
     {
         someClick = true;
+        countDownTime = 1;
     }
 
     public IEnumerator countDown()

@@ -206,7 +206,7 @@ public class uiModel : SingletonMonoBehavior<uiModel>
 
     public void connectCancelStart()
     {
-        if (talkInFadeIn && talkInFadeOut && SingletonMonoBehavior<uiView>.instance.charArray.Length > SingletonMonoBehavior<uiView>.instance.talkTextIndex)
+        if ((talkInFadeIn || talkInFadeOut) && SingletonMonoBehavior<uiView>.instance.charArray.Length > SingletonMonoBehavior<uiView>.instance.talkTextIndex)
         {
             return;
         }
