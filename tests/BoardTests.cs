@@ -1,4 +1,4 @@
-// Board elements (jobs 9 to 12): enemies, arrow shooters, minecarts and special boxes, each played from the start
+// Board elements: enemies, arrow shooters, minecarts and special boxes, each played from the start
 // screen on a small level of example/levels (level10 .. level17) with the example's commands.
 using System.Linq;
 using UnityEngine;

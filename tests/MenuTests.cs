@@ -1,4 +1,4 @@
-// Scenes, level select and menus: the loading screen, level select, achievements, settings, sound and share (issue 8).
+// Scenes, level select and menus: the loading screen, level select, achievements, settings, sound and share.
 using System;
 using System.Collections.Generic;
 using System.IO;
