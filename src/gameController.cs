@@ -171,12 +171,12 @@ public class gameController : SingletonMonoBehavior<gameController> {
         gameModel.instance.seekerFindedArrowShooterBoxsData[shooterIndex].gameObject.GetComponentInChildren<shooterAnimatorScript>().animator.SetTrigger("boom");
     }
 
-    public void registerUpdateDg(updateDelegate obj) {
-        updateDg += obj;
+    public void registerUpdateDg(updateDelegate updateFunction) {
+        updateDg += updateFunction;
     }
 
-    public void UnregisterUpdateDg(updateDelegate obj) {
-        updateDg -= obj;
+    public void UnregisterUpdateDg(updateDelegate updateFunction) {
+        updateDg -= updateFunction;
     }
 
     private void keyboardTestFunction()
@@ -810,9 +810,9 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void dropDownChessLerpUpdate()
     {
-        Vector3 newVar = (Vector3)gameModel.instance.playerLastPosition;
-        newVar = new Vector3(newVar.x, gameView.instance.playerOrlV3PosY, newVar.z);
-        dropDownChessLerp.endVar = newVar;
+        Vector3 newEndVar = (Vector3)gameModel.instance.playerLastPosition;
+        newEndVar = new Vector3(newEndVar.x, gameView.instance.playerOrlV3PosY, newEndVar.z);
+        dropDownChessLerp.endVar = newEndVar;
         gameModel.instance.player.transform.position = dropDownChessLerp.update();
         if (!dropDownChessLerp.isLerping) UnregisterUpdateDg(dropDownChessLerpUpdate);
     }
