@@ -60,17 +60,17 @@ public class arrowMovement : genericMovement
             return;
         }
 
-        int i = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoArrowShooterTargetIndex(MovePath[walkingIndex - 1]);
-        if (i > -1)
+        int shooterIndex = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoArrowShooterTargetIndex(MovePath[walkingIndex - 1]);
+        if (shooterIndex > -1)
         {
-            OnHitArrowShooter(i);           //擊中目標game over
+            OnHitArrowShooter(shooterIndex);           //擊中目標game over
             return;
         }
 
-        int j = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoNpcTargetIndex(MovePath[walkingIndex - 1]);
-        if (j > -1)
+        int npcIndex = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoNpcTargetIndex(MovePath[walkingIndex - 1]);
+        if (npcIndex > -1)
         {
-            OnHitNpc(j);        //擊中目標game over
+            OnHitNpc(npcIndex);        //擊中目標game over
             return;
         }
 
@@ -128,8 +128,8 @@ public class arrowMovement : genericMovement
             return;
         }
 
-        Transform tt = SingletonMonoBehavior<gameModel>.instance.findBoxTransform(SingletonMonoBehavior<gameModel>.instance.moveConverter(MovePath[MovePath.Count - 1], direction));
-        if (tt && tt.GetComponent<heightChangeMarkBox>())        //檢查是否搬到前方是非地板的方塊
+        Transform frontBox = SingletonMonoBehavior<gameModel>.instance.findBoxTransform(SingletonMonoBehavior<gameModel>.instance.moveConverter(MovePath[MovePath.Count - 1], direction));
+        if (frontBox && frontBox.GetComponent<heightChangeMarkBox>())        //檢查是否搬到前方是非地板的方塊
         {
             arrowHitSomethingViewChange();
             return;

@@ -25,16 +25,16 @@ public class arrowShooterFactory : factory<arrowShooterFactory>
         GameObject arrowShooter = base.spawn(new mapV3Pos(mapV3Pos.Roll, mapV3Pos.Index, mapV3Pos.Height - 1));
 
         #region 設定箭頭屬性
-        arrowShooterBox component = arrowShooter.GetComponent<arrowShooterBox>();
+        arrowShooterBox shooterBox = arrowShooter.GetComponent<arrowShooterBox>();
         print("id : " + id);   //第一個id是0
         arrowShooterBox modelBox = SingletonMonoBehavior<gameModel>.instance.seekerFindedArrowShooterBoxsData[id];    //叫出生成簡頭房時的id對應的選中的箭頭方屬性
-        component.DeepCopy(modelBox);
-        SingletonMonoBehavior<gameModel>.instance.seekerFindedArrowShooterBoxsData[id] = component; //把複製好的箭頭房屬性重新丟回矩陣裡進行資料更新
-        component.id = id;  //複製好的箭頭房屬性，給與資料更新後的id
+        shooterBox.DeepCopy(modelBox);
+        SingletonMonoBehavior<gameModel>.instance.seekerFindedArrowShooterBoxsData[id] = shooterBox; //把複製好的箭頭房屬性重新丟回矩陣裡進行資料更新
+        shooterBox.id = id;  //複製好的箭頭房屬性，給與資料更新後的id
         // A countdown of 0 counts as unset and takes the developer setting's default.
-        if (component.countDownNumberSetting == 0)
+        if (shooterBox.countDownNumberSetting == 0)
         {
-            component.countDownNumberSetting = SingletonMonoBehavior<developerSetting>.instance.arrowSetting.shooterCountDown;
+            shooterBox.countDownNumberSetting = SingletonMonoBehavior<developerSetting>.instance.arrowSetting.shooterCountDown;
         }
         #endregion
 
@@ -42,7 +42,7 @@ public class arrowShooterFactory : factory<arrowShooterFactory>
         // Mirrors arrowFactory: the default target is the right cell, and a Right-facing shooter
         // looks at the left cell instead.
         mapV3Pos lookAt = SingletonMonoBehavior<gameModel>.instance.moveConverter(mapV3Pos, genericMovement.Direction.Right);
-        switch (component.faceDir)
+        switch (shooterBox.faceDir)
         {
             case genericMovement.Direction.Right:
                 lookAt = SingletonMonoBehavior<gameModel>.instance.moveConverter(mapV3Pos, genericMovement.Direction.Left);
@@ -55,7 +55,7 @@ public class arrowShooterFactory : factory<arrowShooterFactory>
         // 2 and leaves id at 3.
         id += 1;    //確認一個id後，就對此id的值做加1的動作
         // init runs last, after the copy, the id and the countdown default are set.
-        component.init();
+        shooterBox.init();
         return arrowShooter;
     }
     /// <summary>
