@@ -20,15 +20,15 @@ public class fallenDownBox : boxClass
         SingletonMonoBehavior<audioEffectScript>.instance.groundCollase();
         if (stepCounter == 1)
         {
-            var v = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
-            SingletonMonoBehavior<gameView>.instance.spawnFallenDownParticle(new mapV3Pos(v.Roll,v.Index,(int)transform.localPosition.y));
+            var block = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
+            SingletonMonoBehavior<gameView>.instance.spawnFallenDownParticle(new mapV3Pos(block.Roll,block.Index,(int)transform.localPosition.y));
             MeshTransform.GetComponent<Animator>().speed = 1;
         }
         else if (stepCounter == 2)
         {
            
-            var v = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
-            var fallDownMapV3Pos = new mapV3Pos(v.Roll, v.Index, (int)transform.localPosition.y);
+            var block = transform.parent.GetComponent<blockBaseData>().singleBlockBaseData;
+            var fallDownMapV3Pos = new mapV3Pos(block.Roll, block.Index, (int)transform.localPosition.y);
             SingletonMonoBehavior<gameView>.instance.spawnFallenDownParticle(fallDownMapV3Pos );
             MeshTransform.GetComponent<Animator>().SetTrigger("down");
 
@@ -42,11 +42,11 @@ public class fallenDownBox : boxClass
             {
                 for (int i = 0; i < SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData.Count; i++)
                 {
-                    var item = SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[i];
-                    var objTransform = SingletonMonoBehavior<gameModel>.instance.npcObjectsData[i];
-                    if (SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(item) == fallDownMapV3Pos)
+                    var npcPos = SingletonMonoBehavior<gameModel>.instance.npcPointSeekerData[i];
+                    var npcTransform = SingletonMonoBehavior<gameModel>.instance.npcObjectsData[i];
+                    if (SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(npcPos) == fallDownMapV3Pos)
                     {
-                        objTransform.parent =null;
+                        npcTransform.parent =null;
                         SingletonMonoBehavior<gameController>.instance.setNpcDie(dieReason.fall, i);
                     }
 

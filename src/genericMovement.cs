@@ -150,9 +150,9 @@ public partial class genericMovement : MonoBehaviour
         mapV3Pos NownextPos = new mapV3Pos(NextPos.Roll, NextPos.Index, NextPos.Height - 1);
         to = NownextPos;
         to = new Vector3(to.x, moveObject.transform.position.y, to.z);
-        float a = littleRandomOffset(playerMovementSetting.littleRandomValue);
-        float b = littleRandomOffset(playerMovementSetting.littleRandomValue);
-        combineWhereTo(ref to, a, b, 0f);
+        float offsetX = littleRandomOffset(playerMovementSetting.littleRandomValue);
+        float offsetZ = littleRandomOffset(playerMovementSetting.littleRandomValue);
+        combineWhereTo(ref to, offsetX, offsetZ, 0f);
     }
 
     private float littleRandomOffset(float randomRange)
@@ -277,8 +277,8 @@ public partial class genericMovement : MonoBehaviour
 
         if (moveObject.GetComponent<minecartMovement>())
         {
-            float a = Mathf.Abs(whereRotate.eulerAngles.y - targetRotate.eulerAngles.y);
-            if (a >= 135 && a < 225)
+            float turnAngle = Mathf.Abs(whereRotate.eulerAngles.y - targetRotate.eulerAngles.y);
+            if (turnAngle >= 135 && turnAngle < 225)
             {
                 targetRotate = Quaternion.Euler(targetRotate.eulerAngles.x, whereRotate.eulerAngles.y - 22.5f, targetRotate.eulerAngles.z);
             }
@@ -297,11 +297,11 @@ public partial class genericMovement : MonoBehaviour
                 break;
 
             case moveType.walkToEndPoint:
-                Vector3 a = moveObject.transform.position;
-                a = new Vector3(a.x, 0, a.z);
-                Vector3 b = SingletonMonoBehavior<gameModel>.instance.getMapCenter().position;
-                b = new Vector3(b.x, 0, b.z);
-                if (Vector3.Distance(a, b) <= 0.1f)
+                Vector3 objectPos = moveObject.transform.position;
+                objectPos = new Vector3(objectPos.x, 0, objectPos.z);
+                Vector3 centrePos = SingletonMonoBehavior<gameModel>.instance.getMapCenter().position;
+                centrePos = new Vector3(centrePos.x, 0, centrePos.z);
+                if (Vector3.Distance(objectPos, centrePos) <= 0.1f)
                 {
                     print("distance");
                     OnMoveToNextPos();
