@@ -720,7 +720,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             gameModel.instance.playerLastPosition = dropDownBoxPos;
             gameModel.instance.player.GetComponentInChildren<playerAnimatorScript>().setfallDown();
             Vector3 startLerp = gameModel.instance.player.transform.position;
-            Vector3 endLerp = (Vector3)gameModel.instance.playerLastPosition;//角色懸空一個方塊
+            Vector3 endLerp = gameModel.instance.playerLastPosition;//角色懸空一個方塊
             endLerp.y--;
             dropDownRightChessLerp.startLerp(startLerp, endLerp, developerSetting.instance.playerMovementSetting.chessDropDownCurve , developerSetting.instance.playerMovementSetting.chessDropDownTime , null,ONPlayerChessLanded);
             registerUpdateDg(dropDownRightChessLerpUpdate);
@@ -789,7 +789,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
     {
         isFailDropDownPlayerChess = true;
         Vector3 startLerp = gameModel.instance.player.transform.position;
-        Vector3 endLerp = (Vector3)gameModel.instance.playerLastPosition;
+        Vector3 endLerp = gameModel.instance.playerLastPosition;
         endLerp = new Vector3(endLerp.x, gameView.instance.playerOrlV3PosY, endLerp.z);
         //計算一下目前螢幕上的距離
         Vector3 screenPos1 = Camera.main.WorldToScreenPoint(startLerp);
@@ -810,7 +810,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void dropDownChessLerpUpdate()
     {
-        Vector3 newEndVar = (Vector3)gameModel.instance.playerLastPosition;
+        Vector3 newEndVar = gameModel.instance.playerLastPosition;
         newEndVar = new Vector3(newEndVar.x, gameView.instance.playerOrlV3PosY, newEndVar.z);
         dropDownChessLerp.endVar = newEndVar;
         gameModel.instance.player.transform.position = dropDownChessLerp.update();
@@ -819,7 +819,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void dropDownRightChessLerpUpdate()
     {
-        Vector3 newEndVar = (Vector3)gameModel.instance.playerLastPosition;
+        Vector3 newEndVar = gameModel.instance.playerLastPosition;
         newEndVar.y--;
         dropDownRightChessLerp.endVar = newEndVar;
         gameModel.instance.player.transform.position = dropDownRightChessLerp.update();
