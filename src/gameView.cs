@@ -168,35 +168,35 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // and slots 2 to 8 to layer 12. Every blockDataClass must therefore hold at least nine
         // childBlock slots.
         for (int index = 2; index < SingletonMonoBehavior<mapdata>.instance.allBlockList.Count; index++) {
-            allblockListClass itemI = SingletonMonoBehavior<mapdata>.instance.allBlockList[index];
-            for (int index_1 = 0; index_1 < itemI.blockList.Count; index_1++) {
-                blockDataClass itemII = itemI.blockList[index_1];
-                for (int index_2 = 0; index_2 < 9; index_2 += 1) {
-                    Transform itemIII = itemII.childBlock[index_2];
+            allblockListClass ring = SingletonMonoBehavior<mapdata>.instance.allBlockList[index];
+            for (int columnIndex = 0; columnIndex < ring.blockList.Count; columnIndex++) {
+                blockDataClass column = ring.blockList[columnIndex];
+                for (int slot = 0; slot < 9; slot += 1) {
+                    Transform block = column.childBlock[slot];
                     // Empty height slots have no object to relayer.
-                    if (!itemIII) {
+                    if (!block) {
                         continue;
                     }
-                    switch (index_2) {
+                    switch (slot) {
                         case 0:
-                            itemIII.gameObject.layer = 14;
+                            block.gameObject.layer = 14;
                             // Iterating a Transform yields only its direct children, so
                             // grandchildren keep their old layer.
-                            foreach (Transform itemIV in itemIII) {
-                                itemIV.gameObject.layer = 14;
+                            foreach (Transform child in block) {
+                                child.gameObject.layer = 14;
                             }
                             break;
                         case 1:
-                            itemIII.gameObject.layer = 13;
-                            foreach (Transform itemIV in itemIII) {
-                                itemIV.gameObject.layer = 13;
+                            block.gameObject.layer = 13;
+                            foreach (Transform child in block) {
+                                child.gameObject.layer = 13;
                             }
                             break;
                     }
-                    if (index_2 >= 2) {
-                        itemIII.gameObject.layer = 12;
-                        foreach (Transform itemIV in itemIII) {
-                            itemIV.gameObject.layer = 12;
+                    if (slot >= 2) {
+                        block.gameObject.layer = 12;
+                        foreach (Transform child in block) {
+                            child.gameObject.layer = 12;
                         }
                     }
                 }
@@ -272,10 +272,10 @@ public class gameView : SingletonMonoBehavior<gameView> {
     }
     public void initPortal() {
         foreach (mapV3Pos mapV3Pos in SingletonMonoBehavior<gameModel>.instance.portalPointSeekerData) {
-            GameObject gameObject = SingletonMonoBehavior<portalFactory>.instance.spawn(new mapV3Pos(mapV3Pos.Roll, mapV3Pos.Index, mapV3Pos.Height + 1));
+            GameObject portal = SingletonMonoBehavior<portalFactory>.instance.spawn(new mapV3Pos(mapV3Pos.Roll, mapV3Pos.Index, mapV3Pos.Height + 1));
             // The local position is overwritten after the factory places the portal; for example,
             // a portal box at height 1 puts the portal at local y 1.5.
-            gameObject.transform.localPosition = new Vector3(0, mapV3Pos.Height + 0.5f, 0);
+            portal.transform.localPosition = new Vector3(0, mapV3Pos.Height + 0.5f, 0);
         }
     }
     public void initKey() {
@@ -373,11 +373,11 @@ public class gameView : SingletonMonoBehavior<gameView> {
         updateObjectModelPosParent(AlertCantwalkGameObject.transform, mapV3Pos);
     }
     public void spawnKey(mapV3Pos mapV3Pos) {
-        GameObject gameObject = SingletonMonoBehavior<keyFactory>.instance.spawn(mapV3Pos);
+        GameObject keyObject = SingletonMonoBehavior<keyFactory>.instance.spawn(mapV3Pos);
         // The key box below records the spawned key as its MeshTransform, so removekey can find
         // and destroy it. The key is then parented onto that box.
-        SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(mapV3Pos).GetComponent<keyBox>().MeshTransform = gameObject.transform;
-        updateObjectModelPosParent(gameObject.transform, SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(mapV3Pos));
+        SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(mapV3Pos).GetComponent<keyBox>().MeshTransform = keyObject.transform;
+        updateObjectModelPosParent(keyObject.transform, SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(mapV3Pos));
     }
     public void removekey(mapV3Pos boxPos) {
         // This overload looks up the box at boxPos itself, not one level below it, so boxPos must
@@ -407,13 +407,13 @@ public class gameView : SingletonMonoBehavior<gameView> {
         //destroy
         MonoBehaviour.Destroy(nowTransform.gameObject);
         //create
-        GameObject obj = MonoBehaviour.Instantiate(MeshPrefabg, SingletonMonoBehavior<gameModel>.instance.findBlockData(new SingleBlockBaseData(mapV3Pos.Roll, mapV3Pos.Index)).parent);
+        GameObject newMesh = MonoBehaviour.Instantiate(MeshPrefabg, SingletonMonoBehavior<gameModel>.instance.findBlockData(new SingleBlockBaseData(mapV3Pos.Roll, mapV3Pos.Index)).parent);
         //save
-        obj.transform.localPosition = new Vector3(0, mapV3Pos.Height, 0);
+        newMesh.transform.localPosition = new Vector3(0, mapV3Pos.Height, 0);
         // The new mesh is written into the childBlock slot for its height, so later lookups by
         // position reach it instead of the destroyed object.
-        SingletonMonoBehavior<mapdata>.instance.allBlockList[mapV3Pos.Roll].blockList[mapV3Pos.Index].childBlock[mapV3Pos.Height] = obj.transform;
-        return obj;
+        SingletonMonoBehavior<mapdata>.instance.allBlockList[mapV3Pos.Roll].blockList[mapV3Pos.Index].childBlock[mapV3Pos.Height] = newMesh.transform;
+        return newMesh;
     }
     public GameObject randomReCrateMesh(mapV3Pos mapV3Pos) {
         UnityEngine.MonoBehaviour.print((string)mapV3Pos);
@@ -431,11 +431,11 @@ public class gameView : SingletonMonoBehavior<gameView> {
         //destroy
         MonoBehaviour.Destroy(nowTransform.gameObject);
         //create
-        GameObject obj = MonoBehaviour.Instantiate(MeshPrefabg, SingletonMonoBehavior<gameModel>.instance.findBlockData(new SingleBlockBaseData(mapV3Pos.Roll, mapV3Pos.Index)).parent);
+        GameObject newMesh = MonoBehaviour.Instantiate(MeshPrefabg, SingletonMonoBehavior<gameModel>.instance.findBlockData(new SingleBlockBaseData(mapV3Pos.Roll, mapV3Pos.Index)).parent);
         //save
-        obj.transform.localPosition = new Vector3(0, mapV3Pos.Height, 0);
-        SingletonMonoBehavior<mapdata>.instance.allBlockList[mapV3Pos.Roll].blockList[mapV3Pos.Index].childBlock[mapV3Pos.Height] = obj.transform;
-        return obj;
+        newMesh.transform.localPosition = new Vector3(0, mapV3Pos.Height, 0);
+        SingletonMonoBehavior<mapdata>.instance.allBlockList[mapV3Pos.Roll].blockList[mapV3Pos.Index].childBlock[mapV3Pos.Height] = newMesh.transform;
+        return newMesh;
     }
     public void spawnPathShowUpAroundPlayer() {
         // With no player there is nothing to place markers around.
@@ -444,20 +444,20 @@ public class gameView : SingletonMonoBehavior<gameView> {
         }
         // The order is Left, Right, In, Out. Index 2 (In) is the only direction checked for the
         // centre special case below.
-        mapV3Pos[] mapV3PosArray = new mapV3Pos[4];
-        mapV3PosArray[0] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Left);
-        mapV3PosArray[1] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Right);
-        mapV3PosArray[2] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.In);
-        mapV3PosArray[3] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Out);
-        for (int index = 0; index < mapV3PosArray.Length; index++) {
-            mapV3Pos Item = mapV3PosArray[index];
+        mapV3Pos[] neighbourPosArray = new mapV3Pos[4];
+        neighbourPosArray[0] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Left);
+        neighbourPosArray[1] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Right);
+        neighbourPosArray[2] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.In);
+        neighbourPosArray[3] = SingletonMonoBehavior<gameModel>.instance.moveConverter(SingletonMonoBehavior<gameModel>.instance.playerCurPos, genericMovement.Direction.Out);
+        for (int index = 0; index < neighbourPosArray.Length; index++) {
+            mapV3Pos Item = neighbourPosArray[index];
             // If stepping In has no target, the player holds every key, and the player stands
             // level with the spot above the centre, a marker is placed at (0, 0, centreHeight + 1)
             // instead. For example, a centre height of 2 gives a marker at (0, 0, 3).
             if (index == 2 && Item == mapV3Pos.nullNumber && SingletonMonoBehavior<gameModel>.instance.checkIsPlayerGetAllKey()) {
                 if (SingletonMonoBehavior<gameModel>.instance.checkTwoMapv3PosIsSameYLocalPosition(SingletonMonoBehavior<gameModel>.instance.playerCurPos, new mapV3Pos(0, 0, SingletonMonoBehavior<mapdata>.instance.centreMapV3Pos.Height + 1))) {
-                    GameObject gameObject = spawnPathShowUpParticle(new mapV3Pos(0, 0, SingletonMonoBehavior<mapdata>.instance.centreMapV3Pos.Height + 1));
-                    gameObject.GetComponentInChildren<playerClickCollider>().clickMapV3Pos = new mapV3Pos(0, 0, SingletonMonoBehavior<mapdata>.instance.centreMapV3Pos.Height + 1);
+                    GameObject centreParticle = spawnPathShowUpParticle(new mapV3Pos(0, 0, SingletonMonoBehavior<mapdata>.instance.centreMapV3Pos.Height + 1));
+                    centreParticle.GetComponentInChildren<playerClickCollider>().clickMapV3Pos = new mapV3Pos(0, 0, SingletonMonoBehavior<mapdata>.instance.centreMapV3Pos.Height + 1);
                     continue;
                 }
             }
@@ -489,8 +489,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
     public void removePathShowPacticle() {
         // The markers are destroyed but the list keeps its destroyed references; endRewindCirecle
         // replaces the list right after calling this.
-        foreach(GameObject gameObject in SingletonMonoBehavior<gameModel>.instance.pathShowUpParticleList) {
-            MonoBehaviour.Destroy(gameObject);
+        foreach(GameObject pathShowUpParticle in SingletonMonoBehavior<gameModel>.instance.pathShowUpParticleList) {
+            MonoBehaviour.Destroy(pathShowUpParticle);
         }
     }
     public GameObject spawnPathShowUpParticle(mapV3Pos where) {
@@ -598,9 +598,9 @@ public class gameView : SingletonMonoBehavior<gameView> {
     }
     public void createPathParticleWithExistTime(float existTime) {
         // Spawns a path particle at the player's current cell and destroys it after existTime
-        // seconds through the enumerator coroutine. StopAllCoroutines in endShowPathParticle also
+        // seconds through the removeAfterExistTime coroutine. StopAllCoroutines in endShowPathParticle also
         // cancels this timed removal.
-        StartCoroutine(enumerator(spawnSimpleParticlePath(SingletonMonoBehavior<gameModel>.instance.playerCurPos), existTime));
+        StartCoroutine(removeAfterExistTime(spawnSimpleParticlePath(SingletonMonoBehavior<gameModel>.instance.playerCurPos), existTime));
     }
     public void removePlayer() {
         if(SingletonMonoBehavior<gameModel>.instance.player == null) {
@@ -623,8 +623,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
         StopAllCoroutines();
         spawnPathLock = true;
         // Every object tagged ParticleCube in the scene is removed, whoever spawned it.
-        foreach(GameObject gameObject in GameObject.FindGameObjectsWithTag("ParticleCube")) {
-            UnityEngine.GameObject.Destroy(gameObject);
+        foreach(GameObject particleCube in GameObject.FindGameObjectsWithTag("ParticleCube")) {
+            UnityEngine.GameObject.Destroy(particleCube);
         }
     }
     void pathParticlePart() {
@@ -644,9 +644,9 @@ public class gameView : SingletonMonoBehavior<gameView> {
         yield return new WaitForSeconds(pathParticleSetting.SpawnTime);
         spawnPathLock = false;
     }
-    System.Collections.IEnumerator enumerator(GameObject gameObject, float existTime) {
+    System.Collections.IEnumerator removeAfterExistTime(GameObject particle, float existTime) {
         yield return new WaitForSeconds(existTime);
-        UnityEngine.MonoBehaviour.Destroy(gameObject);
+        UnityEngine.MonoBehaviour.Destroy(particle);
     }
     /// <summary>
     /// _curSelected is the allBlockList index of the ring being rewound, and _before is the angle
@@ -744,8 +744,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // tinting one box does not spread to others sharing the prefab material. A box with no
         // renderer under it is skipped after a log line.
         MonoBehaviour.print((string)"paintBox");
-        Transform transform = SingletonMonoBehavior<gameModel>.instance.findBoxTransform(boxPos);
-        Renderer itemRenderer = transform.GetComponentInChildren<Renderer>();
+        Transform boxTransform = SingletonMonoBehavior<gameModel>.instance.findBoxTransform(boxPos);
+        Renderer itemRenderer = boxTransform.GetComponentInChildren<Renderer>();
         if (itemRenderer == null) {
             UnityEngine.MonoBehaviour.print((string)"null");
             return;
@@ -902,26 +902,26 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // On a hit, the piece floats whenPlayerHitDropDownPointChessHeight above the hit point; on
         // a miss, the camera-ray placement is used instead.
         Ray ray = Camera.main.ScreenPointToRay((Vector3)mousePosData.PlayerClickPosition);
-        Vector3 vector3;
-        vector3 = new Vector3();
+        Vector3 chessPos;
+        chessPos = new Vector3();
         RaycastHit raycastHit = SingletonMonoBehavior<gameModel>.instance.findColliderBoxRaycastHit(ray);
         Collider raycastCollider = raycastHit.collider;
         if (raycastCollider) {
             Vector3 point = raycastHit.point;
-            vector3 = new Vector3(point.x, point.y + SingletonMonoBehavior<developerSetting>.instance.experimentFeaturesSetting.whenPlayerHitDropDownPointChessHeight, point.z);
+            chessPos = new Vector3(point.x, point.y + SingletonMonoBehavior<developerSetting>.instance.experimentFeaturesSetting.whenPlayerHitDropDownPointChessHeight, point.z);
         }else {
             return followByCamera();
         }
-        updatePlayerModelPos(vector3);
-        return vector3;
+        updatePlayerModelPos(chessPos);
+        return chessPos;
     }
     Vector3 followByHitBox() {
         // Uses the hit collider's transform position rather than the exact hit point, so the piece
         // snaps over the box centre.
         Vector3 point = SingletonMonoBehavior<gameController>.instance.playerMouseHitCollider.transform.position;
-        Vector3 vector3 = new Vector3(point.x, point.y + SingletonMonoBehavior<developerSetting>.instance.experimentFeaturesSetting.whenPlayerHitDropDownPointChessHeight, point.z);
-        updatePlayerModelPos(vector3);
-        return vector3;
+        Vector3 chessPos = new Vector3(point.x, point.y + SingletonMonoBehavior<developerSetting>.instance.experimentFeaturesSetting.whenPlayerHitDropDownPointChessHeight, point.z);
+        updatePlayerModelPos(chessPos);
+        return chessPos;
     }
     Vector3 followByCamera() {
         // pickUpHeight is indexed by maxRollNumber - 2, so it needs an entry for each board size;
@@ -933,17 +933,17 @@ public class gameView : SingletonMonoBehavior<gameView> {
         updatePlayerModelPos(onZ);
         return onZ;
     }
-    public void updatePlayerModelPos(Vector3 vector3) {
+    public void updatePlayerModelPos(Vector3 worldPos) {
         // Nothing is moved when no player exists.
         if (!SingletonMonoBehavior<gameModel>.instance.checkIsPlayerExist()) {
             return;
         }
-        updateObjectModelPos(SingletonMonoBehavior<gameModel>.instance.player, vector3);
+        updateObjectModelPos(SingletonMonoBehavior<gameModel>.instance.player, worldPos);
     }
-    public void updateObjectModelPos(GameObject gameObject, Vector3 vector3) {
+    public void updateObjectModelPos(GameObject modelObject, Vector3 worldPos) {
         // Setting the world position afterwards fixes where the object ends up.
-        gameObject.transform.localPosition = new Vector3(0, 0, 0);
-        gameObject.transform.position = vector3;
+        modelObject.transform.localPosition = new Vector3(0, 0, 0);
+        modelObject.transform.position = worldPos;
     }
     public void centerLookAtPlayer() {
         centerLookAtSomeObject(SingletonMonoBehavior<gameModel>.instance.player);
@@ -955,22 +955,22 @@ public class gameView : SingletonMonoBehavior<gameView> {
     public void centerLookAtSomeObject(GameObject target) {
         // Each call turns the centre a fraction deltaTime / 2.5 of the remaining way; at 60 frames
         // per second that is about 0.0067 per frame, so it eases in rather than snapping.
-        float num = Time.deltaTime / 2.5f;
-        GameObject gameObject = SingletonMonoBehavior<mapdata>.instance.allBlockList[0].blockList[0].parent.gameObject;
+        float turnFraction = Time.deltaTime / 2.5f;
+        GameObject centreObject = SingletonMonoBehavior<mapdata>.instance.allBlockList[0].blockList[0].parent.gameObject;
         // The target point takes the centre's own y, so only the horizontal direction to the
         // target counts.
-        Quaternion objectModelLookAtRotation = SingletonMonoBehavior<gameModel>.instance.getObjectModelLookAtRotation(gameObject, new Vector3(target.transform.position.x, gameObject.transform.position.y, target.transform.position.z));
-        gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, objectModelLookAtRotation, num);
+        Quaternion objectModelLookAtRotation = SingletonMonoBehavior<gameModel>.instance.getObjectModelLookAtRotation(centreObject, new Vector3(target.transform.position.x, centreObject.transform.position.y, target.transform.position.z));
+        centreObject.transform.rotation = Quaternion.Slerp(centreObject.transform.rotation, objectModelLookAtRotation, turnFraction);
     }
     void FaceAtUpdate() {
     }
     public void updateBlockHeightOff(SingleBlockBaseData SingleBlockBaseData) {
         blockDataClass blockDataClass = SingletonMonoBehavior<gameModel>.instance.findBlockData(SingleBlockBaseData);
         Transform parent = blockDataClass.parent;
-        int num = blockDataClass.heightOffset;
+        int heightOffset = blockDataClass.heightOffset;
         // Adds heightOffset to the world y on every call, so two calls with offset 2 raise the
         // column by 4.
-        parent.position = new Vector3(parent.position.x, parent.position.y + num, parent.position.z);
+        parent.position = new Vector3(parent.position.x, parent.position.y + heightOffset, parent.position.z);
     }
     public void deleteBlockModel(mapV3Pos mapV3Pos) {
         GameObject.Destroy(SingletonMonoBehavior<gameModel>.instance.findBoxTransform(mapV3Pos).gameObject);
@@ -1001,8 +1001,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
 
     void ResetBoardToAir(float height) {
         for (int i = 2; i < SingletonMonoBehavior<circleSlide>.instance.maxRollNumber + 1; i++) {
-            allblockListClass itemI = SingletonMonoBehavior<mapdata>.instance.allBlockList[i];
-            for (int j = 0; j < itemI.blockList.Count; j++) {
+            allblockListClass ring = SingletonMonoBehavior<mapdata>.instance.allBlockList[i];
+            for (int j = 0; j < ring.blockList.Count; j++) {
                 Transform parentTransform = SingletonMonoBehavior<gameModel>.instance.findBlockTransform(new SingleBlockBaseData(i, j));
                 // Each column's local y becomes height minus buildLocalHeight; with height 1000
                 // and buildLocalHeight 1 that is 999.
@@ -1147,9 +1147,9 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // Each ring waits its own offset from getRollSecond, then starts a lerp for every column
         // in it.
         yield return new WaitForSeconds(getRollSecond(nowDoPartIndex));
-        allblockListClass itemI = SingletonMonoBehavior<mapdata>.instance.allBlockList[nowDoPartIndex];
+        allblockListClass ring = SingletonMonoBehavior<mapdata>.instance.allBlockList[nowDoPartIndex];
         //block
-        for (var j = 0; j < itemI.blockList.Count; j++) {
+        for (var j = 0; j < ring.blockList.Count; j++) {
             startFallDownSingleBlockChild(new SingleBlockBaseData(nowDoPartIndex, j));
         }
     }
