@@ -290,15 +290,15 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
             clickHitMousePosition.x - UnityEngine.Screen.width / 2,
             clickHitMousePosition.y - UnityEngine.Screen.height / 2);
 
-            float c = findDegree(offsetMousePosition);
-            nowFrameOffsetMouseAngles = onClickAnglesData - c;
+            float mouseAngles = findDegree(offsetMousePosition);
+            nowFrameOffsetMouseAngles = onClickAnglesData - mouseAngles;
 
             //在此之前資料皆是上一幀，進行資料決策後來到當前影格
             changeRotationParts();
             //更新上一個影格的角度
-            lastFrameOffsetMouseAngles = onClickAnglesData - c;
+            lastFrameOffsetMouseAngles = onClickAnglesData - mouseAngles;
             //每次更新這次點擊位置與中心點形成角度與點擊圓時的差異值，反應到圓的角度
-            localRotation = SingletonMonoBehavior<developerSetting>.instance.circleSetting.dragCircleRotationPower * (c - onClickAnglesData) + onClickRollAnglesData;
+            localRotation = SingletonMonoBehavior<developerSetting>.instance.circleSetting.dragCircleRotationPower * (mouseAngles - onClickAnglesData) + onClickRollAnglesData;
 
             rotateCircleSoundCounter(localRotation);
             if (needFreeze == false || SingletonMonoBehavior<gameModel>.instance.gameStatus == gameModel.GameStatus.playerCanelMove)
@@ -311,10 +311,10 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
     }
     public void rotateCircleSoundCounter(float angles)
     {
-        int x = (int)(angles / 6);
-        if (x != orlval)
+        int angleStep = (int)(angles / 6);
+        if (angleStep != orlval)
         {
-            orlval = x;
+            orlval = angleStep;
             SingletonMonoBehavior<audioEffectScript>.instance.gearRunning();
         }
     }
@@ -482,8 +482,8 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
     /// </summary>
     public bool triggerTheRotationCancelRight()
     {
-        int CancelRangeLeft = UnityEngine.Screen.width / 6; //滑圓右側的解除判定值
-        int rightEdge = UnityEngine.Screen.width - CancelRangeLeft; //滑圓右側的解除判定值
+        int CancelRangeRight = UnityEngine.Screen.width / 6; //滑圓右側的解除判定值
+        int rightEdge = UnityEngine.Screen.width - CancelRangeRight; //滑圓右側的解除判定值
         float mousePosX = mousePosData.PlayerClickPosition.x;
         if (mousePosX >= rightEdge && SingletonMonoBehavior<gameModel>.instance.gameStatus != gameModel.GameStatus.playerCanelMove)
         {
