@@ -559,7 +559,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
         return null;
     }
     public void spawnFill(mapV3Pos mapV3Pos) {
-        MonoBehaviour.print((string)"spawnFill");
+        MonoBehaviour.print("spawnFill");
         // The fill box below stores the factory's object as its MeshTransform; removeFill destroys
         // that object later.
         SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(mapV3Pos).GetComponent<FillBox>().MeshTransform = SingletonMonoBehavior<FillFactory>.instance.spawn(mapV3Pos).transform;
@@ -580,7 +580,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
         UnityEngine.MonoBehaviour.Destroy(Box.MeshTransform.gameObject);
     }
     public void spawnDynamicFill(mapV3Pos mapV3Pos) {
-        MonoBehaviour.print((string)"spawnDynamicFill");
+        MonoBehaviour.print("spawnDynamicFill");
         SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(mapV3Pos).GetComponent<dynamicFillBox>().MeshTransform = SingletonMonoBehavior<dynamicFillFactory>.instance.spawn(mapV3Pos).transform;
     }
     public void removeDynamicFill(dynamicFillBox Box) {
@@ -661,13 +661,11 @@ public class gameView : SingletonMonoBehavior<gameView> {
     /// playerRound.
     /// </summary>
     public void startRewindCircle(float cur, float before, int curSelected) {
-        float _cur = 0;
         _curSelected = curSelected;
-        _cur = cur;
         _before = before;
         // result is cur minus before wrapped into 0 to 359. For example, cur 350 and before 10
         // give (340 + 360) % 360 = 340.
-        float result = (_cur - _before + 360) % 360;
+        float result = (cur - _before + 360) % 360;
         SingletonMonoBehavior<gameModel>.instance.gameStatus = gameModel.GameStatus.playerCanelMove;
         // These shifts of the target make the lerp take the short arc. With cur 350 and before 10:
         // result 340 is at least 180, and 10 + 340 - 360 = -10, so before becomes 370 and the ring
@@ -682,7 +680,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
         canelSelectLerp = new canelSelectLerp();
         // The lerp time scales at 0.01 per degree of gap, so a 20 degree rewind gets 0.2.
         // endRewindCirecle is passed as the completion callback.
-        canelSelectLerp.startLerp(_cur, _before, SingletonMonoBehavior<developerSetting>.instance.circleSetting.canelRewindCurve, 0.01f * Mathf.Abs(_before - _cur), null, endRewindCirecle);
+        canelSelectLerp.startLerp(cur, _before, SingletonMonoBehavior<developerSetting>.instance.circleSetting.canelRewindCurve, 0.01f * Mathf.Abs(_before - cur), null, endRewindCirecle);
         SingletonMonoBehavior<gameController>.instance.registerUpdateDg(circleRewind);
     }
     public void endRewindCirecle() {
@@ -743,11 +741,11 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // Renderer.material gives each renderer its own material instance when first read, so
         // tinting one box does not spread to others sharing the prefab material. A box with no
         // renderer under it is skipped after a log line.
-        MonoBehaviour.print((string)"paintBox");
+        MonoBehaviour.print("paintBox");
         Transform boxTransform = SingletonMonoBehavior<gameModel>.instance.findBoxTransform(boxPos);
         Renderer itemRenderer = boxTransform.GetComponentInChildren<Renderer>();
         if (itemRenderer == null) {
-            UnityEngine.MonoBehaviour.print((string)"null");
+            UnityEngine.MonoBehaviour.print("null");
             return;
         }
         // The shader is looked up by name on every call.
@@ -827,7 +825,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
         }
     }
     public void repaintPlayerPathFindedPath() {
-        MonoBehaviour.print((string)"repaintPlayerPathFindedPath");
+        MonoBehaviour.print("repaintPlayerPathFindedPath");
         foreach (mapV3Pos mapV3Pos in SingletonMonoBehavior<gameModel>.instance.playerPath) {
             // Restores every tile under the path to the colour its tag and walked state call for.
             resetBoxColorToCorrectColor(SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(mapV3Pos));
@@ -901,9 +899,8 @@ public class gameView : SingletonMonoBehavior<gameView> {
     Vector3 followByBox() {
         // On a hit, the piece floats whenPlayerHitDropDownPointChessHeight above the hit point; on
         // a miss, the camera-ray placement is used instead.
-        Ray ray = Camera.main.ScreenPointToRay((Vector3)mousePosData.PlayerClickPosition);
-        Vector3 chessPos;
-        chessPos = new Vector3();
+        Ray ray = Camera.main.ScreenPointToRay(mousePosData.PlayerClickPosition);
+        Vector3 chessPos = new Vector3();
         RaycastHit raycastHit = SingletonMonoBehavior<gameModel>.instance.findColliderBoxRaycastHit(ray);
         Collider raycastCollider = raycastHit.collider;
         if (raycastCollider) {
@@ -927,7 +924,7 @@ public class gameView : SingletonMonoBehavior<gameView> {
         // pickUpHeight is indexed by maxRollNumber - 2, so it needs an entry for each board size;
         // for example, five rolls read index 3.
         float parperHeight = SingletonMonoBehavior<developerSetting>.instance.experimentFeaturesSetting.pickUpHeight[SingletonMonoBehavior<circleSlide>.instance.maxRollNumber - 2];
-        Ray ray = Camera.main.ScreenPointToRay((Vector3)mousePosData.PlayerClickPosition);
+        Ray ray = Camera.main.ScreenPointToRay(mousePosData.PlayerClickPosition);
         // GetPoint measures distance along the ray from the camera, not world height.
         Vector3 onZ = ray.GetPoint(parperHeight);
         updatePlayerModelPos(onZ);
