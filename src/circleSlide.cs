@@ -684,9 +684,8 @@ public class circleSlide : SingletonMonoBehavior<circleSlide>
     /// <returns></returns>
     float findDegree(Vector2 v2)
     {
-        float deg = new float();
         //通過反正切求得弧度
-        deg = Mathf.Atan2(v2.x, v2.y) / Mathf.PI * 180;
+        float deg = Mathf.Atan2(v2.x, v2.y) / Mathf.PI * 180;
         //當結果是為似乎小於0 要+360
         if (deg < 0)
         {
