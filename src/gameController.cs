@@ -319,7 +319,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
             return;
         }
         mapV3Pos hitMapV3Pos = gameModel.instance.MouseHitWhatMapV3Pos;
-        if (hitMapV3Pos == new mapV3Pos(-1, -1, -1) || gameModel.instance.playerSelectStatus != gameModel.playerSelectStatusEnum.inPathSelect)
+        if (hitMapV3Pos == mapV3Pos.nullNumber || gameModel.instance.playerSelectStatus != gameModel.playerSelectStatusEnum.inPathSelect)
         {
             return;
         }
@@ -828,7 +828,7 @@ public class gameController : SingletonMonoBehavior<gameController> {
 
     public void ONPlayerClick(mapV3Pos mapV3Pos)
     {
-        if(gameModel.instance.playerSpawnPos == new mapV3Pos(-1, -1, -1))
+        if(gameModel.instance.playerSpawnPos == mapV3Pos.nullNumber)
         {
             return;
         }
