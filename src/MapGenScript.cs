@@ -284,10 +284,10 @@ public class MapGenScript : SingletonMonoBehavior<MapGenScript>
         allBlockList = new List<allblockListClass>();
     }
 
-    public void delMesh(GameObject obj)
+    public void delMesh(GameObject go)
     {
-        Destroy(obj.GetComponent<MeshFilter>());
-        Destroy(obj.GetComponent<MeshRenderer>());
+        Destroy(go.GetComponent<MeshFilter>());
+        Destroy(go.GetComponent<MeshRenderer>());
     }
 
     public void createRightMesh(int number, GameObject where)
@@ -316,8 +316,8 @@ public class MapGenScript : SingletonMonoBehavior<MapGenScript>
 
     void addBoxType(GameObject go)
     {
-        boxClass b = go.AddComponent<boxClass>();
-        b.boxTag = boxTag.simple;
+        boxClass box = go.AddComponent<boxClass>();
+        box.boxTag = boxTag.simple;
     }
 
     public void outputGenData()

@@ -41,10 +41,10 @@ public class minecartMovement : genericMovement
         {
             OnHitPlayer();
         }
-        int index = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoNpcTargetIndex(MovePath[1]);
-        if (index > -1)
+        int hitNpcIndex = SingletonMonoBehavior<gameModel>.instance.checkIsThisPosHitWhoNpcTargetIndex(MovePath[1]);
+        if (hitNpcIndex > -1)
         {
-            OnHitNpc(index);
+            OnHitNpc(hitNpcIndex);
         }
 
         curMapV3Pos = NextPos;
@@ -63,8 +63,8 @@ public class minecartMovement : genericMovement
             }
         }
 
-        boxClass[] boxClass = SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(NextPos).gameObject.GetComponentsInChildren<boxClass>();
-        foreach (boxClass box in boxClass)
+        boxClass[] boxes = SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(NextPos).gameObject.GetComponentsInChildren<boxClass>();
+        foreach (boxClass box in boxes)
         {
             boxTag _btag = box.boxTag;
             switch (_btag)
@@ -78,8 +78,8 @@ public class minecartMovement : genericMovement
         }
 
         /// particle
-        GameObject a = SingletonMonoBehavior<gameView>.instance.generalParticle(NextPos, SingletonMonoBehavior<gameView>.instance.minecartMoveEffect);
-        a.transform.rotation = SingletonMonoBehavior<gameModel>.instance.getObjectModelLookAtRotation(a,
+        GameObject moveEffect = SingletonMonoBehavior<gameView>.instance.generalParticle(NextPos, SingletonMonoBehavior<gameView>.instance.minecartMoveEffect);
+        moveEffect.transform.rotation = SingletonMonoBehavior<gameModel>.instance.getObjectModelLookAtRotation(moveEffect,
            SingletonMonoBehavior<gameModel>.instance.moveConverter(NextPos, SingletonMonoBehavior<gameModel>.instance.reverser(faceDir)));
 
     }

@@ -18,23 +18,23 @@ public class pathShowUpParticleFactory : factory<pathShowUpParticleFactory> {
         init();
         GameObject instance = null;
         Transform objectTransform = gameModel.instance.findBoxTransformInFoot(mapV3Pos);
-        boxClass boxClass = objectTransform.gameObject.GetComponent<boxClass>();
+        boxClass box = objectTransform.gameObject.GetComponent<boxClass>();
 
-        if (boxClass) {
-            if (boxClass.boxTag == boxTag.heightChangeMark) {
-                instance = Instantiate(spawnObject, boxClass.MeshTransform);
+        if (box) {
+            if (box.boxTag == boxTag.heightChangeMark) {
+                instance = Instantiate(spawnObject, box.MeshTransform);
                 instance.transform.localPosition = new Vector3(0, 1.75f, 0);
                 // Sets the world rotation to identity, so the marker stays level even when the
                 // mesh transform is tilted.
                 instance.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
-            } else if (boxClass.gameObject.GetComponent<centreBox>()) {
+            } else if (box.gameObject.GetComponent<centreBox>()) {
                 instance = Instantiate(spawnObject, objectTransform);
                 instance.GetComponentInChildren<BoxCollider>().size = new Vector3(2.5f, 0.2f, 2.5f);
                 instance.transform.localPosition = new Vector3(0, 1, 0);
-                if (boxClass.gameObject.GetComponent<centreBox>().stepPoint) {
+                if (box.gameObject.GetComponent<centreBox>().stepPoint) {
                     // Assigning parent keeps the world position, so the local offset has to be set
                     // again on the new parent.
-                    instance.transform.parent = boxClass.gameObject.GetComponent<centreBox>().stepPoint;
+                    instance.transform.parent = box.gameObject.GetComponent<centreBox>().stepPoint;
                     instance.transform.localPosition = new Vector3(0, 1, 0);
                 }
             } else {

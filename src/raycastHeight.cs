@@ -54,8 +54,8 @@ public class raycastHeight : SingletonMonoBehavior<raycastHeight>
 
     public void changeBlockData(ref blockDataClass items)
     {
-        var localScaleTrieToHalf = new Vector3(items.parent.position.x, items.parent.position.y ,items.parent.position.z);
-        var output = heightCounter(localScaleTrieToHalf, maxHeight);
+        var groundObjectPos = new Vector3(items.parent.position.x, items.parent.position.y ,items.parent.position.z);
+        var output = heightCounter(groundObjectPos, maxHeight);
         items.heightData = output.boolArray;
         items.childBlock = output.transformArray;
     }
@@ -82,15 +82,15 @@ public class raycastHeight : SingletonMonoBehavior<raycastHeight>
 
         for (int i = 0; i < maxFloor * HowHighEachLayer; i += HowHighEachLayer)
         {
-            Vector3 v = new Vector3(groundObjectPos.x, groundObjectPos.y + i - HowHighEachLayer, groundObjectPos.z);
+            Vector3 rayOrigin = new Vector3(groundObjectPos.x, groundObjectPos.y + i - HowHighEachLayer, groundObjectPos.z);
             RaycastHit[] hits;
-            hits = Physics.RaycastAll(v, transform.up, HowHighEachLayer);
+            hits = Physics.RaycastAll(rayOrigin, transform.up, HowHighEachLayer);
             foreach (var item in hits)
             {
                 if (item.collider.tag == "box")
                 {
-                    var p = SingletonMonoBehavior<gameModel>.instance.findBoxTransformSearchUp(item.collider.gameObject.transform);
-                    output.transformArray[i / HowHighEachLayer] = p;
+                    var boxTransform = SingletonMonoBehavior<gameModel>.instance.findBoxTransformSearchUp(item.collider.gameObject.transform);
+                    output.transformArray[i / HowHighEachLayer] = boxTransform;
                     parentFixer(i / HowHighEachLayer, ref output, item.collider.gameObject.transform);
                     output.boolArray[i / HowHighEachLayer] = true;
                     break;

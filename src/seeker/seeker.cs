@@ -145,22 +145,22 @@ namespace seeker
         private static List<mapV3Pos> GeneralSeeker<T>(out List<T> listOfBox, string tag)
         {
             List<mapV3Pos> outputMapv3PosList = new List<mapV3Pos>();
-            List<T> outputListOfTestBox = new List<T>();
+            List<T> outputListOfBox = new List<T>();
             GameObject[] gos;
             gos = GameObject.FindGameObjectsWithTag(tag);
             if (gos.Length < 1)
             {
-                listOfBox = outputListOfTestBox;
+                listOfBox = outputListOfBox;
                 return outputMapv3PosList;
             }
             foreach (var item in gos)
             {
                 mapV3Pos mapV3Pos = findBoxCanBePlace(item.transform);
-                outputListOfTestBox.Add(item.GetComponent<T>());
+                outputListOfBox.Add(item.GetComponent<T>());
                 outputMapv3PosList.Add(mapV3Pos);
                 Destroy(item);//要把testpoint.cs 刪掉才能讓box.cs可判定
             }
-            listOfBox = outputListOfTestBox;
+            listOfBox = outputListOfBox;
             return outputMapv3PosList;
         }
 
@@ -197,11 +197,11 @@ namespace seeker
             var stpTransform = SingletonMonoBehavior<gameModel>.instance.findBoxTransformSearchUp(stpCol.transform);
             var allInFormation = SingletonMonoBehavior<gameModel>.instance.findBlockBaseData(stpCol);//find everybody
 
-            var data = SingletonMonoBehavior<mapdata>.instance.allBlockList[allInFormation.singleBlockBaseData.Roll].blockList[allInFormation.singleBlockBaseData.Index].childBlock;
-            for (int j = 0; j < data.Length; j++)
+            var childBlocks = SingletonMonoBehavior<mapdata>.instance.allBlockList[allInFormation.singleBlockBaseData.Roll].blockList[allInFormation.singleBlockBaseData.Index].childBlock;
+            for (int j = 0; j < childBlocks.Length; j++)
             {
-                if (data[j] == null) continue;
-                if (data[j].position.y == stpTransform.position.y)
+                if (childBlocks[j] == null) continue;
+                if (childBlocks[j].position.y == stpTransform.position.y)
                 {
                     output.Roll = allInFormation.singleBlockBaseData.Roll;
                     output.Index = allInFormation.singleBlockBaseData.Index;
