@@ -36,9 +36,7 @@ public struct mapV3Pos {
 
     public static implicit operator Vector3(mapV3Pos mapV3Pos)
     {
-        Vector3 vec = SingletonMonoBehavior<gameModel>.instance.findMapV3PosToWorldPos(mapV3Pos);
-
-        return vec;
+        return SingletonMonoBehavior<gameModel>.instance.findMapV3PosToWorldPos(mapV3Pos);
     }
 
     public static bool operator == (mapV3Pos a, mapV3Pos b)

@@ -66,8 +66,7 @@ public class minecartMovement : genericMovement
         boxClass[] boxes = SingletonMonoBehavior<gameModel>.instance.findBoxTransformInFoot(NextPos).gameObject.GetComponentsInChildren<boxClass>();
         foreach (boxClass box in boxes)
         {
-            boxTag _btag = box.boxTag;
-            switch (_btag)
+            switch (box.boxTag)
             {
                 case boxTag.key:
                     crushKey = box.gameObject.GetComponentInChildren<keyAnimatorEvent>();

@@ -64,8 +64,7 @@ public class pathParticleMovement : MonoBehaviour
 
     private void OnWalkedOneBox()
     {
-        Vector3 nextPoint;
-        nextPoint = SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(SingletonMonoBehavior<gameModel>.instance.playerPath[nowPos + 1]);
+        Vector3 nextPoint = SingletonMonoBehavior<gameModel>.instance.findBoxMapv3PosInFoot(SingletonMonoBehavior<gameModel>.instance.playerPath[nowPos + 1]);
         transform.LookAt(new Vector3(nextPoint.x, 1 + nextPoint.y, nextPoint.z));
         lerpTime = 0;
     }

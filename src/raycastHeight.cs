@@ -83,8 +83,7 @@ public class raycastHeight : SingletonMonoBehavior<raycastHeight>
         for (int i = 0; i < maxFloor * HowHighEachLayer; i += HowHighEachLayer)
         {
             Vector3 rayOrigin = new Vector3(groundObjectPos.x, groundObjectPos.y + i - HowHighEachLayer, groundObjectPos.z);
-            RaycastHit[] hits;
-            hits = Physics.RaycastAll(rayOrigin, transform.up, HowHighEachLayer);
+            RaycastHit[] hits = Physics.RaycastAll(rayOrigin, transform.up, HowHighEachLayer);
             foreach (var item in hits)
             {
                 if (item.collider.tag == "box")

@@ -46,7 +46,6 @@ public static class saveLoadManager
         }
 
         string jsonString = File.ReadAllText(path);
-        saveGameData sv = JsonMapper.ToObject<saveGameData>(jsonString);
-        return sv;
+        return JsonMapper.ToObject<saveGameData>(jsonString);
     }
 }

@@ -10,8 +10,7 @@ namespace seeker
         public static mapV3Pos StartPointSeeker()
         {
             mapV3Pos output = new mapV3Pos();
-            GameObject[] gos;
-            gos = GameObject.FindGameObjectsWithTag("StartPoint");
+            GameObject[] gos = GameObject.FindGameObjectsWithTag("StartPoint");
             if (gos.Length != 1)
             {
                 Debug.LogError("startpoint cant have more than 1 or less than -1 , cur point number" + gos.Length);
@@ -146,8 +145,7 @@ namespace seeker
         {
             List<mapV3Pos> outputMapv3PosList = new List<mapV3Pos>();
             List<T> outputListOfBox = new List<T>();
-            GameObject[] gos;
-            gos = GameObject.FindGameObjectsWithTag(tag);
+            GameObject[] gos = GameObject.FindGameObjectsWithTag(tag);
             if (gos.Length < 1)
             {
                 listOfBox = outputListOfBox;
@@ -167,8 +165,7 @@ namespace seeker
         private static List<mapV3Pos> GeneralSeeker(string tag)
         {
             List<mapV3Pos> outputMapv3PosList = new List<mapV3Pos>();
-            GameObject[] gos;
-            gos = GameObject.FindGameObjectsWithTag(tag);
+            GameObject[] gos = GameObject.FindGameObjectsWithTag(tag);
             if (gos.Length < 1)
             {
                 return outputMapv3PosList;
@@ -185,9 +182,7 @@ namespace seeker
         private static mapV3Pos findBoxCanBePlace(Transform pointTransform)
         {
             mapV3Pos output = new mapV3Pos();
-            var v3pos = pointTransform.position;
-            var v3neg = -pointTransform.up;
-            var ray = new Ray(v3pos, v3neg);
+            var ray = new Ray(pointTransform.position, -pointTransform.up);
             var stpCol = SingletonMonoBehavior<gameModel>.instance.findBoxCollider(ray);
             if (stpCol == null)
             {
