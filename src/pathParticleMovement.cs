@@ -17,7 +17,7 @@ public class pathParticleMovement : MonoBehaviour
     {
         if (!CDLock)
         {
-            StartCoroutine(enumerator());
+            StartCoroutine(stepDelay());
         }
 
         if (SingletonMonoBehavior<gameModel>.instance.playerPath.Count <= 1 ||
@@ -46,7 +46,7 @@ public class pathParticleMovement : MonoBehaviour
         transform.position = lerpV3;
     }
 
-    IEnumerator enumerator()
+    IEnumerator stepDelay()
     {
         CDLock = true;
         yield return new WaitForSeconds(SingletonMonoBehavior<gameView>.instance.pathParticleSetting.SpeedTime);
