@@ -25,7 +25,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
     public int EliminateNumber;
     public int rounds;
     public TimeSpan TimePass;
-    float temp;
+    float passedSeconds;
 
     [HideInInspector]
     public mapV3Pos playerLastPosition;
@@ -164,12 +164,12 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public void countingTime()
     {
-        temp += Time.deltaTime;
+        passedSeconds += Time.deltaTime;
     }
 
     public TimeSpan updatePassTime()
     {
-        return TimePass = TimeSpan.FromSeconds(temp);
+        return TimePass = TimeSpan.FromSeconds(passedSeconds);
     }
 
     public string printOutTimeString()
@@ -696,8 +696,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
     {
         var height = findBoxTransformSearchUp(collider.gameObject.transform).localPosition.y;
         int orl = (int)height;
-        var ls = height - orl;
-        if (ls > 0.5f)
+        var fraction = height - orl;
+        if (fraction > 0.5f)
         {
             height = orl + 1;
         }
@@ -783,9 +783,9 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public boxClass replaceSimpleBoxClass(boxClass boxClasss)
     {
-        GameObject obj = boxClasss.gameObject;
+        GameObject boxObject = boxClasss.gameObject;
         Destroy(boxClasss);
-        return createSimpleBox(obj);
+        return createSimpleBox(boxObject);
     }
 
 
@@ -896,27 +896,27 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public List<mapV3Pos> updateNpcPath(int Index)
     {
-        var de = npcObjectsData[Index].GetComponent<npcMovement>();
+        var npcMove = npcObjectsData[Index].GetComponent<npcMovement>();
         switch (developerSetting.instance.npcSetting.npcMovementMethod)
         {
             case npcSetting.npcMovementMethodEnum.followPlayer:
-                return npcPathList[Index].Path = getPath(de.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, circleSlide.instance.detectDirection);
+                return npcPathList[Index].Path = getPath(npcMove.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, circleSlide.instance.detectDirection);
             case npcSetting.npcMovementMethodEnum.reverserPlayer:
-                return npcPathList[Index].Path = getPath(de.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, reverser(circleSlide.instance.detectDirection));
+                return npcPathList[Index].Path = getPath(npcMove.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, reverser(circleSlide.instance.detectDirection));
             case npcSetting.npcMovementMethodEnum.pathfinding:
                 return npcPathList[Index].Path = bakeNpcPathFindingPath(Index, playerCurPos);
             default:
-                return npcPathList[Index].Path = getPath(de.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, circleSlide.instance.detectDirection);
+                return npcPathList[Index].Path = getPath(npcMove.curMapV3Pos, developerSetting.instance.playerMovementSetting.movementMethod, circleSlide.instance.detectDirection);
         }
     }
 
     public List<mapV3Pos> updateMinecartPath(int Index)
     {
-        var de = (minercartObjectsData[Index]).gameObject.GetComponent<minecartMovement>();
+        var minecartMove = (minercartObjectsData[Index]).gameObject.GetComponent<minecartMovement>();
         minecartPathList[Index].Path = new List<mapV3Pos>();
-        minecartPathList[Index].Path.Add(de.curMapV3Pos);
+        minecartPathList[Index].Path.Add(minecartMove.curMapV3Pos);
         var temptPos = minecartPathList[Index].Path[minecartPathList[Index].Path.Count - 1];
-        mapV3Pos newTemptPos = moveConverter(temptPos, de.faceDir);
+        mapV3Pos newTemptPos = moveConverter(temptPos, minecartMove.faceDir);
         if (
                InquireThisBlockCanSpawnSomething(newTemptPos)
                && checkTwoMapv3PosIsSameYLocalPosition(temptPos, newTemptPos)
@@ -926,16 +926,16 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         }
         else
         {
-            if (de.faceDir != genericMovement.Direction.Right)
+            if (minecartMove.faceDir != genericMovement.Direction.Right)
             {
-                de.faceDir = genericMovement.Direction.Right;
+                minecartMove.faceDir = genericMovement.Direction.Right;
             }
             else
             {
-                de.faceDir = genericMovement.Direction.Left;
+                minecartMove.faceDir = genericMovement.Direction.Left;
             }
 
-            newTemptPos = moveConverter(temptPos, de.faceDir);
+            newTemptPos = moveConverter(temptPos, minecartMove.faceDir);
             if (InquireThisBlockCanSpawnSomething(newTemptPos)
                 && checkTwoMapv3PosIsSameYLocalPosition(temptPos, newTemptPos)
             )
@@ -949,15 +949,15 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public List<mapV3Pos> updateArrowPath(int Index)
     {
-        var de = (arrowObjectsData[Index]).GetComponent<arrowMovement>();
-        var dir = de.direction;
+        var arrowMove = (arrowObjectsData[Index]).GetComponent<arrowMovement>();
+        var dir = arrowMove.direction;
         if (dir == genericMovement.Direction.Right)
         {
-            return arrowPathList[Index].Path = getPath(de.curMapV3Pos, playerMovementSetting.movementMethodEnum.simpleMoveOnceDir, genericMovement.Direction.Right);
+            return arrowPathList[Index].Path = getPath(arrowMove.curMapV3Pos, playerMovementSetting.movementMethodEnum.simpleMoveOnceDir, genericMovement.Direction.Right);
         }
         else
         {
-            return arrowPathList[Index].Path = getPath(de.curMapV3Pos, playerMovementSetting.movementMethodEnum.simpleMoveOnceDir, genericMovement.Direction.Left);
+            return arrowPathList[Index].Path = getPath(arrowMove.curMapV3Pos, playerMovementSetting.movementMethodEnum.simpleMoveOnceDir, genericMovement.Direction.Left);
         }
     }
 
@@ -1207,14 +1207,14 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public int checkThisPosHitWhatListIndex(mapV3Pos mapV3Pos, List<mapV3Pos> objectMapv3PosList)
     {
-        int dude = 0;
+        int index = 0;
         foreach (var item in objectMapv3PosList)
         {
             if (item == mapV3Pos)
             {
-                return dude;
+                return index;
             }
-            dude++;
+            index++;
         }
         return -1;
     }
@@ -1373,8 +1373,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         foreach (Transform item in arrowObjectsData)
         {
             if (item == null) { continue; }
-            var dude = item.GetComponent<arrowMovement>();
-            if (!dude.autoMoveLock) { return false; }
+            var arrowMove = item.GetComponent<arrowMovement>();
+            if (!arrowMove.autoMoveLock) { return false; }
         }
         return true;
     }
@@ -1392,8 +1392,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
     {
         var aYheight = getBoxRealHeight(a);
         var bYheight = getBoxRealHeight(b);
-        var ls = Mathf.Abs(aYheight - bYheight);
-        if (ls <= 0.25f)
+        var heightGap = Mathf.Abs(aYheight - bYheight);
+        if (heightGap <= 0.25f)
         {
             return true;
         }
@@ -1582,8 +1582,8 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         foreach (Transform item in npcObjectsData)
         {
             if (item == null) { continue; }
-            mapV3Pos sa = item.GetComponent<npcMovement>().curMapV3Pos;
-            if (mapV3Pos == sa) { return true; }
+            mapV3Pos npcPos = item.GetComponent<npcMovement>().curMapV3Pos;
+            if (mapV3Pos == npcPos) { return true; }
         }
         return false;
     }
@@ -1764,12 +1764,12 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public bool checkThisRollHaveNothingBlock(int index)
     {
-        allblockListClass allBlockList = mapdata.instance.allBlockList[index];
-        foreach (blockDataClass item in allBlockList.blockList)
+        allblockListClass rollData = mapdata.instance.allBlockList[index];
+        foreach (blockDataClass item in rollData.blockList)
         {
-            foreach (bool item2 in item.heightData)
+            foreach (bool hasBlock in item.heightData)
             {
-                if (item2)
+                if (hasBlock)
                 {
                     return false;
                 }
