@@ -679,8 +679,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public Collider oldFindCollider(Ray ray, string tag)
     {
-        RaycastHit[] hits;
-        hits = Physics.RaycastAll(ray);
+        RaycastHit[] hits = Physics.RaycastAll(ray);
 
         foreach (var item in hits)
         {
@@ -778,7 +777,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public boxClass createSimpleBox(GameObject boxObject)
     {
-        return boxObject.AddComponent<boxClass>() as boxClass;
+        return boxObject.AddComponent<boxClass>();
     }
 
     public boxClass replaceSimpleBoxClass(boxClass boxClasss)
