@@ -223,7 +223,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
             case genericMovement.Direction.In:
                 if (convertedPos.Roll - 1 <= mapdata.instance.startRollNumber - 1)
                 {
-                    convertedPos = new mapV3Pos(-1, -1, -1);
+                    convertedPos = mapV3Pos.nullNumber;
                 }
                 else
                 {
@@ -246,7 +246,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
                 }
                 else if (convertedPos.Roll + 1 >= mapdata.instance.allBlockList.Count)
                 {
-                    convertedPos = new mapV3Pos(-1, -1, -1);
+                    convertedPos = mapV3Pos.nullNumber;
                 }
                 else
                 {
@@ -436,7 +436,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         }
         else
         {
-            return new mapV3Pos(-1, -1, -1);
+            return mapV3Pos.nullNumber;
         }
     }
     public void bakePlayerPathFindingPath(mapV3Pos bakeCenter)
@@ -539,7 +539,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
 
     public Vector2 OriginPoint2dRotation(Vector2 oldPoint, float rotationAngle)
     {
-        rotationAngle = rotationAngle * 0.01745329251f;
+        rotationAngle = rotationAngle * Mathf.Deg2Rad;
 
         return new Vector2(oldPoint.x * Mathf.Cos(rotationAngle) - oldPoint.y * Mathf.Sin(rotationAngle), oldPoint.y * Mathf.Cos(rotationAngle) + oldPoint.x * Mathf.Sin(rotationAngle));
     }
@@ -797,7 +797,7 @@ public class gameModel : SingletonMonoBehavior<gameModel>
         var findPoint = seeker.Seeker.StartPointSeeker();
         if (findPoint == default(mapV3Pos))
         {
-            playerSpawnPos = new mapV3Pos(-1, -1, -1);
+            playerSpawnPos = mapV3Pos.nullNumber;
             return;
         }
         playerSpawnPos = new mapV3Pos(findPoint.Roll, findPoint.Index, findPoint.Height + 1);
